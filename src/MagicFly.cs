@@ -1,0 +1,103 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Mana-powered flight: while active it pushes the character upward and drains MP over time.
+/// </summary>
+public class MagicFly : MonoBehaviour
+{
+	public ParticleSystem Jetpack;
+	public float JetpackForce=2.5f;
+	public float JetpackFuelDuration=5f;
+	public float JetpackRefuelCooldown=1f;
+	public bool JetpackUnlimited = false;
+
+	protected CharacterBehavior _characterBehavior;
+	protected CorgiController _controller;
+
+	// Use this for initialization
+	void Start () 
+	{	
+		_characterBehavior = GetComponent<CharacterBehavior>();
+		_controller = GetComponent<CorgiController>();
+
+		if (Jetpack!=null)
+		{
+			Jetpack.enableEmission=false;
+			_characterBehavior.BehaviorState.JetpackFuelDurationLeft=JetpackFuelDuration;
+		}
+
+	}
+	
+    public void Fly()
+	{
+		if (!_characterBehavior.Permissions.JetpackEnabled || !_characterBehavior.BehaviorState.CanJetpack || _characterBehavior.BehaviorState.IsDead)
+		{
+			return;
+		}
+
+		if (!_characterBehavior.BehaviorState.CanMoveFreely)
+		{
+			return;
+		}
+        
+        // Flight ends at zero MP unless JetpackUnlimited is set.
+        if (!JetpackUnlimited && _characterBehavior.summaryStat.mp <= 0)
+        {
+            FlyStop();
+
+            return;
+        }
+
+		_controller.SetVerticalForce(JetpackForce);
+
+		_characterBehavior.BehaviorState.Jetpacking=true;
+		_characterBehavior.BehaviorState.CanMelee=false;
+		_characterBehavior.BehaviorState.CanJump=false;
+
+		Jetpack.gameObject.SetActive (true);
+		Jetpack.enableEmission=true;
+
+		if (!JetpackUnlimited)
+		{
+			// Each call to Fly starts another burn coroutine while flying, and each one drains MP
+			// separately.
+			StartCoroutine(JetpackFuelBurn());
+		}
+	}
+
+	public void FlyStop()
+	{
+
+        if (Jetpack == null)
+        { 
+            return;
+        }
+
+		_characterBehavior.BehaviorState.Jetpacking=false;
+		_characterBehavior.BehaviorState.CanMelee=true;
+
+        Jetpack.enableEmission = false;
+        Jetpack.gameObject.SetActive(false);
+
+        _characterBehavior.BehaviorState.CanJump = true;
+	}
+
+	//update MP magic fly
+	private IEnumerator JetpackFuelBurn()
+	{
+		// MP drains at 3 per second for each running coroutine; the value is truncated, so 10 MP
+		// becomes 9 after the first frame.
+		float timer = _characterBehavior.summaryStat.mp;
+		while (timer > 0 && _characterBehavior.BehaviorState.Jetpacking)	
+		{
+			timer -= Time.deltaTime * 3f;
+			_characterBehavior.summaryStat.mp = (int)timer;
+			_characterBehavior.UpdateHUD ();
+			yield return 0;
+		}			
+	}
+
+
+
+}

@@ -1,0 +1,56 @@
+using UnityEngine;
+
+/// <summary>
+/// Keeps the newest instance. In Awake, any other instance with an earlier InitializationTime is
+/// destroyed, so a fresh scene copy replaces one carried over from an earlier scene.
+/// </summary>
+public class PersistentHumbleSingleton<T> : MonoBehaviour where T:Component 
+{
+
+	private static T _instance;
+	public float InitializationTime;
+
+	public static T Instance
+	{
+		get
+		{
+			if (PersistentHumbleSingleton<T>._instance == null)
+			{
+				PersistentHumbleSingleton<T>._instance = FindObjectOfType<T> ();
+				if (PersistentHumbleSingleton<T>._instance == null) 
+				{
+					// The fallback object is hidden and never saved with the scene.
+					GameObject obj = new GameObject ();
+					obj.hideFlags = HideFlags.HideAndDontSave;
+					PersistentHumbleSingleton<T>._instance = obj.AddComponent<T>();
+				}
+		}
+			return PersistentHumbleSingleton<T>._instance;
+	}
+	}
+    public virtual void Awake()
+	{
+        // we set the current time
+		InitializationTime=Time.time;
+
+        // we make sure we're not destroyed on load
+		DontDestroyOnLoad(gameObject);
+
+        // we check for existing objects of this type
+		T[] check = FindObjectsOfType<T>();
+        // we process each match
+		foreach(T searched in check)
+		{
+            // if we match this instance but don't have the earliest creation date, we get destroyed
+			if((searched!=this)&&(searched.GetComponent<PersistentHumbleSingleton<T>>().InitializationTime<InitializationTime))
+			{
+				Destroy(searched.gameObject);
+			}
+		}
+        // we reaffect the instance
+		if(PersistentHumbleSingleton<T>._instance==null)
+		{
+			PersistentHumbleSingleton<T>._instance=this as T;
+		}
+	}
+}
