@@ -86,13 +86,13 @@ public class ControlMessageBox : MonoBehaviour
 					// A languageSet of 0 selects the Thai message and pronouns; any other value
 					// uses English.
 					if (VariableStatic.languageSet == 0) {
-						if (pAvatar.gender == PlayerAvatar.Gender.Male) {
+						if (pAvatar.gender == PlayerSex.Male) {
 							_message = ReplaceFirstOccurrence(_message, "[S]", "นาย");
 						} else {
 							_message = ReplaceFirstOccurrence(_message, "[S]", "เธอ");
 						}
 					} else {
-						if (pAvatar.gender == PlayerAvatar.Gender.Male) {
+						if (pAvatar.gender == PlayerSex.Male) {
 							_message = ReplaceFirstOccurrence(_message, "[S]", "him");
 						} else {
 							_message = ReplaceFirstOccurrence(_message, "[S]", "her");

@@ -122,7 +122,7 @@ public class DataItem : MonoBehaviour
 
         // Items work only in Normal control mode; in any other mode a caution text is shown
         // instead.
-        if(ButtonController.Instance.controlMode == ButtonController.ControlMode.Normal)
+        if(ButtonController.Instance.controlMode == ButtonController.ControllerMode.BattleMode)
         {
             UseItem(0);
         }
@@ -140,7 +140,7 @@ public class DataItem : MonoBehaviour
             return;
         }
 
-        if (ButtonController.Instance.controlMode == ButtonController.ControlMode.Normal)
+        if (ButtonController.Instance.controlMode == ButtonController.ControllerMode.BattleMode)
         {
             UseItem(1);
         }
@@ -157,7 +157,7 @@ public class DataItem : MonoBehaviour
             return;
         }
 
-        if (ButtonController.Instance.controlMode == ButtonController.ControlMode.Normal)
+        if (ButtonController.Instance.controlMode == ButtonController.ControllerMode.BattleMode)
         {
             UseItem(2);
         }

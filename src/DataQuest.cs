@@ -14,7 +14,7 @@ public class RewardStruct
 [System.Serializable]
 public class ObjectiveStruct {
 
-	public Objective objective = Objective.NA;
+	public Objective objective = Objective.None;
 	public int objectiveID = 0; 
 	public int amount = 0; 
 
@@ -94,7 +94,7 @@ public class DataQuest : MonoBehaviour {
 				return "ค้นหา " + ConvertItemID(_ID) + " จำนวน " + _amount + " ชิ้น";
 			} else if (_objective == Objective.SlayMonster) { 
 				return "กำจัด " + ConvertEnemyID(_ID) + " จำนวน " + _amount + " ตัว";
-			} else if (_objective == Objective.ArriveGoal) { 
+			} else if (_objective == Objective.ToGoal) { 
 				return "เคลื่อนที่ไปยังจุดสิ้นสุดของด่าน";
 			} else if (_objective == Objective.ClearTime) { 
 				return "ทำภารกิจให้สำเร็จภายในเวลา " + _amount/60 + " นาที";
@@ -119,7 +119,7 @@ public class DataQuest : MonoBehaviour {
 				return "Collect " + ConvertItemID(_ID) + " " + _amount + " ea";
 			} else if (_objective == Objective.SlayMonster) { 
 				return "Slay " + _amount + " " + ConvertEnemyID(_ID) + "s";
-			} else if (_objective == Objective.ArriveGoal) { 
+			} else if (_objective == Objective.ToGoal) { 
 				return "Move to goal";
 			} else if (_objective == Objective.ClearTime) { 
 				return "Clear with in " + _amount/60 + " Minutes";

@@ -249,7 +249,7 @@ public class ForgeMenu : MonoBehaviour {
 	/// </summary>
 	public void SetDefaultEnhanceEffect(int _type){
 		if(_type == 0){
-			if(VariableStatic.languageSet == VariableStatic.eLanguage.Thai)
+			if(VariableStatic.languageSet == 0)
 			{
 				enhanceIcon[0].sprite2D = enhanceOptionW[defOptionW1].enhanceIcon;
 				if(defOptionW1 == 0){
@@ -305,7 +305,7 @@ public class ForgeMenu : MonoBehaviour {
 			currentOption3 = defOptionW3;
 			
 		}else if(_type == 1){
-			if(VariableStatic.languageSet == VariableStatic.eLanguage.Thai){
+			if(VariableStatic.languageSet == 0){
 				enhanceIcon[0].sprite2D = enhanceOptionA[defOptionA1].enhanceIcon;
 				if(defOptionA1 == 0 || defOptionA1 == 1 || defOptionA1 == 2){
 					enhanceIcon[0].GetComponentInChildren<UILabel>().text = enhanceOptionA[defOptionA1].descriptionTH + " + " + enhanceOptionA[defOptionA1].enhanceAmount[currentRank];
@@ -550,7 +550,7 @@ public class ForgeMenu : MonoBehaviour {
 		currentOption2 = random2;
 		currentOption3 = random3;
 		
-		if(VariableStatic.languageSet == VariableStatic.eLanguage.Thai){
+		if(VariableStatic.languageSet == 0){
 			enhanceIcon[0].sprite2D = enhanceOptionW[random1].enhanceIcon;
 			// Weapon option 0 adds a flat amount with no percent sign. Every other weapon option
 			// is shown as a percentage.
@@ -639,7 +639,7 @@ public class ForgeMenu : MonoBehaviour {
 		currentOption2 = random2;
 		currentOption3 = random3;
 		
-		if(VariableStatic.languageSet == VariableStatic.eLanguage.Thai){
+		if(VariableStatic.languageSet == 0){
 			enhanceIcon[0].sprite2D = enhanceOptionA[random1].enhanceIcon;
 			// Armour options 0, 1 and 2 add flat amounts. From index 3 onward the amount is shown
 			// as a percentage.
@@ -2238,7 +2238,7 @@ public class ForgeMenu : MonoBehaviour {
 		if(sceneState == SceneState.ForgeWeapon){
 			effectEquipLabel.text = string.Empty;
 			
-			if(VariableStatic.languageSet == VariableStatic.eLanguage.Thai){
+			if(VariableStatic.languageSet == 0){
 				if(charBehavior.equipStat.at > 0){
 					effectEquipLabel.text += "\n" + enhanceOptionW[0].descriptionTH + " +" + charBehavior.equipStat.at.ToString();
 				}
@@ -2342,7 +2342,7 @@ public class ForgeMenu : MonoBehaviour {
 		else if(sceneState == SceneState.ForgeArmor){
 			effectEquipLabel.text = string.Empty;
 			
-			if(VariableStatic.languageSet == VariableStatic.eLanguage.Thai){
+			if(VariableStatic.languageSet == 0){
 				// The armour summary lists HP, MP and defence at list indices 0, 1 and 2.
 				if(charBehavior.equipStat.hp > 0){
 					effectEquipLabel.text += "\n" + enhanceOptionA[0].descriptionTH + " +" + charBehavior.equipStat.hp.ToString();

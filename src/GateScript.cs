@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// In Simple control mode only, it turns the action button into Interact while the player stands in
+/// In battle control mode only, it turns the action button into Interact while the player stands in
 /// the gate.
 /// </summary>
 public class GateScript : MonoBehaviour
@@ -10,7 +10,7 @@ public class GateScript : MonoBehaviour
     {
             if(col.gameObject.tag == "Player")
             {
-                if(ButtonController.Instance.controlMode == ButtonController.ControlMode.Simple)
+                if(ButtonController.Instance.controlMode == ButtonController.ControllerMode.BattleMode)
                 {
                 ButtonController.Instance.SwitchButtonToInteract();
                 ControlMessageBox.Instance.toGate = true;
@@ -22,7 +22,7 @@ public class GateScript : MonoBehaviour
     {
             if(col.gameObject.tag == "Player")
             {
-                if(ButtonController.Instance.controlMode == ButtonController.ControlMode.Simple)
+                if(ButtonController.Instance.controlMode == ButtonController.ControllerMode.BattleMode)
                 {
                 ButtonController.Instance.SwitchButtonToAttack();
                 // The exit undoes the enter. toGate is true only while the player is inside.

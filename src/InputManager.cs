@@ -140,11 +140,11 @@ public class InputManager : PersistentSingleton<InputManager>
 			}
 		}
 
-		// interactMode sends the press to ControlMessageBox even in NormalMode. Other modes
+		// interactMode sends the press to ControlMessageBox even in BattleMode. Other modes
 		// without interactMode do nothing.
 		if (_player.GetComponent<CharacterMelee>()!=null && CrossPlatformInputManager.GetButtonDown("Melee"))
 		{
-			if(ButtonController.Instance.controlMode == ButtonController.ControllerMode.NormalMode && !ButtonController.Instance.interactMode)
+			if(ButtonController.Instance.controlMode == ButtonController.ControllerMode.BattleMode && !ButtonController.Instance.interactMode)
 			{
 				if (_player.GetComponent<CharacterMelee>()!=null)
 				{
@@ -269,7 +269,7 @@ public class InputManager : PersistentSingleton<InputManager>
 	
 	public void PressAttack()
 	{
-		if(ButtonController.Instance.controlMode == ButtonController.ControllerMode.NormalMode && !ButtonController.Instance.interactMode)
+		if(ButtonController.Instance.controlMode == ButtonController.ControllerMode.BattleMode && !ButtonController.Instance.interactMode)
 		{
 			if (_player.GetComponent<CharacterMelee>()!=null)
 			{

@@ -22,13 +22,13 @@ public class ManageMagicBoard : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Picks the first entry whose condition is Know; if none is Know, nothing is picked.
+	/// Picks the first entry whose condition is CanLearn; if none is CanLearn, nothing is picked.
 	/// </summary>
 	public void AutoSelectMagic()
 	{
 		for(int i=0;i<magicList.Count;i++)
 		{		
-			if(magicList[i].condition == Condition.Know)
+			if(magicList[i].condition == MagicCondition.ConditionType.CanLearn)
 			{
 				magicList[i].AutoSelect();
 				break;

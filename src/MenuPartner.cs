@@ -104,8 +104,8 @@ public class MenuPartner : MonoBehaviour {
 	//Function Open Menu
 	public void OpenMenu()
     {
-		//Only Mobile
-		if (ButtonController.Instance.controlMode == PlatformController.Win)
+		//Town only
+		if (ButtonController.Instance.controlMode == ButtonController.ControllerMode.BattleMode)
 			return;
 		
 		SoundManagerA.Instance.PlayingSound("Touch");
@@ -132,7 +132,7 @@ public class MenuPartner : MonoBehaviour {
 	/// </summary>
 	public void CheckSexCharacter()
 	{
-		if (pAvatar.gender == PlayerAvatar.Gender.Male)
+		if (pAvatar.gender == PlayerSex.Male)
 		{
 			// With a male player, companions 1, 2 and 4 are capped. With a female player, 0, 3 and
 			// 5 are.

@@ -39,7 +39,7 @@ public class PauseMenu : MonoBehaviour {
 	
 	public void OpenPauseMenu()
     {
-		if (ButtonController.Instance.controlMode == PlatformController.Win)
+		if (ButtonController.Instance.controlMode == ButtonController.ControllerMode.BattleMode)
 		{
 			// No pause after the quest is cleared or while the player is dead.
 			if (QuestManage.Instance.isClear)

@@ -43,7 +43,7 @@ public class PlayerAvatar : MonoBehaviour {
 	{
 		if(playerRank == PlayerRank.Rank5)
 		{
-			if(gender == PlayerSex.Man)
+			if(gender == PlayerSex.Male)
 			{
 				// Names follow "<M|F>-Rank<n>-<hair>", and must match avatarSet names and an
 				// Animator resource.
@@ -63,7 +63,7 @@ public class PlayerAvatar : MonoBehaviour {
 		}
 		else if(playerRank == PlayerRank.Rank4)
 		{
-			if(gender == PlayerSex.Man)
+			if(gender == PlayerSex.Male)
 			{
 				faceAvatar = "M-Rank4-"+hairNumber;
 				SettingAvatar(avatarSet[ConvertNameToIndex("M-Rank4-"+hairNumber)].avantarImg, faceAvatar);
@@ -81,7 +81,7 @@ public class PlayerAvatar : MonoBehaviour {
 		}
 		else if(playerRank == PlayerRank.Rank3)
 		{
-			if(gender == PlayerSex.Man)
+			if(gender == PlayerSex.Male)
 			{
 				faceAvatar = "M-Rank3-"+hairNumber;
 				SettingAvatar(avatarSet[ConvertNameToIndex("M-Rank3-"+hairNumber)].avantarImg, faceAvatar);
@@ -99,7 +99,7 @@ public class PlayerAvatar : MonoBehaviour {
 		}
 		else if(playerRank == PlayerRank.Rank2)
 		{
-			if(gender == PlayerSex.Man)
+			if(gender == PlayerSex.Male)
 			{
 				faceAvatar = "M-Rank2-"+hairNumber;
 				SettingAvatar(avatarSet[ConvertNameToIndex("M-Rank2-"+hairNumber)].avantarImg, faceAvatar);
@@ -117,7 +117,7 @@ public class PlayerAvatar : MonoBehaviour {
 		}
 		else if(playerRank == PlayerRank.Rank1)
 		{
-			if(gender == PlayerSex.Man)
+			if(gender == PlayerSex.Male)
 			{
 				faceAvatar = "M-Rank1-"+hairNumber;
 				SettingAvatar(avatarSet[ConvertNameToIndex("M-Rank1-"+hairNumber)].avantarImg, faceAvatar);
@@ -215,7 +215,7 @@ public class PlayerAvatar : MonoBehaviour {
 	{
 		if(playerRank == PlayerRank.Rank5)
 		{
-			if(gender == PlayerSex.Man)
+			if(gender == PlayerSex.Male)
 			{
 				return "M-Rank5";
 			}
@@ -226,7 +226,7 @@ public class PlayerAvatar : MonoBehaviour {
 		}
 		else if(playerRank == PlayerRank.Rank4)
 		{
-			if(gender == PlayerSex.Man)
+			if(gender == PlayerSex.Male)
 			{
 				return "M-Rank4";
 			}
@@ -237,7 +237,7 @@ public class PlayerAvatar : MonoBehaviour {
 		}
 		else if(playerRank == PlayerRank.Rank3)
 		{
-			if(gender == PlayerSex.Man)
+			if(gender == PlayerSex.Male)
 			{
 				return "M-Rank3";
 			}
@@ -248,7 +248,7 @@ public class PlayerAvatar : MonoBehaviour {
 		}
 		else if(playerRank == PlayerRank.Rank2)
 		{
-			if(gender == PlayerSex.Man)
+			if(gender == PlayerSex.Male)
 			{
 				return "M-Rank2";
 			}
@@ -259,7 +259,7 @@ public class PlayerAvatar : MonoBehaviour {
 		}
 		else if(playerRank == PlayerRank.Rank1)
 		{
-			if(gender == PlayerSex.Man)
+			if(gender == PlayerSex.Male)
 			{
 				return "M-Rank1";
 			}

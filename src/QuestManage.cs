@@ -239,7 +239,7 @@ public class QuestManage : MonoBehaviour {
 	}
 
 	public void ToGate(){
-		if (questData.mainObjective.objective == Objective.ReachExit) {
+		if (questData.mainObjective.objective == Objective.ToGoal) {
 			QuestClear();
 			questData.mainObjective.isClear = true;
 		}

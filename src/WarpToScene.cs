@@ -12,7 +12,7 @@ public class WarpToScene : MonoBehaviour
 			ControlMessageBox.Instance.SetWarpScene(sceneName,toBattle);
 			// The button swaps only in Normal control mode. Other modes keep their own button
 			// layout.
-			if(ButtonController.Instance.controlMode == ButtonController.ControlMode.Normal)
+			if(ButtonController.Instance.controlMode == ButtonController.ControllerMode.BattleMode)
 			{
 				ButtonController.Instance.SwitchButtonToInteract();
 			}
@@ -26,7 +26,7 @@ public class WarpToScene : MonoBehaviour
 			ControlMessageBox.Instance.ResetWarp();
 			// The button is checked against the same mode on exit, so a mode change while inside
 			// leaves the button as it is.
-			if(ButtonController.Instance.controlMode == ButtonController.ControlMode.Normal)
+			if(ButtonController.Instance.controlMode == ButtonController.ControllerMode.BattleMode)
 			{
 				ButtonController.Instance.SwitchButtonToAttack();
 			}

@@ -1,0 +1,110 @@
+// Small working replacement for the Corgi Engine's level and combat parts (outside code, written from
+// how src calls them): camera, level bounds, checkpoints, paths, projectiles, melee and shooting.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class CameraController : MonoBehaviour
+{
+	/// <summary>The last shake asked for: intensity, duration, decay.</summary>
+	public Vector3 lastShake;
+	public void Shake(Vector3 shakeParameters) { lastShake = shakeParameters; }
+}
+
+public class LevelLimits : MonoBehaviour
+{
+	public float LeftLimit, RightLimit, BottomLimit, TopLimit;
+	/// <summary>Takes the limits from the box: its centre and size in world units.</summary>
+	public void SetBound(BoxCollider2D bound)
+	{
+		if (bound == null) return;
+		Vector3 c = bound.transform.position + (Vector3)bound.offset;
+		Vector3 s = Vector3.Scale(bound.transform.lossyScale, bound.size);
+		LeftLimit = c.x - s.x / 2; RightLimit = c.x + s.x / 2; BottomLimit = c.y - s.y / 2; TopLimit = c.y + s.y / 2;
+	}
+}
+
+public class PlayerBounds : MonoBehaviour
+{
+	public BoxCollider2D bound;
+	public void SetNewBound(BoxCollider2D newBound) { bound = newBound; }
+}
+
+public class CheckPoint : MonoBehaviour
+{
+	readonly List<IPlayerRespawnListener> listeners = new List<IPlayerRespawnListener>();
+	public void AssignObjectToCheckPoint(IPlayerRespawnListener listener) { listeners.Add(listener); }
+	public void SpawnPlayer(CharacterBehavior player)
+	{
+		player.transform.position = transform.position;
+		foreach (IPlayerRespawnListener l in listeners) l.onPlayerRespawnInThisCheckpoint(this, player);
+	}
+}
+
+public class PathFollow : MonoBehaviour
+{
+	public float Speed = 1f;
+}
+
+public class Weapon : MonoBehaviour { }
+
+public class MeleeWeapon : MonoBehaviour
+{
+	public int DamageCaused = 10;
+	public string HitEffect;
+}
+
+public class CharacterMelee : MonoBehaviour
+{
+	public bool meleeing;
+	public void Melee() { meleeing = true; }
+}
+
+public class CharacterShoot : MonoBehaviour
+{
+	public Weapon currentWeapon;
+	public bool shooting;
+	float horizontal, vertical;
+	public void ChangeWeapon(Weapon newWeapon) { currentWeapon = newWeapon; }
+	public void SetHorizontalMove(float value) { horizontal = value; }
+	public void SetVerticalMove(float value) { vertical = value; }
+	public void ShootOnce() { shooting = false; }
+	public void ShootStart() { shooting = true; }
+	public void ShootStop() { shooting = false; }
+}
+
+public class DialogueZone : MonoBehaviour
+{
+	public bool started;
+	public void StartDialogue() { started = true; }
+}
+
+/// <summary>
+/// A moving shot: it flies by its Speed and hands what it touches to OnCollideTakeDamage when the
+/// other object can take damage, else to OnCollideOther.
+/// </summary>
+public class Projectile : MonoBehaviour
+{
+	public float Speed;
+	public LayerMask CollisionMask = -1;
+	public GameObject Owner { get; private set; }
+	public Vector2 Direction { get; private set; }
+	public bool CanDamageOwner;
+
+	public void Initialize(GameObject owner, Vector2 direction, Vector2 projectileSpeed)
+	{
+		Owner = owner;
+		Direction = direction;
+	}
+
+	protected virtual void OnTriggerEnter2D(Collider2D collider)
+	{
+		if ((CollisionMask.value & (1 << collider.gameObject.layer)) == 0) return;
+		if (collider.gameObject == Owner && !CanDamageOwner) return;
+		CanTakeDamage takeDamage = collider.GetComponent<CanTakeDamage>();
+		if (takeDamage != null) OnCollideTakeDamage(collider, takeDamage);
+		else OnCollideOther(collider);
+	}
+
+	protected virtual void OnCollideOther(Collider2D collider) { }
+	protected virtual void OnCollideTakeDamage(Collider2D collider, CanTakeDamage takeDamage) { }
+}
