@@ -42,6 +42,7 @@ namespace UnityEngine
 		{
 			var c = (Component)Activator.CreateInstance(type, true);
 			c.gameObject = this;
+			if (c is MonoBehaviour) JsonUtility.Prepare(c);
 			components.Add(c);
 			return c;
 		}

@@ -37,6 +37,45 @@ static class World
 		return s;
 	}
 
+	/// <summary>
+	/// The player as its prefab holds it: the Corgi controller, look, buffs (with effect objects for
+	/// the ailments) and CharacterBehavior with the creation values, tagged Player.
+	/// </summary>
+	public static CharacterBehavior Player()
+	{
+		var go = new GameObject("Player(Clone)");
+		go.tag = "Player";
+		go.SetActive(false);
+		go.AddComponent<SpriteRenderer>();
+		go.AddComponent<Animator>();
+		go.AddComponent<CorgiController>();
+		go.AddComponent<PlayerAvatar>();
+		PlayerBuff buff = go.AddComponent<PlayerBuff>();
+		foreach (string name in new[] { "Burn", "Freeze", "Stun" })
+		{
+			var effect = new GameObject(name);
+			effect.transform.SetParent(go.transform, false);
+			effect.SetActive(false);
+			buff.buffEffect.Add(new PlayerBuff.BuffEffect { buffname = name, buffEffect = effect });
+		}
+		CharacterBehavior cb = go.AddComponent<CharacterBehavior>();
+		cb.playerName = "Hero";
+		cb.mainStat.hp = 50; cb.mainStat.mp = 25; cb.mainStat.at = 5; cb.mainStat.df = 5; cb.mainStat.mg = 5;
+		go.SetActive(true);
+		return cb;
+	}
+
+	/// <summary>What a battle scene holds for hits: effects, floating texts, sound, camera.</summary>
+	public static void BattleServices()
+	{
+		Make<EffectManager>("EffectManager");
+		TextDamage text = Make<TextDamage>("TextDamage");
+		var pooled = new GameObject("Text", typeof(TextMesh), typeof(MeshRenderer), typeof(Rigidbody), typeof(TextOutline));
+		text.cText.Add(pooled.AddComponent<ControlText>());
+		Sound();
+		Make<Camera>("Main Camera").tag = "MainCamera";
+	}
+
 	/// <summary>Builds an object inactive, lets the caller set its fields, then activates it.</summary>
 	public static T Build<T>(string name, Action<T> setup) where T : Component
 	{
