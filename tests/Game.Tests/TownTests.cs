@@ -12,7 +12,7 @@ public class TownTests
 		World.Make<SettingPrefStart>("Setting");
 		Assert.NotNull(GameObject.Find("Level"));
 		foreach (string name in new[] { "DataMaterial", "DataMagic", "DataQuest", "DataNPC", "DataFairy", "UI Root" })
-			Assert.NotNull(GameObject.Find(name));
+			Assert.True(GameObject.Find(name) != null, name);
 		Assert.Equal("Gold", DataMaterial.Instance.material[0].materialName);
 		Assert.Equal("Fairy Dust", DataMaterial.Instance.material[34].materialName);
 		Assert.Equal("Fireball", DataMagic.Instance.activeMagic[0].magicName);

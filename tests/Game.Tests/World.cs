@@ -1,17 +1,22 @@
 // Test helper: resets the engine stand-in and the game's static state, and builds the objects that
 // the game's scenes hold (as their inspectors would set them).
 using System;
+using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using UnitySampleAssets.CrossPlatformInput;
 
 static class World
 {
+	static readonly FieldInfo[] statics = typeof(VariableStatic).GetFields(BindingFlags.Static | BindingFlags.Public);
+	static readonly object[] fresh = Array.ConvertAll(statics, f => f.GetValue(null));
+
 	public static void Reset()
 	{
 		EngineHost.Reset();
 		CrossPlatformInputManager.Reset();
 		// Statics keep their values for the whole run, as in the game: start each test fresh.
-		typeof(VariableStatic).TypeInitializer.Invoke(null, null);
+		for (int i = 0; i < statics.Length; i++) statics[i].SetValue(null, fresh[i]);
 	}
 
 	public static T Make<T>(string name, Transform parent = null) where T : Component
@@ -56,6 +61,7 @@ static class World
 			var effect = new GameObject(name);
 			effect.transform.SetParent(go.transform, false);
 			effect.SetActive(false);
+			if (name == "Freeze") effect.AddComponent<ParticleSystem>().gameObject.AddComponent<HoldParticle>();
 			buff.buffEffect.Add(new PlayerBuff.BuffEffect { buffname = name, buffEffect = effect });
 		}
 		CharacterBehavior cb = go.AddComponent<CharacterBehavior>();
@@ -76,14 +82,106 @@ static class World
 		Make<Camera>("Main Camera").tag = "MainCamera";
 	}
 
-	/// <summary>Builds an object inactive, lets the caller set its fields, then activates it.</summary>
-	public static T Build<T>(string name, Action<T> setup) where T : Component
+	/// <summary>
+	/// The School hub as its scene holds it: the player, the shared data spawned from Resources,
+	/// sound, effects, camera and the UI singletons, in town mode; then the frames that let their
+	/// delayed set-up run.
+	/// </summary>
+	public static CharacterBehavior Town()
+	{
+		CharacterBehavior player = Player();
+		BattleServices();
+		Make<SettingPrefStart>("Setting");
+		Make<SaveData>("SaveData");
+		Build<ButtonController>("ButtonController", b =>
+		{
+			b.controlMode = ButtonController.ControllerMode.TownMode;
+			for (int i = 0; i < 3; i++) b.button.Add(Wire(new ButtonController.ButtonSprite(), b));
+		});
+		Build<DataItem>("DataItem", d =>
+		{
+			for (int i = 0; i < 3; i++)
+			{
+				d.slotCode.Add("");
+				d.slotCodeDef.Add("");
+				d.itemSlot.Add(Child(d, "Slot" + i));
+				d.itemSlotShop.Add(Child(d, "ShopSlot" + i));
+			}
+		});
+		Build<ControlGUI>("ControlGUI");
+		Build<PauseMenu>("PauseMenu");
+		Build<GUISummonNPC>("GUISummonNPC");
+		Build<RankingBoard>("RankingBoard");
+		Build<DisplayBuff>("DisplayBuff", d =>
+		{
+			for (int i = 0; i < 6; i++) d.buffWindow.Add(Child(d, "Window" + i).AddComponent<UI2DSprite>());
+		});
+		Build<ControlDrawMagic>("Draw Magic", d =>
+		{
+			d.burstGuage.AddComponent<UISprite>();
+			d.burstGuage.AddComponent<TweenColor>().enabled = false;
+			for (int i = 0; i < 7; i++) d.elementColor.Add(Color.white);
+		});
+		EngineHost.Run(1f);
+		return player;
+	}
+
+	/// <summary>
+	/// A quest map's manager over the given quest of the board, in battle mode, on top of Town.
+	/// </summary>
+	public static QuestManage Quest(int index = 0)
+	{
+		ButtonController.Instance.controlMode = ButtonController.ControllerMode.BattleMode;
+		DataQuest.Instance.selectIndexQuest = index;
+		QuestManage q = Build<QuestManage>("QuestManage", m => m.questData = DataQuest.Instance.dataQuest[index]);
+		EngineHost.Step();
+		return q;
+	}
+
+	/// <summary>
+	/// Builds a scene object inactive, fills its empty inspector references to engine and UI parts
+	/// with child objects (as the scene's hierarchy would), lets the caller set the rest, then
+	/// activates it.
+	/// </summary>
+	public static T Build<T>(string name, Action<T> setup = null) where T : Component
 	{
 		var go = new GameObject(name);
 		go.SetActive(false);
 		T c = go.AddComponent<T>();
-		setup(c);
+		Wire(c);
+		if (setup != null) setup(c);
 		go.SetActive(true);
 		return c;
+	}
+
+	static readonly Type[] UiParts = { typeof(UIWidget), typeof(UITweener), typeof(UIPanel), typeof(UIGrid), typeof(UISlider), typeof(UIFont), typeof(TypewriterEffect), typeof(CameraController) };
+
+	/// <summary>Fills the empty engine and UI references of c, or of a plain object c holds.</summary>
+	public static T Wire<T>(T target, Component c = null)
+	{
+		c = c ?? target as Component;
+		for (Type t = target.GetType(); t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
+				Type ft = f.FieldType;
+				if (!typeof(UnityEngine.Object).IsAssignableFrom(ft) || (UnityEngine.Object)f.GetValue(target) != null) continue;
+				if (ft == typeof(GameObject)) f.SetValue(target, Child(c, f.Name));
+				else if (ft == typeof(Transform)) f.SetValue(target, Child(c, f.Name).transform);
+				else if (typeof(Component).IsAssignableFrom(ft) && (ft.Namespace ?? "").StartsWith("UnityEngine") || Array.Exists(UiParts, u => u.IsAssignableFrom(ft)))
+				{
+					GameObject child = Child(c, f.Name);
+					if (ft == typeof(TypewriterEffect)) child.AddComponent<UILabel>();
+					f.SetValue(target, child.AddComponent(ft));
+				}
+			}
+		return target;
+	}
+
+	public static GameObject Child(Component c, string name)
+	{
+		var go = new GameObject(name);
+		go.transform.SetParent(c.transform, false);
+		return go;
 	}
 }
