@@ -26,8 +26,11 @@ namespace UnityEngine
 		/// <summary>Frames stepped since the last Reset.</summary>
 		public static int FrameCount { get; private set; }
 
-		/// <summary>Clears every object, coroutine, timer, scene, input and pref held in memory.</summary>
-		public static void Reset()
+		/// <summary>
+		/// Clears every object, coroutine, timer, scene, input and pref held in memory; the prefs
+		/// file goes too, unless keepSaves asks for a restart that finds the saved game again.
+		/// </summary>
+		public static void Reset(bool keepSaves = false)
 		{
 			// What was alive is gone: a singleton still pointing at it now compares equal to null.
 			foreach (GameObject go in Objects)
@@ -44,7 +47,7 @@ namespace UnityEngine
 			Time.Reset();
 			Input.Reset();
 			SceneManager.Reset();
-			PlayerPrefs.Reset();
+			PlayerPrefs.Reset(!keepSaves);
 			Random.InitState(0);
 		}
 

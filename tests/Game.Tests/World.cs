@@ -11,9 +11,9 @@ static class World
 	static readonly FieldInfo[] statics = typeof(VariableStatic).GetFields(BindingFlags.Static | BindingFlags.Public);
 	static readonly object[] fresh = Array.ConvertAll(statics, f => f.GetValue(null));
 
-	public static void Reset()
+	public static void Reset(bool keepSaves = false)
 	{
-		EngineHost.Reset();
+		EngineHost.Reset(keepSaves);
 		CrossPlatformInputManager.Reset();
 		// Statics keep their values for the whole run, as in the game: start each test fresh.
 		for (int i = 0; i < statics.Length; i++) statics[i].SetValue(null, fresh[i]);
@@ -54,7 +54,11 @@ static class World
 		go.AddComponent<SpriteRenderer>();
 		go.AddComponent<Animator>();
 		go.AddComponent<CorgiController>();
-		go.AddComponent<PlayerAvatar>();
+		go.AddComponent<PlayerBounds>();
+		go.AddComponent<BoxCollider2D>();
+		PlayerAvatar avatar = go.AddComponent<PlayerAvatar>();
+		avatar.avatarSet.Add(new PlayerAvatar.AvatarSet());
+		avatar.playerRank = PlayerRank.Rank5;
 		PlayerBuff buff = go.AddComponent<PlayerBuff>();
 		foreach (string name in new[] { "Burn", "Freeze", "Stun" })
 		{
@@ -111,11 +115,28 @@ static class World
 		Build<ControlGUI>("ControlGUI");
 		Build<PauseMenu>("PauseMenu");
 		Build<GUISummonNPC>("GUISummonNPC");
-		Build<RankingBoard>("RankingBoard");
+		Build<RankingBoard>("RankingBoard", r =>
+		{
+			foreach (var league in new[] { r.rank5, r.rank4, r.rank3, r.rank2, r.rank1 })
+				for (int i = 0; i < 9; i++) league.Add(new RankingBoard.StudentProfile { name = "Student " + league.Count, score = 100 * (9 - i) });
+			for (int i = 0; i < 10; i++)
+			{
+				r.profileSort.Add(new RankingBoard.StudentProfile());
+				r.profile.Add(Build<MProfileRank>("Row" + i, null, r.transform));
+			}
+		});
 		Build<DisplayBuff>("DisplayBuff", d =>
 		{
 			for (int i = 0; i < 6; i++) d.buffWindow.Add(Child(d, "Window" + i).AddComponent<UI2DSprite>());
 		});
+		Transform ui = GameObject.Find("UI Root").transform;
+		Build<ForgeMenu>("Forge", f => f.gameObject.AddComponent<NpcMessage>(), ui);
+		Make<UpdateFace>("Face", Make<Transform>("Frame", Make<Transform>("Stat", ui))).gameObject.AddComponent<UISprite>();
+		Build<SaveMenu>("Save Menu", null, ui);
+		Build<SummaryScreen>("Summary", null, ui);
+		Build<SaveExitMenu>("Save Exit Menu", null, ui);
+		Build<ControlMessageBox>("Message Box", null, ui);
+		Build<ControlBlackScreen>("Black Screen", null, ui);
 		Build<ControlDrawMagic>("Draw Magic", d =>
 		{
 			d.burstGuage.AddComponent<UISprite>();
@@ -143,10 +164,11 @@ static class World
 	/// with child objects (as the scene's hierarchy would), lets the caller set the rest, then
 	/// activates it.
 	/// </summary>
-	public static T Build<T>(string name, Action<T> setup = null) where T : Component
+	public static T Build<T>(string name, Action<T> setup = null, Transform parent = null) where T : Component
 	{
 		var go = new GameObject(name);
 		go.SetActive(false);
+		if (parent != null) go.transform.SetParent(parent, false);
 		T c = go.AddComponent<T>();
 		Wire(c);
 		if (setup != null) setup(c);
