@@ -64,25 +64,25 @@ public class ControlTextArrange : MonoBehaviour
 
 		if(VariableStatic.languageSet==0)
 		{
-			labelText.bitmapFont = enFont;
-			labelName.bitmapFont = enFont;
+			labelText.bitmapFont = thFont;
+			labelName.bitmapFont = thFont;
 
 			// A non-zero decreaseSize keeps the current size instead of the per-font default.
 			if(decreaseSize==0)
 			{
-				labelText.fontSize = 26;
-				labelName.fontSize = 26;
+				labelText.fontSize = 40;
+				labelName.fontSize = 40;
 			}
 		}
 		else
 		{
-			labelText.bitmapFont = thFont;
-			labelName.bitmapFont = thFont;
+			labelText.bitmapFont = enFont;
+			labelName.bitmapFont = enFont;
 			
 			if(decreaseSize==0)
 			{
-				labelText.fontSize = 40;
-				labelName.fontSize = 40;
+				labelText.fontSize = 26;
+				labelName.fontSize = 26;
 			}
 		}
 	}

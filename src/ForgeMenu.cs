@@ -364,8 +364,8 @@ public class ForgeMenu : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// This rebuilds the list of option indices whose stat has reached 1.0, so rerolls cannot offer
-	/// them. The indices must match the order of enhanceOptionW and enhanceOptionA. The same
+	/// This rebuilds the list of option indices whose stat has reached its cap (1.0, or 100 for the
+	/// ailment resists, which are whole percents), so rerolls cannot offer them. The indices must match the order of enhanceOptionW and enhanceOptionA. The same
 	/// positions are used in UpdateTextEffectEquip.
 	/// </summary>
 	void CheckLimit(bool _isWeapon){
@@ -483,17 +483,17 @@ public class ForgeMenu : MonoBehaviour {
 			}
 			
 			//----- status ailment resist
-			if(charBehavior.equipStat.elementEnchance.burnResist >= 1f)
+			if(charBehavior.equipStat.elementEnchance.burnResist >= 100f)
 			{
 				limitIndexUpgrade.Add(17);
 			}
 			
-			if(charBehavior.equipStat.elementEnchance.freezeResist >= 1f)
+			if(charBehavior.equipStat.elementEnchance.freezeResist >= 100f)
 			{
 				limitIndexUpgrade.Add(18);
 			}
 			
-			if(charBehavior.equipStat.elementEnchance.stunResist >= 1f)
+			if(charBehavior.equipStat.elementEnchance.stunResist >= 100f)
 			{
 				limitIndexUpgrade.Add(19);
 			}

@@ -87,7 +87,7 @@ public class ManageBossQuest : MonoBehaviour
             }
         QuestManage.Instance.SlayBoss();
         }else{
-        SoundManagerA.Instance.FadeOutBGM();
+        StartCoroutine(SoundManagerA.Instance.FadeOutBGM());
         StartCoroutine(RovenOpening.Instance.StartLog03());
         }
         yield return new WaitForSeconds(0.5f);

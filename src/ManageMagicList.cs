@@ -195,7 +195,7 @@ public class ManageMagicList : MonoBehaviour
 			if(DataMagic.Instance.passiveMagic[DataMagic.Instance.ConvertIDToIndex(selectID,"Passive")].selectMagic != DataMagic.SelectMagic.None)
 			{
 				// A swap needs a real spell to move; with replaceID 0 or -99 the chosen spell just
-				// leaves its old slot.
+				// leaves its old slot, and its bonus is removed from that slot first.
 				if(replaceID != 0 && replaceID != -99)
 				{
 				if(DataMagic.Instance.passiveMagic[DataMagic.Instance.ConvertIDToIndex(selectID,"Passive")].selectMagic == DataMagic.SelectMagic.Slot1)
@@ -216,6 +216,10 @@ public class ManageMagicList : MonoBehaviour
 					DataMagic.Instance.passiveMagic[DataMagic.Instance.ConvertIDToIndex(replaceID,"Passive")].selectMagic = DataMagic.SelectMagic.Slot3;
 					DataMagic.Instance.ManagePassiveMagic(3,"Add");
 				}
+				}
+				else
+				{
+					DataMagic.Instance.ManagePassiveMagic((int)DataMagic.Instance.passiveMagic[DataMagic.Instance.ConvertIDToIndex(selectID,"Passive")].selectMagic,"Remove");
 				}
 			}
 
