@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class TownTests
@@ -26,5 +27,67 @@ public class TownTests
 		EngineHost.Step();
 		Assert.Single(Object.FindObjectsOfType<DataMagic>());
 		Assert.Same(first, DataMagic.Instance);
+	}
+
+	static BoxCollider2D Bound(IndexLevelBound index, string name)
+	{
+		BoxCollider2D box = World.Make<BoxCollider2D>(name, index.transform);
+		index.boundLimit.Add(new IndexLevelBound.BoundLimit { bound = box });
+		return box;
+	}
+
+	[Fact]
+	public void WarpsMoveThePlayerBetweenAreasAndScenes()
+	{
+		CharacterBehavior player = World.Town();
+		Transform level = GameObject.Find("Level").transform;
+		IndexLevelBound bounds = World.Make<IndexLevelBound>("LevelBounds", World.Make<Transform>("LevelManagers", level));
+		bounds.gameObject.AddComponent<LevelLimits>();
+		Bound(bounds, "FreeBounds");
+		Bound(bounds, "LibraryBounds").size = new Vector2(10, 4);
+		LevelEnable areas = World.Build<LevelEnable>("Areas", a =>
+		{
+			a.levels.Add(World.Child(a, "School"));
+			a.levels.Add(World.Child(a, "Library"));
+		});
+		Warp door = World.Build<Warp>("Door", w =>
+		{
+			w.enableName = "Library";
+			w.boundName = "LibraryBounds";
+			w.positionWarp.transform.position = new Vector3(30, 2, 0);
+		});
+
+		World.Enter(door, player);
+		ControlMessageBox.Instance.InteractOBJ();
+		Assert.Equal(new Vector3(30, 2, 0), player.transform.position);
+		Assert.False(player._isFacingRight);
+		Assert.Equal("Library", LevelEnable.Instance.currentLevel);
+		Assert.True(areas.levels[1].activeSelf);
+		Assert.False(areas.levels[0].activeSelf);
+		Assert.False(GameManager.Instance.CanMove);
+		EngineHost.Run(1.2f);
+		Assert.Equal("LibraryBounds", player.GetComponent<PlayerBounds>().bound.name);
+		Assert.Equal(5, bounds.GetComponent<LevelLimits>().RightLimit);
+		Assert.True(GameManager.Instance.CanMove);
+
+		ButtonController.Instance.controlMode = ButtonController.ControllerMode.BattleMode;
+		GateScript gate = World.Make<GateScript>("Gate");
+		World.Enter(gate, player);
+		Assert.True(ButtonController.Instance.interactMode);
+		Assert.True(ControlMessageBox.Instance.toGate);
+		World.Exit(gate, player);
+		Assert.False(ButtonController.Instance.interactMode);
+
+		WarpToScene exit = World.Build<WarpToScene>("Exit", w => { w.sceneName = "Forest"; w.toBattle = true; });
+		World.Enter(exit, player);
+		Assert.True(ButtonController.Instance.interactMode);
+		ControlMessageBox.Instance.InteractOBJ();
+		EngineHost.Run(1.5f);
+		Assert.Contains("Forest", SceneManager.Requests);
+
+		World.Make<LevelManager>("LevelManager");
+		World.Enter(World.Build<FinishLevel>("Finish", f => f.LevelName = "Boss Room"), player);
+		World.Enter(World.Make<LevelRestarter>("Pit"), player);
+		Assert.Equal("Boss Room", SceneManager.Requests[SceneManager.Requests.Count - 2]);
 	}
 }

@@ -2,6 +2,7 @@
 // the game's scenes hold (as their inspectors would set them).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnitySampleAssets.CrossPlatformInput;
@@ -23,6 +24,29 @@ static class World
 	{
 		var go = new GameObject(name);
 		if (parent != null) go.transform.SetParent(parent, false);
+		return go.GetComponent<T>() ?? go.AddComponent<T>();
+	}
+
+	/// <summary>The physics' part: who enters or leaves a trigger.</summary>
+	public static void Enter(Component trigger, Component who) { trigger.SendMessage("OnTriggerEnter2D", who.GetComponent<Collider2D>()); }
+	public static void Exit(Component trigger, Component who) { trigger.SendMessage("OnTriggerExit2D", who.GetComponent<Collider2D>()); }
+
+	/// <summary>The object at an "A/B/C" path of the scene, made where it is missing.</summary>
+	public static GameObject At(string path)
+	{
+		string[] parts = path.Split('/');
+		GameObject go = GameObject.Find(parts[0]) ?? new GameObject(parts[0]);
+		foreach (string part in parts.Skip(1))
+		{
+			Transform t = go.transform.Find(part);
+			go = t != null ? t.gameObject : Child(go.transform, part);
+		}
+		return go;
+	}
+
+	public static T At<T>(string path) where T : Component
+	{
+		GameObject go = At(path);
 		return go.GetComponent<T>() ?? go.AddComponent<T>();
 	}
 
@@ -110,6 +134,8 @@ static class World
 				d.slotCodeDef.Add("");
 				d.itemSlot.Add(Child(d, "Slot" + i));
 				d.itemSlotShop.Add(Child(d, "ShopSlot" + i));
+				Child(d.itemSlot[i].transform, "Icon").AddComponent<UI2DSprite>();
+				Child(d.itemSlotShop[i].transform, "Icon").AddComponent<UI2DSprite>();
 			}
 		});
 		Build<ControlGUI>("ControlGUI");
@@ -135,7 +161,18 @@ static class World
 		Build<SaveMenu>("Save Menu", null, ui);
 		Build<SummaryScreen>("Summary", null, ui);
 		Build<SaveExitMenu>("Save Exit Menu", null, ui);
-		Build<ControlMessageBox>("Message Box", null, ui);
+		Build<ControlMessageBox>("Message Box", m =>
+		{
+			for (int i = 0; i < 3; i++)
+			{
+				UISprite button = Child(m, "Choice" + i).AddComponent<UISprite>();
+				Child(button, "Icon").AddComponent<UI2DSprite>();
+				Child(button, "Label").AddComponent<UILabel>();
+				m.chooseButton.Add(button);
+			}
+			foreach (string choice in new[] { "End", "Next", "Quest", "Shop", "Forge", "Learn", "Leave", "Invite" })
+				m.symbolDecision.Add(new ControlMessageBox.SymbolDecision { symbolName = choice });
+		}, ui);
 		Build<ControlBlackScreen>("Black Screen", null, ui);
 		Build<ControlDrawMagic>("Draw Magic", d =>
 		{
