@@ -115,6 +115,7 @@ public class GatheringDetect : MonoBehaviour {
 		_gatheringTime = gatheringTime;
 		
 		StopAllCoroutines();
+		StartCoroutine(CountGathering());
 	}
 	
 	IEnumerator CountGathering()

@@ -47,6 +47,7 @@ namespace UnityEngine
 			Time.Reset();
 			Input.Reset();
 			SceneManager.Reset();
+			Resources.Reset();
 			PlayerPrefs.Reset(!keepSaves);
 			Random.InitState(0);
 		}

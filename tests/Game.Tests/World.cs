@@ -92,6 +92,10 @@ static class World
 			if (name == "Freeze") effect.AddComponent<ParticleSystem>().gameObject.AddComponent<HoldParticle>();
 			buff.buffEffect.Add(new PlayerBuff.BuffEffect { buffname = name, buffEffect = effect });
 		}
+		Wire(Child(go.transform, "Gathering").AddComponent<GatheringDetect>());
+		Casting casting = go.AddComponent<Casting>();
+		Wire(casting);
+		casting.tranformBullet = new[] { go.transform, Child(go.transform, "Spawn1").transform, Child(go.transform, "Spawn2").transform };
 		CharacterBehavior cb = go.AddComponent<CharacterBehavior>();
 		cb.playerName = "Hero";
 		cb.mainStat.hp = 50; cb.mainStat.mp = 25; cb.mainStat.at = 5; cb.mainStat.df = 5; cb.mainStat.mg = 5;
@@ -174,11 +178,26 @@ static class World
 				m.symbolDecision.Add(new ControlMessageBox.SymbolDecision { symbolName = choice });
 		}, ui);
 		Build<ControlBlackScreen>("Black Screen", null, ui);
+		Build<UltimateMagicDisable>("Ultimate Area");
 		Build<ControlDrawMagic>("Draw Magic", d =>
 		{
+			foreach (GameObject part in new[] { d.blackScreen, d.magicCircleCount, d.magicCircle }) part.AddComponent<TweenAlpha>();
+			d.magicCircleCount.AddComponent<UI2DSprite>();
+			d.magicCircleCount.AddComponent<AudioSource>();
+			foreach (var f in typeof(ControlDrawMagic).GetFields().Where(f => f.FieldType == typeof(FollowMouse)))
+				f.SetValue(d, Child(d, f.Name).AddComponent<ParticleSystem>().gameObject.AddComponent<FollowMouse>());
+			foreach (string spell in new[] { "Inferno", "Tidal Wave" })
+			{
+				GameObject symbol = Child(d, spell);
+				symbol.SetActive(false);
+				foreach (Type tween in new[] { typeof(TweenScale), typeof(TweenRotation), typeof(TweenColor), typeof(TweenAlpha) }) symbol.AddComponent(tween);
+				d.symbol.Add(symbol);
+			}
+			d.gameObject.AddComponent<DrawGesture>();
 			d.burstGuage.AddComponent<UISprite>();
 			d.burstGuage.AddComponent<TweenColor>().enabled = false;
 			for (int i = 0; i < 7; i++) d.elementColor.Add(Color.white);
+			player.burst = d.burstGuage.GetComponent<UISprite>();
 		});
 		EngineHost.Run(1f);
 		return player;
