@@ -76,3 +76,147 @@ public class BattleTests
 		Assert.Equal(0, player.burstGuage);
 	}
 }
+
+public class FightTests
+{
+	public FightTests() { World.Reset(); }
+
+	public static EnemyStatus Enemy(int hp, int at, int df)
+	{
+		return World.Build<EnemyStatus>("Slime", e =>
+		{
+			e.tag = "Enemy";
+			foreach (System.Type part in new[] { typeof(SpriteRenderer), typeof(Animator), typeof(CorgiController), typeof(BoxCollider2D), typeof(EnemyBuff), typeof(AIMovement), typeof(ItemDrop) })
+				e.gameObject.AddComponent(part);
+			e.GetComponent<AIMovement>().enemyNatural = AIMovement.EnemyNatural.Wild;
+			foreach (string name in World.Effects)
+				e.GetComponent<EnemyBuff>().buffEffect.Add(new EnemyBuff.BuffEffect { buffname = name, buffEffect = World.Effect(e.gameObject, name), sfxIn = "", sfxOut = "" });
+			e.enemyName = "Slime";
+			e.enemyID = 7;
+			e.expGive = 5;
+			e.weakElement = "Water";
+			e.status.hp = hp; e.status.at = at; e.status.df = df;
+		});
+	}
+
+	// The art the fight needs: a fire bolt and the loot a kill drops.
+	static void Art()
+	{
+		GameObject bolt = Resources.Supply("Bolt");
+		bolt.AddComponent<CircleCollider2D>();
+		MagicBullet bullet = bolt.AddComponent<MagicBullet>();
+		bullet.TimeToLive = 5;
+		bullet.Speed = 10;
+		DataMagic.Instance.activeMagic[0].magicOBJ = bolt;
+		GameObject loot = Resources.Supply("Loot");
+		foreach (System.Type part in new[] { typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(ItemPropertie) })
+			loot.AddComponent(part);
+		loot.GetComponent<ItemPropertie>().destroyTime = 10;
+		DataMaterial.Instance.itemPref = loot;
+	}
+
+	[Fact]
+	public void ASpellCostsMpStartsItsCooldownAndItsBoltCarriesTheDamage()
+	{
+		CharacterBehavior player = World.Town();
+		World.Quest();
+		Art();
+		DataMagic.Instance.activeMagic[0].selectMagic = DataMagic.SelectMagic.Slot1;
+		player.equipStat.elementEnchance.fireMpDec = 0.2f;
+		player.equipStat.elementEnchance.fireEnchance = 0.5f;
+		player.UpdateAttribute();
+		EngineHost.Step();
+
+		Random.InitState(9);
+		Random.Range(3, 8);
+		float roll = Random.Range(0.8f, 1.2f);
+		Random.InitState(9);
+		Casting.Instance.Cast(1);
+		Assert.Equal(25 - 8, player.summaryStat.mp);
+		Assert.InRange(Casting.Instance.cooldownSlotI, 2.9f, 3f);
+		MagicBullet bolt = Object.FindObjectOfType<MagicBullet>();
+		Assert.Equal((int)((5 * 1.35f + 10) * 1.5f * roll), bolt.Damage);
+		Assert.Equal("Fire", bolt.magicType);
+		Vector3 start = bolt.transform.position;
+		EngineHost.Step(5);
+		Assert.True(bolt.transform.position.x > start.x);
+
+		Casting.Instance.Cast(1);
+		Assert.Equal(17, player.summaryStat.mp);
+		EngineHost.Run(3.1f);
+		Assert.Equal(0f, Casting.Instance.cooldownSlotI);
+		player.summaryStat.mp = 5;
+		Casting.Instance.Cast(1);
+		Assert.Equal(5, player.summaryStat.mp);
+		Assert.Equal("Insufficient MP", TextDamage.Instance.cText[0].text.text);
+	}
+
+	[Fact]
+	public void BuffAndRecoverSpellsBuffOrHeal()
+	{
+		CharacterBehavior player = World.Town();
+		World.Quest();
+		DataMagic.TemplateMagicActive stone = DataMagic.Instance.activeMagic.Find(m => m.magicName == "Stone Body");
+		DataMagic.TemplateMagicActive heal = DataMagic.Instance.activeMagic.Find(m => m.magicName == "Heal");
+		stone.selectMagic = DataMagic.SelectMagic.Slot2;
+		heal.selectMagic = DataMagic.SelectMagic.Slot3;
+		heal.magicOBJ = (GameObject)Resources.Load("Effect/Heal");
+		EngineHost.Step();
+
+		Casting.Instance.Cast(2);
+		Assert.True(PlayerBuff.Instance.FindBuff("Stone Body"));
+		Assert.True(PlayerBuff.Instance.stoneBody);
+		Assert.Equal(5 + 10, player.summaryStat.df);
+		EngineHost.Run(10.5f);
+		Assert.False(PlayerBuff.Instance.stoneBody);
+		Assert.Equal(5, player.summaryStat.df);
+
+		player.summaryStat.hp = 10;
+		Casting.Instance.Cast(3);
+		Assert.True(player.summaryStat.hp > 10);
+	}
+
+	[Fact]
+	public void EnemiesTakeHitsByTheRuleDieAndGiveTheirRewards()
+	{
+		CharacterBehavior player = World.Town();
+		QuestManage quest = World.Quest();
+		quest.questData.mainObjective.objectiveID = 7;
+		Art();
+		EnemyStatus slime = Enemy(100, 20, 5);
+		slime.GetComponent<ItemDrop>().itemDropList.Add(new ItemDrop.ItemDropProp { itemName = "Fire Stone I", percentDrop = 100, amount = new Vector2(2, 2) });
+		EngineHost.Step();
+
+		Random.InitState(4);
+		float roll = Random.Range(0.8f, 1.2f);
+		Random.InitState(4);
+		slime.TakeDamage(25, player.gameObject, "Fire", string.Empty, 0, 0f, string.Empty, player.gameObject);
+		Assert.Equal(100 - Mathf.FloorToInt(20 * roll), slime.status.hp);
+
+		GiveDamageToPlayer touch = slime.gameObject.AddComponent<GiveDamageToPlayer>();
+		EngineHost.Step();
+		int hp = player.summaryStat.hp;
+		World.Enter(touch, player);
+		Assert.True(player.summaryStat.hp < hp);
+
+		slime.TakeDamage(5, player.gameObject, "Fire", "Stun", 100, 2f, string.Empty, null);
+		Assert.True(slime.stun);
+		hp = player.summaryStat.hp;
+		World.Enter(touch, player);
+		Assert.Equal(hp, player.summaryStat.hp);
+
+		slime.TakeDamage(500, player.gameObject, "Water", string.Empty, 0, 0f, string.Empty, null);
+		Assert.Equal(0, slime.status.hp);
+		Assert.Equal(5, quest.expGet);
+		Assert.Equal(1, quest.questData.mainObjective.amountCurrent);
+		ItemPropertie loot = Object.FindObjectOfType<ItemPropertie>();
+		Assert.Equal("Fire Stone I", loot.itemName);
+		Assert.Equal(2, loot.amountSet);
+		EngineHost.Run(0.6f);
+		Assert.True(slime == null);
+
+		World.Enter(loot, player);
+		Assert.Equal("Fire Stone I", quest.materialGet[0].materialName);
+		Assert.Equal("2 Fire Stone I", DisplayItemGet.Instance.itemDetail.text);
+	}
+}

@@ -84,14 +84,8 @@ static class World
 		avatar.avatarSet.Add(new PlayerAvatar.AvatarSet());
 		avatar.playerRank = PlayerRank.Rank5;
 		PlayerBuff buff = go.AddComponent<PlayerBuff>();
-		foreach (string name in new[] { "Burn", "Freeze", "Stun" })
-		{
-			var effect = new GameObject(name);
-			effect.transform.SetParent(go.transform, false);
-			effect.SetActive(false);
-			if (name == "Freeze") effect.AddComponent<ParticleSystem>().gameObject.AddComponent<HoldParticle>();
-			buff.buffEffect.Add(new PlayerBuff.BuffEffect { buffname = name, buffEffect = effect });
-		}
+		foreach (string name in Effects.Concat(new[] { "Wind Body", "Stone Body", "Shadow Mist", "God Mode", "Thorn Reflect", "Auto Resurrection", "Magic Ark", "Reckless Wave", "Naturalize Recycle", "Aqua Barrier" }))
+			buff.buffEffect.Add(new PlayerBuff.BuffEffect { buffname = name, buffEffect = Effect(go, name), sfxIn = "", sfxOut = "" });
 		Wire(Child(go.transform, "Gathering").AddComponent<GatheringDetect>());
 		Casting casting = go.AddComponent<Casting>();
 		Wire(casting);
@@ -103,6 +97,17 @@ static class World
 		return cb;
 	}
 
+	public static readonly string[] Effects = { "Burn", "Freeze", "Stun", "Hex" };
+
+	/// <summary>A buff's effect object on its owner, off until the buff starts.</summary>
+	public static GameObject Effect(GameObject owner, string name)
+	{
+		GameObject effect = Child(owner.transform, name);
+		effect.SetActive(false);
+		if (name == "Freeze") effect.AddComponent<ParticleSystem>().gameObject.AddComponent<HoldParticle>();
+		return effect;
+	}
+
 	/// <summary>What a battle scene holds for hits: effects, floating texts, sound, camera.</summary>
 	public static void BattleServices()
 	{
@@ -112,6 +117,7 @@ static class World
 		text.cText.Add(pooled.AddComponent<ControlText>());
 		Sound();
 		Make<Camera>("Main Camera").tag = "MainCamera";
+		Build<NormalEnemyGuage>("Enemy Gauge", g => g.textOutline.gameObject.AddComponent<TextMesh>());
 	}
 
 	/// <summary>
@@ -164,6 +170,7 @@ static class World
 		Make<UpdateFace>("Face", Make<Transform>("Frame", Make<Transform>("Stat", ui))).gameObject.AddComponent<UISprite>();
 		Build<SaveMenu>("Save Menu", null, ui);
 		Build<SummaryScreen>("Summary", null, ui);
+		Build<DisplayItemGet>("Item Get", null, ui);
 		Build<SaveExitMenu>("Save Exit Menu", null, ui);
 		Build<ControlMessageBox>("Message Box", m =>
 		{
@@ -232,7 +239,7 @@ static class World
 		return c;
 	}
 
-	static readonly Type[] UiParts = { typeof(UIWidget), typeof(UITweener), typeof(UIPanel), typeof(UIGrid), typeof(UISlider), typeof(UIFont), typeof(TypewriterEffect), typeof(CameraController) };
+	static readonly Type[] UiParts = { typeof(UIWidget), typeof(UITweener), typeof(UIPanel), typeof(UIGrid), typeof(UISlider), typeof(UIFont), typeof(TypewriterEffect), typeof(CameraController), typeof(TextOutline) };
 
 	/// <summary>Fills the empty engine and UI references of c, or of a plain object c holds.</summary>
 	public static T Wire<T>(T target, Component c = null)
