@@ -120,7 +120,7 @@ public class DataItem : MonoBehaviour
             return;
         }
 
-        // Items work only in Normal control mode; in any other mode a caution text is shown
+        // Items work only in battle mode; in town mode a caution text is shown
         // instead.
         if(ButtonController.Instance.controlMode == ButtonController.ControllerMode.BattleMode)
         {

@@ -10,7 +10,7 @@ public class WarpToScene : MonoBehaviour
 		if(col.gameObject.tag=="Player")
 		{
 			ControlMessageBox.Instance.SetWarpScene(sceneName,toBattle);
-			// The button swaps only in Normal control mode. Other modes keep their own button
+			// The button swaps only in battle mode. Other modes keep their own button
 			// layout.
 			if(ButtonController.Instance.controlMode == ButtonController.ControllerMode.BattleMode)
 			{

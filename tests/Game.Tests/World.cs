@@ -117,6 +117,7 @@ static class World
 		text.cText.Add(pooled.AddComponent<ControlText>());
 		Sound();
 		Make<Camera>("Main Camera").tag = "MainCamera";
+		Camera.main.gameObject.AddComponent<CameraController>();
 		Build<NormalEnemyGuage>("Enemy Gauge", g => g.textOutline.gameObject.AddComponent<TextMesh>());
 	}
 

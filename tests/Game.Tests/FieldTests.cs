@@ -1,0 +1,220 @@
+using UnityEngine;
+using UnitySampleAssets.CrossPlatformInput;
+using Xunit;
+
+public class FieldTests
+{
+	public FieldTests() { World.Reset(); }
+
+	[Fact]
+	public void InputReachesThePlayerTheSpellsTheItemsAndTheMessageBox()
+	{
+		CharacterBehavior player = World.Town();
+		World.Quest();
+		World.Make<InputManager>("Input");
+		DataMagic.Instance.activeMagic.Find(m => m.magicName == "Dash").selectMagic = DataMagic.SelectMagic.Slot1;
+		player.gameObject.AddComponent<CharacterMelee>();
+		DataItem.Instance.itemData.Add(new DataItem.ItemData { itemName = "Potion", refilType = DataItem.RefilType.HP, amountRefil = 20, effectItem = (GameObject)Resources.Load("Effect/Potion") });
+		EngineHost.Step();
+
+		CrossPlatformInputManager.SetAxis("Horizontal", 1f);
+		EngineHost.Step(2);
+		Assert.Equal(player.WalkSpeed, player._controller.Speed.x);
+		CrossPlatformInputManager.SetButtonDown("Run");
+		EngineHost.Step(2);
+		Assert.Equal(player.RunSpeed, player._controller.Speed.x);
+		CrossPlatformInputManager.SetButtonUp("Run");
+		CrossPlatformInputManager.SetAxis("Horizontal", -1f);
+		EngineHost.Step(2);
+		Assert.False(player._isFacingRight);
+		Assert.Equal(-player.WalkSpeed, player._controller.Speed.x);
+		CrossPlatformInputManager.SetAxis("Horizontal", 0f);
+
+		CrossPlatformInputManager.SetButtonDown("Jump");
+		EngineHost.Step();
+		Assert.True(player._controller.Speed.y > 0);
+		CrossPlatformInputManager.SetButtonUp("Jump");
+		CrossPlatformInputManager.SetButtonDown("Melee");
+		EngineHost.Step();
+		Assert.True(player.GetComponent<CharacterMelee>().meleeing);
+		CrossPlatformInputManager.SetButtonUp("Melee");
+
+		CrossPlatformInputManager.SetButtonDown("Cast1");
+		EngineHost.Step();
+		CrossPlatformInputManager.SetButtonUp("Cast1");
+		Assert.True(player.BehaviorState.Dashing);
+		Assert.Equal(15, player.summaryStat.mp);
+		EngineHost.Run(0.5f);
+		Assert.False(player.BehaviorState.Dashing);
+
+		player.summaryStat.hp = 10;
+		DataItem.Instance.slotCode[0] = "Potion";
+		CrossPlatformInputManager.SetButtonDown("Item1");
+		EngineHost.Step();
+		CrossPlatformInputManager.SetButtonUp("Item1");
+		Assert.Equal(30, player.summaryStat.hp);
+		Assert.Equal("", DataItem.Instance.slotCode[0]);
+
+		ButtonController.Instance.controlMode = ButtonController.ControllerMode.TownMode;
+		DataItem.Instance.slotCode[1] = "Potion";
+		DataItem.Instance.UseItemSlotII();
+		Assert.Equal("Can't Use Item In Town", TextDamage.Instance.cText[0].text.text);
+		Assert.Equal("Potion", DataItem.Instance.slotCode[1]);
+
+		NpcMessage guide = World.Build<NpcMessage>("Guide", n => n.messageSet.Add(new MessageSet { npcName = "Guide", message = "Hi", messageTH = "Hi", decisionI = "End", decisionII = "", decisionIII = "", picCode = "" }));
+		EngineHost.Step();
+		World.Enter(guide, player);
+		CrossPlatformInputManager.SetButtonDown("Melee");
+		EngineHost.Step(2);
+		Assert.Equal("Hi", ControlMessageBox.Instance.messageText.text);
+
+		ControlGUI.Instance.ManageController(false);
+		Assert.False(ControlGUI.Instance.controller.activeSelf);
+		Assert.False(GameManager.Instance.CanMove);
+		ControlGUI.Instance.ManageController(true);
+		Assert.True(ControlGUI.Instance.controller.activeSelf);
+		Assert.True(GameManager.Instance.CanMove);
+	}
+
+	[Fact]
+	public void LaddersPadsAndBouncesMoveThePlayer()
+	{
+		CharacterBehavior player = World.Town();
+		Ladder ladder = World.Build<Ladder>("Ladder", l => l.ladderPlatform.transform.position = new Vector3(0, 10, 0));
+		ladder.transform.position = new Vector3(3, 0, 0);
+		World.Enter(ladder, player);
+		player.SetVerticalMove(1f);
+		EngineHost.Step();
+		Assert.True(player.BehaviorState.LadderClimbing);
+		Assert.Equal(player.LadderSpeed, player._controller.Speed.y);
+		ladder.SendMessage("OnTriggerStay2D", player.GetComponent<Collider2D>());
+		Assert.Equal(3f, player.transform.position.x);
+
+		World.Enter(World.Make<Jumper>("Pad"), player);
+		Assert.Equal(Mathf.Sqrt(2f * 40f * 15f), player._controller.Speed.y, 3);
+
+		BounceObject bounce = World.Build<BounceObject>("Mushroom", b => { b.noAnimation = true; b.bouncePower = 4; });
+		EngineHost.Step();
+		player._controller.State.IsCollidingBelow = false;
+		World.Enter(bounce, player);
+		Assert.Equal(Mathf.Sqrt(2f * 4f * 15f), player._controller.Speed.y, 3);
+	}
+
+	[Fact]
+	public void GatheringANodeTakesItsTimeAndAChestOpensOnce()
+	{
+		CharacterBehavior player = World.Town();
+		QuestManage quest = World.Quest(1);
+		GameObject node = World.Make<MaterialAttribute>("Mushroom").gameObject;
+		node.AddComponent<BoxCollider2D>();
+		node.tag = "Material";
+		node.GetComponent<MaterialAttribute>().GatheringTime = 1f;
+		World.Enter(player.gathering, node.transform);
+		Assert.True(player.gathering.canGathering);
+		Assert.True(ButtonController.Instance.gatheringButton.activeSelf);
+		player.gathering.Gathering();
+		Assert.True(player.BehaviorState.Casting);
+		EngineHost.Run(0.9f);
+		Assert.True(node != null);
+		EngineHost.Run(0.9f);
+		Assert.True(node == null);
+		Assert.Equal(1, quest.questData.mainObjective.amountCurrent);
+		Assert.False(player.BehaviorState.Casting);
+
+		Chest chest = World.Make<Chest>("Chest");
+		chest.gameObject.AddComponent<CircleCollider2D>();
+		chest.TakeDamage(1, player.gameObject, "Power", string.Empty, 0, 0f, string.Empty, player.gameObject);
+		Assert.True(chest.isOpen);
+		Assert.False(chest.GetComponent<CircleCollider2D>().enabled);
+		EngineHost.Run(0.6f);
+		Assert.True(chest == null);
+	}
+
+	[Fact]
+	public void APartnerIsSummonedOnlyWithOneAndTheButtonCoolsDown()
+	{
+		CharacterBehavior player = World.Town();
+		World.Quest();
+		GUISummonNPC summon = GUISummonNPC.Instance;
+		summon.Summon();
+		Assert.Null(Object.FindObjectOfType<DetectSummon>());
+
+		GameObject gate = Resources.Supply("Summon Gate");
+		gate.AddComponent<DetectSummon>();
+		GameObject partner = Resources.Supply("Ireen");
+		foreach (System.Type part in new[] { typeof(SpriteRenderer), typeof(Animator), typeof(CorgiController), typeof(CastingNPC), typeof(NPCBehavior) })
+			partner.AddComponent(part);
+		partner.GetComponent<NPCBehavior>().magicSlot.AddRange(new[] { 0, 0, 0 });
+		DataNPC data = DataNPC.Instance;
+		data.summonGate = gate;
+		data.npcData[0].npc = partner;
+		data.replaceID = 3001;
+		ButtonController.Instance.controlMode = ButtonController.ControllerMode.TownMode;
+		data.AddNpc();
+		ButtonController.Instance.controlMode = ButtonController.ControllerMode.BattleMode;
+		Assert.Equal(3001, data.npcID);
+		Assert.Equal(2001, data.magicSlot[0]);
+		Assert.Equal(100, data.attack);
+
+		summon.Summon();
+		DetectSummon opened = Object.FindObjectOfType<DetectSummon>();
+		Assert.Equal(player.transform.position.x + 1.5f, opened.transform.position.x);
+		EngineHost.Run(0.3f);
+		NPCBehavior ireen = Object.FindObjectOfType<NPCBehavior>();
+		Assert.Equal(2001, ireen.magicSlot[0]);
+		Assert.True(EngineHost.StepUntil(() => ireen.activeMagic, 200));
+		Assert.Equal(DataMagic.Instance.activeMagic[0].pose, ireen.castType);
+		Assert.True(summon.cooldownCur > 0);
+		summon.Summon();
+		Assert.Single(Object.FindObjectsOfType<DetectSummon>());
+		EngineHost.Run(5f);
+		Assert.True(ireen == null);
+	}
+
+	[Fact]
+	public void AFallCostsItsPenaltyAndReturnsThePlayerToTheLastSavePoint()
+	{
+		CharacterBehavior player = World.Town();
+		World.Quest();
+		World.Build<ControlBlackScreen>("Black", null, GameObject.Find("UI Root").transform);
+		FallSavePoint save = World.Make<FallSavePoint>("Save Point");
+		World.Make<Transform>("Point", save.transform).position = new Vector3(5, 1, 0);
+		FallPlatform pit = World.Build<FallPlatform>("Pit", p => p.percentPenalty = 0.2f);
+		EngineHost.Step();
+		World.Enter(save, player);
+		player.transform.position = new Vector3(20, -10, 0);
+		World.Enter(pit, player);
+		EngineHost.Run(1.5f);
+		Assert.Equal(new Vector3(5, 1, 0), player.transform.position);
+		Assert.Equal(50 - 10, player.summaryStat.hp);
+		EngineHost.Run(0.6f);
+		Assert.False(player.BehaviorState.AbnormalCantMove);
+
+		WallHP wall = World.Build<WallHP>("Wall", w => { w.hpWall = 2; w.gameObject.AddComponent<DestroyTime>().destroyTime = 100; });
+		wall.TakeDamage(9, player.gameObject, "Power", string.Empty, 0, 0f, string.Empty, player.gameObject);
+		EngineHost.Step();
+		Assert.True(wall != null);
+		wall.TakeDamage(9, player.gameObject, "Power", string.Empty, 0, 0f, string.Empty, player.gameObject);
+		EngineHost.Step();
+		Assert.True(wall == null);
+
+		ControlSwitch lever = World.Build<ControlSwitch>("Switch", c => { c.gameObject.AddComponent<SpriteRenderer>(); c.pathSwitch = c.gameObject.AddComponent<PathFollow>(); c.pathSwitch.enabled = false; });
+		lever.TakeDamage(1, player.gameObject, "Power", string.Empty, 0, 0f, string.Empty, player.gameObject);
+		EngineHost.Run(1.6f);
+		Assert.True(lever.pathSwitch.enabled);
+		lever.TakeDamage(1, player.gameObject, "Power", string.Empty, 0, 0f, string.Empty, player.gameObject);
+		Assert.False(lever.pathSwitch.enabled);
+
+		player.summaryStat.hp = 10;
+		World.Enter(World.Build<Stimpack>("Stimpack", s => s.HealthToGive = 15), player);
+		Assert.Equal(25, player.summaryStat.hp);
+		World.Make<GUIManager>("GUI");
+		TimeModifier slow = World.Build<TimeModifier>("Slow", t => { t.gameObject.AddComponent<SpriteRenderer>(); t.gameObject.AddComponent<CircleCollider2D>(); });
+		World.Enter(slow, player);
+		Assert.Equal(0.5f, Time.timeScale);
+		EngineHost.Run(1.1f);
+		Assert.Equal(1f, Time.timeScale);
+		World.Enter(World.Build<Coin>("Coin", c => c.PointsToAdd = 3), player);
+		Assert.Equal(3, GameManager.Instance.Points);
+	}
+}
