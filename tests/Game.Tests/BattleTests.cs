@@ -164,6 +164,8 @@ public class FightTests
 		EngineHost.Step();
 
 		Casting.Instance.Cast(2);
+		EngineHost.Step();
+		Assert.True(DisplayBuff.Instance.buffWindow[0].enabled);
 		Assert.True(PlayerBuff.Instance.FindBuff("Stone Body"));
 		Assert.True(PlayerBuff.Instance.stoneBody);
 		Assert.Equal(5 + 10, player.summaryStat.df);
@@ -192,6 +194,7 @@ public class FightTests
 		Random.InitState(4);
 		slime.TakeDamage(25, player.gameObject, "Fire", string.Empty, 0, 0f, string.Empty, player.gameObject);
 		Assert.Equal(100 - Mathf.FloorToInt(20 * roll), slime.status.hp);
+		Assert.Equal("Slime", NormalEnemyGuage.Instance.hpText.text);
 
 		GiveDamageToPlayer touch = slime.gameObject.AddComponent<GiveDamageToPlayer>();
 		EngineHost.Step();

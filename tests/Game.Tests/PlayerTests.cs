@@ -78,6 +78,9 @@ public class PlayerTests
 		player.TakeDamage(0, null, "Normal", "Freeze", 100, 1f, string.Empty, null);
 		Assert.True(PlayerBuff.Instance.FindBuff("Freeze"));
 		Assert.True(player.BehaviorState.AbnormalCantMove);
+		player.SetHorizontalMove(1f);
+		EngineHost.Step();
+		Assert.Equal(0f, player._controller.Speed.x);
 		ParticleSystem ice = PlayerBuff.Instance.buffEffect[1].buffEffect.GetComponent<ParticleSystem>();
 		Assert.True(ice.isPlaying);
 		EngineHost.Run(0.6f);
