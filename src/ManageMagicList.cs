@@ -195,24 +195,28 @@ public class ManageMagicList : MonoBehaviour
 			if(DataMagic.Instance.passiveMagic[DataMagic.Instance.ConvertIDToIndex(selectID,"Passive")].selectMagic != DataMagic.SelectMagic.None)
 			{
 				// A swap needs a real spell to move; with replaceID 0 or -99 the chosen spell just
-				// leaves its old slot, and its bonus is removed from that slot first.
+				// leaves its old slot, and its bonus is removed from that slot first. In a swap it
+				// leaves that slot before the replaced spell's bonus is added there.
 				if(replaceID != 0 && replaceID != -99)
 				{
 				if(DataMagic.Instance.passiveMagic[DataMagic.Instance.ConvertIDToIndex(selectID,"Passive")].selectMagic == DataMagic.SelectMagic.Slot1)
 				{
 					DataMagic.Instance.ManagePassiveMagic(1,"Remove");
+					DataMagic.Instance.passiveMagic[DataMagic.Instance.ConvertIDToIndex(selectID,"Passive")].selectMagic = DataMagic.SelectMagic.None;
 					DataMagic.Instance.passiveMagic[DataMagic.Instance.ConvertIDToIndex(replaceID,"Passive")].selectMagic = DataMagic.SelectMagic.Slot1;
 					DataMagic.Instance.ManagePassiveMagic(1,"Add");
 				}
 				else if(DataMagic.Instance.passiveMagic[DataMagic.Instance.ConvertIDToIndex(selectID,"Passive")].selectMagic == DataMagic.SelectMagic.Slot2)
 				{
 					DataMagic.Instance.ManagePassiveMagic(2,"Remove");
+					DataMagic.Instance.passiveMagic[DataMagic.Instance.ConvertIDToIndex(selectID,"Passive")].selectMagic = DataMagic.SelectMagic.None;
 					DataMagic.Instance.passiveMagic[DataMagic.Instance.ConvertIDToIndex(replaceID,"Passive")].selectMagic = DataMagic.SelectMagic.Slot2;
 					DataMagic.Instance.ManagePassiveMagic(2,"Add");
 				}
 				else if(DataMagic.Instance.passiveMagic[DataMagic.Instance.ConvertIDToIndex(selectID,"Passive")].selectMagic == DataMagic.SelectMagic.Slot3)
 				{
 					DataMagic.Instance.ManagePassiveMagic(3,"Remove");
+					DataMagic.Instance.passiveMagic[DataMagic.Instance.ConvertIDToIndex(selectID,"Passive")].selectMagic = DataMagic.SelectMagic.None;
 					DataMagic.Instance.passiveMagic[DataMagic.Instance.ConvertIDToIndex(replaceID,"Passive")].selectMagic = DataMagic.SelectMagic.Slot3;
 					DataMagic.Instance.ManagePassiveMagic(3,"Add");
 				}

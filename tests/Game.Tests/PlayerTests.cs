@@ -10,16 +10,7 @@ public class PlayerTests
 	{
 		CharacterBehavior player = World.Town();
 		player.statusPoint = 2;
-		Menu menu = World.Build<Menu>("Menu", m =>
-		{
-			foreach (UISprite icon in new[] { m.passive01, m.passive02, m.passive03, m.active01, m.active02, m.active03, m.special })
-			{
-				icon.gameObject.AddComponent<SetReplaceMagic>();
-				new GameObject("Label", typeof(UILabel)).transform.SetParent(icon.transform, false);
-			}
-			m.magicCircle.gameObject.AddComponent<TweenAlpha>();
-			for (int i = 0; i < 8; i++) m.magicCircleColor.Add(Color.white);
-		});
+		Menu menu = World.MenuScreen();
 		EngineHost.Step();
 		int at = player.summaryStat.at, hpMax = player.hpMax;
 

@@ -29,27 +29,13 @@ public class TownTests
 		Assert.Same(first, DataMagic.Instance);
 	}
 
-	static BoxCollider2D Bound(IndexLevelBound index, string name)
-	{
-		BoxCollider2D box = World.Make<BoxCollider2D>(name, index.transform);
-		index.boundLimit.Add(new IndexLevelBound.BoundLimit { bound = box });
-		return box;
-	}
-
 	[Fact]
 	public void WarpsMoveThePlayerBetweenAreasAndScenes()
 	{
 		CharacterBehavior player = World.Town();
-		Transform level = GameObject.Find("Level").transform;
-		IndexLevelBound bounds = World.Make<IndexLevelBound>("LevelBounds", World.Make<Transform>("LevelManagers", level));
-		bounds.gameObject.AddComponent<LevelLimits>();
-		Bound(bounds, "FreeBounds");
-		Bound(bounds, "LibraryBounds").size = new Vector2(10, 4);
-		LevelEnable areas = World.Build<LevelEnable>("Areas", a =>
-		{
-			a.levels.Add(World.Child(a, "School"));
-			a.levels.Add(World.Child(a, "Library"));
-		});
+		IndexLevelBound bounds = World.Level("School", "Library");
+		World.Bound(bounds, "LibraryBounds").size = new Vector2(10, 4);
+		LevelEnable areas = LevelEnable.Instance;
 		Warp door = World.Build<Warp>("Door", w =>
 		{
 			w.enableName = "Library";

@@ -211,6 +211,48 @@ static class World
 		return player;
 	}
 
+	/// <summary>The level map's bounds (with the free bounds) and its areas, as a warp needs them.</summary>
+	public static IndexLevelBound Level(params string[] areas)
+	{
+		IndexLevelBound bounds = At<IndexLevelBound>("Level/LevelManagers/LevelBounds");
+		bounds.gameObject.AddComponent<LevelLimits>();
+		Bound(bounds, "FreeBounds");
+		Build<LevelEnable>("Areas", a => { foreach (string area in areas) a.levels.Add(Child(a, area)); });
+		return bounds;
+	}
+
+	public static BoxCollider2D Bound(IndexLevelBound index, string name)
+	{
+		BoxCollider2D box = Make<BoxCollider2D>(name, index.transform);
+		index.boundLimit.Add(new IndexLevelBound.BoundLimit { bound = box });
+		return box;
+	}
+
+	/// <summary>The character menu with its spell icons, and the spell list it opens.</summary>
+	public static Menu MenuScreen()
+	{
+		Menu menu = Build<Menu>("Menu", m =>
+		{
+			foreach (UISprite icon in new[] { m.passive01, m.passive02, m.passive03, m.active01, m.active02, m.active03, m.special })
+			{
+				icon.gameObject.AddComponent<SetReplaceMagic>();
+				Child(icon, "Label").AddComponent<UILabel>();
+			}
+			m.magicCircle.gameObject.AddComponent<TweenAlpha>();
+			for (int i = 0; i < 8; i++) m.magicCircleColor.Add(Color.white);
+		});
+		Build<ManageMagicList>("Magic List", l =>
+		{
+			l.gameObject.AddComponent<UISprite>();
+			l.menu = menu;
+			l.selectMagic.AddComponent<UISprite>();
+			Child(l.selectMagic.transform, "Ring").AddComponent<ParticleSystem>().gameObject.AddComponent<SettingRingColor>();
+			for (int i = 0; i < 12; i++) l.magicList.Add(Child(l, "Entry" + i).AddComponent<UISprite>().gameObject.AddComponent<SetReplaceMagic>());
+		});
+		EngineHost.Step();
+		return menu;
+	}
+
 	/// <summary>
 	/// A quest map's manager over the given quest of the board, in battle mode, on top of Town.
 	/// </summary>
