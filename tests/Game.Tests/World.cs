@@ -154,12 +154,13 @@ static class World
 		Build<GUISummonNPC>("GUISummonNPC");
 		Build<RankingBoard>("RankingBoard", r =>
 		{
+			r.gameObject.AddComponent<UI2DSprite>();
 			foreach (var league in new[] { r.rank5, r.rank4, r.rank3, r.rank2, r.rank1 })
 				for (int i = 0; i < 9; i++) league.Add(new RankingBoard.StudentProfile { name = "Student " + league.Count, score = 100 * (9 - i) });
 			for (int i = 0; i < 10; i++)
 			{
 				r.profileSort.Add(new RankingBoard.StudentProfile());
-				r.profile.Add(Build<MProfileRank>("Row" + i, null, r.transform));
+				r.profile.Add(Build<MProfileRank>("Row" + i, row => row.gameObject.AddComponent<TweenPosition>().gameObject.AddComponent<SetTweenPos>(), r.transform));
 			}
 		});
 		Build<DisplayBuff>("DisplayBuff", d =>
