@@ -108,6 +108,9 @@ public class CharacterBehavior : MonoBehaviour, CanTakeDamage
 
 	void Awake()
 	{
+		// The player lives on through scene loads; LoadNextScene removes it by name when the game
+		// goes back to the title.
+		DontDestroyOnLoad(gameObject);
 		_controller = GetComponent<CorgiController>();
 		_animator = GetComponent<Animator>();
 		gathering = GetComponentInChildren<GatheringDetect>(true);

@@ -131,12 +131,14 @@ static class World
 		CharacterBehavior player = Player();
 		BattleServices();
 		Make<SettingPrefStart>("Setting");
-		Make<SaveData>("SaveData");
+		Transform ui = GameObject.Find("UI Root").transform;
+		Wire(ui.gameObject.AddComponent<ControlGUI>());
+		Make<SaveData>("SaveData", ui);
 		Build<ButtonController>("ButtonController", b =>
 		{
 			b.controlMode = ButtonController.ControllerMode.TownMode;
 			for (int i = 0; i < 3; i++) b.button.Add(Wire(new ButtonController.ButtonSprite(), b));
-		});
+		}, ui);
 		Build<DataItem>("DataItem", d =>
 		{
 			for (int i = 0; i < 3; i++)
@@ -148,10 +150,12 @@ static class World
 				Child(d.itemSlot[i].transform, "Icon").AddComponent<UI2DSprite>();
 				Child(d.itemSlotShop[i].transform, "Icon").AddComponent<UI2DSprite>();
 			}
-		});
-		Build<ControlGUI>("ControlGUI");
-		Build<PauseMenu>("PauseMenu");
-		Build<GUISummonNPC>("GUISummonNPC");
+		}, ui);
+		Build<PauseMenu>("PauseMenu", p => p._qInfo = Build<QuestInfo>("Quest Info", q =>
+		{
+			for (int i = 0; i < 3; i++) q.objectiveDescript.Add(Wire(new QuestInfo.ObjectiveDescript(), q));
+		}, p.transform), ui);
+		Build<GUISummonNPC>("GUISummonNPC", null, ui);
 		Build<RankingBoard>("RankingBoard", r =>
 		{
 			r.gameObject.AddComponent<UI2DSprite>();
@@ -162,16 +166,37 @@ static class World
 				r.profileSort.Add(new RankingBoard.StudentProfile());
 				r.profile.Add(Build<MProfileRank>("Row" + i, row => row.gameObject.AddComponent<TweenPosition>().gameObject.AddComponent<SetTweenPos>(), r.transform));
 			}
-		});
+		}, ui);
 		Build<DisplayBuff>("DisplayBuff", d =>
 		{
 			for (int i = 0; i < 6; i++) d.buffWindow.Add(Child(d, "Window" + i).AddComponent<UI2DSprite>());
-		});
-		Transform ui = GameObject.Find("UI Root").transform;
+		}, ui);
 		Build<ForgeMenu>("Forge", f => f.gameObject.AddComponent<NpcMessage>(), ui);
 		Make<UpdateFace>("Face", Make<Transform>("Frame", Make<Transform>("Stat", ui))).gameObject.AddComponent<UISprite>();
 		Build<SaveMenu>("Save Menu", null, ui);
-		Build<SummaryScreen>("Summary", null, ui);
+		Build<SummaryScreen>("Summary", sum =>
+		{
+			for (int i = 0; i < 3; i++) sum.starMission.Add(Child(sum, "Star" + i).AddComponent<UISprite>());
+			for (int i = 0; i < 8; i++)
+			{
+				GameObject reward = Child(sum, "Reward" + i);
+				reward.AddComponent<UILabel>();
+				reward.AddComponent<TweenAlpha>();
+				Child(reward.transform, "Icon").AddComponent<UI2DSprite>();
+				reward.SetActive(false);
+				sum.rewardOBJ.Add(reward);
+			}
+			foreach (System.Type tween in new[] { typeof(TweenAlpha), typeof(TweenScale), typeof(TweenPosition) }) sum.textLevelup.AddComponent(tween);
+		}, ui);
+		Build<DescriptionText>("Description", d =>
+		{
+			d.questText.AddComponent<UILabel>();
+			d.questText.AddComponent<TypewriterEffect>();
+			d.timerGroupText.AddComponent<TweenAlpha>();
+			foreach (GameObject text in new[] { d.questText, d.missionFailedText, d.missionClearText })
+				foreach (System.Type tween in new[] { typeof(TweenAlpha), typeof(TweenScale) })
+					if (text.GetComponent(tween) == null) text.AddComponent(tween);
+		}, ui);
 		Build<DisplayItemGet>("Item Get", null, ui);
 		Build<SaveExitMenu>("Save Exit Menu", null, ui);
 		Build<ControlMessageBox>("Message Box", m =>
@@ -187,7 +212,7 @@ static class World
 				m.symbolDecision.Add(new ControlMessageBox.SymbolDecision { symbolName = choice });
 		}, ui);
 		Build<ControlBlackScreen>("Black Screen", null, ui);
-		Build<UltimateMagicDisable>("Ultimate Area");
+		Build<UltimateMagicDisable>("Ultimate Area", null, ui);
 		Build<ControlDrawMagic>("Draw Magic", d =>
 		{
 			foreach (GameObject part in new[] { d.blackScreen, d.magicCircleCount, d.magicCircle }) part.AddComponent<TweenAlpha>();
@@ -207,7 +232,7 @@ static class World
 			d.burstGuage.AddComponent<TweenColor>().enabled = false;
 			for (int i = 0; i < 7; i++) d.elementColor.Add(Color.white);
 			player.burst = d.burstGuage.GetComponent<UISprite>();
-		});
+		}, ui);
 		EngineHost.Run(1f);
 		return player;
 	}
