@@ -199,18 +199,7 @@ static class World
 		}, ui);
 		Build<DisplayItemGet>("Item Get", null, ui);
 		Build<SaveExitMenu>("Save Exit Menu", null, ui);
-		Build<ControlMessageBox>("Message Box", m =>
-		{
-			for (int i = 0; i < 3; i++)
-			{
-				UISprite button = Child(m, "Choice" + i).AddComponent<UISprite>();
-				Child(button, "Icon").AddComponent<UI2DSprite>();
-				Child(button, "Label").AddComponent<UILabel>();
-				m.chooseButton.Add(button);
-			}
-			foreach (string choice in new[] { "End", "Next", "Quest", "Shop", "Forge", "Learn", "Leave", "Invite" })
-				m.symbolDecision.Add(new ControlMessageBox.SymbolDecision { symbolName = choice });
-		}, ui);
+		MessageBox(ui);
 		Build<ControlBlackScreen>("Black Screen", null, ui);
 		Build<UltimateMagicDisable>("Ultimate Area", null, ui);
 		Build<ControlDrawMagic>("Draw Magic", d =>
@@ -235,6 +224,30 @@ static class World
 		}, ui);
 		EngineHost.Run(1f);
 		return player;
+	}
+
+	/// <summary>The message box with its three choice buttons and the choices it knows.</summary>
+	public static ControlMessageBox MessageBox(Transform parent, bool introMode = false)
+	{
+		return Build<ControlMessageBox>("Message Box", m =>
+		{
+			m.introMode = introMode;
+			for (int i = 0; i < 3; i++)
+			{
+				UISprite button = Child(m, "Choice" + i).AddComponent<UISprite>();
+				Child(button, "Icon").AddComponent<UI2DSprite>();
+				Child(button, "Label").AddComponent<UILabel>();
+				m.chooseButton.Add(button);
+			}
+			foreach (string choice in new[] { "End", "Next", "Quest", "Shop", "Forge", "Learn", "Leave", "Invite" })
+				m.symbolDecision.Add(new ControlMessageBox.SymbolDecision { symbolName = choice });
+		}, parent);
+	}
+
+	/// <summary>A line of dialogue with its choices, as the inspector holds it.</summary>
+	public static MessageSet Line(string name, string text, string choiceI = "End", string choiceII = "")
+	{
+		return new MessageSet { npcName = name, message = text, messageTH = text, decisionI = choiceI, decisionII = choiceII, decisionIII = "", picCode = "" };
 	}
 
 	/// <summary>The level map's bounds (with the free bounds) and its areas, as a warp needs them.</summary>
