@@ -151,10 +151,18 @@ static class World
 				Child(d.itemSlotShop[i].transform, "Icon").AddComponent<UI2DSprite>();
 			}
 		}, ui);
-		Build<PauseMenu>("PauseMenu", p => p._qInfo = Build<QuestInfo>("Quest Info", q =>
+		Build<PauseMenu>("PauseMenu", p =>
 		{
-			for (int i = 0; i < 3; i++) q.objectiveDescript.Add(Wire(new QuestInfo.ObjectiveDescript(), q));
-		}, p.transform), ui);
+			p._qInfo = Build<QuestInfo>("Quest Info", q =>
+			{
+				for (int i = 0; i < 3; i++) q.objectiveDescript.Add(Wire(new QuestInfo.ObjectiveDescript(), q));
+			}, p.transform);
+			foreach (GameObject button in new[] { p.questInfoButton, p.abandonButton })
+			{
+				button.AddComponent<TweenPosition>();
+				Child(button.transform, "Label").AddComponent<TweenAlpha>();
+			}
+		}, ui);
 		Build<GUISummonNPC>("GUISummonNPC", null, ui);
 		Build<RankingBoard>("RankingBoard", r =>
 		{
