@@ -206,6 +206,7 @@ static class World
 					if (text.GetComponent(tween) == null) text.AddComponent(tween);
 		}, ui);
 		Build<DisplayItemGet>("Item Get", null, ui);
+		Build<BossHPBar>("Boss HP", b => b.hpSlider.gameObject.AddComponent<TweenAlpha>(), ui);
 		Build<SaveExitMenu>("Save Exit Menu", null, ui);
 		MessageBox(ui);
 		Build<ControlBlackScreen>("Black Screen", null, ui);
