@@ -1,0 +1,85 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class BossTests
+{
+	public BossTests() { World.Reset(); }
+
+	// The boss as its prefab holds it, its action script given by type, off until its opening ends.
+	static EnemyStatus Boss(Type action, string move)
+	{
+		var go = new GameObject("Boss");
+		go.tag = "Enemy";
+		go.SetActive(false);
+		foreach (Type part in new[] { typeof(SpriteRenderer), typeof(Animator), typeof(CorgiController), typeof(BoxCollider2D), typeof(EnemyStatus), typeof(EnemyBuff), typeof(AIMovement), typeof(ActionList), typeof(ItemDrop), action })
+			World.Wire(go.AddComponent(part));
+		EnemyStatus stat = go.GetComponent<EnemyStatus>();
+		stat.isBoss = true;
+		stat.enemyName = "The Boss";
+		stat.status.hp = 1000;
+		stat.expGive = 50;
+		typeof(EnemyStatus).GetFields().First(f => f.FieldType == action).SetValue(stat, go.GetComponent(action));
+		foreach (string name in World.Effects)
+			go.GetComponent<EnemyBuff>().buffEffect.Add(new EnemyBuff.BuffEffect { buffname = name, buffEffect = World.Effect(go, name), sfxIn = "", sfxOut = "" });
+		go.GetComponent<AIMovement>().enemyNatural = AIMovement.EnemyNatural.Boss;
+		ActionList actions = go.GetComponent<ActionList>();
+		actions.maxStamina = actions.curStamina = 100;
+		actions.stunTime = actions.restTime = 0.5f;
+		actions.actionEvent.Add(new ActionList.ActionEvent { attackName = move, staminaUse = 10, percentUse = 100, limitUse = -99, condition = new ActionList.ConditionStruct() });
+		return stat;
+	}
+
+	[Theory]
+	[InlineData(typeof(KingJellyOpening), typeof(KingSlimeAction), "Chase")]
+	[InlineData(typeof(GryphonOpening), typeof(GryphonAction), "Chase")]
+	[InlineData(typeof(GoldenGryphonOpening), typeof(GoldenGryphonAction), "Chase")]
+	[InlineData(typeof(HeavenKnightOpening), typeof(HKnightAction), "Chase")]
+	[InlineData(typeof(DarkKnightOpening), typeof(DarkKnightAction), "Chase")]
+	[InlineData(typeof(FreezalonOpening), typeof(FreezalonAction), "Chase")]
+	[InlineData(typeof(LavalonOpening), typeof(LavalonAction), "Chase")]
+	[InlineData(typeof(SkeletonKingOpenning), typeof(SkeletonKingAction), "Chase")]
+	[InlineData(typeof(WendigoOpening), typeof(WendigoAction), "NormalAttack")]
+	public void EachBossIsHandedTheFightActsAndGivesItsRewards(Type opening, Type action, string move)
+	{
+		CharacterBehavior player = World.Town();
+		QuestManage quest = World.Quest(9);
+		World.Build<ManageBossQuest>("Boss Quest", m => m.gameObject.AddComponent<ItemDrop>());
+		EnemyStatus boss = Boss(action, move);
+		var open = new GameObject("Opening");
+		open.SetActive(false);
+		Component intro = World.Wire(open.AddComponent(opening));
+		opening.GetField("bossPref").SetValue(intro, boss.gameObject);
+		if (opening == typeof(LavalonOpening)) { ((LavalonOpening)intro).rBody = open.AddComponent<Rigidbody2D>(); open.AddComponent<Animator>(); }
+		open.SetActive(true);
+
+		if (opening == typeof(DarkKnightOpening)) { EngineHost.Run(4.6f); open.SendMessage("StartEffect"); open.SendMessage("StartFade"); }
+		if (opening == typeof(FreezalonOpening)) { EngineHost.Run(4.1f); open.SendMessage("StartEffect"); }
+		if (opening == typeof(LavalonOpening))
+		{
+			EngineHost.Run(3.1f);
+			BoxCollider2D ground = World.Make<BoxCollider2D>("Ground");
+			ground.tag = "LavalonG";
+			World.Enter(intro, ground);
+		}
+		Assert.True(EngineHost.StepUntil(() => BossHPBar.Instance.proText.text == "The Boss", 3000));
+		Assert.True(boss.gameObject.activeSelf);
+		Assert.True(BossHPBar.Instance.hpBar.gameObject.activeSelf);
+
+		ActionList actions = boss.GetComponent<ActionList>();
+		Assert.True(EngineHost.StepUntil(() => actions.actionState == move, 500));
+		Assert.False(ManageBossQuest.Instance.prepareFight);
+		Assert.True(actions.curStamina < actions.maxStamina);
+		EngineHost.Run(2f);
+
+		boss.TakeDamage(5000, player.gameObject, "Power", string.Empty, 0, 0f, string.Empty, null);
+		Assert.Equal(0, boss.status.hp);
+		Assert.Equal(0.3f, Time.timeScale);
+		EngineHost.Run(6f);
+		Assert.Equal(50, quest.expGet);
+		Assert.True(quest.isClear);
+		Assert.True(quest.questData.mainObjective.isClear);
+		Assert.Equal(1f, Time.timeScale);
+	}
+}
