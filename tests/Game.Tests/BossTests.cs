@@ -82,4 +82,53 @@ public class BossTests
 		Assert.True(quest.questData.mainObjective.isClear);
 		Assert.Equal(1f, Time.timeScale);
 	}
+
+	[Fact]
+	public void RovenTalksFightsAndFallsIntoTheEndingStory()
+	{
+		CharacterBehavior player = World.Town();
+		QuestManage quest = World.Quest(50);
+		quest.lastQuest = true;
+		World.At<TweenAlpha>("UI Root/CG Roven");
+		World.Build<ManageBossQuest>("Boss Quest", m => { m.isRoven = true; m.gameObject.AddComponent<ItemDrop>(); });
+		EnemyStatus roven = Boss(typeof(RovenAction), "Chase");
+		roven.isKing = true;
+		DataNPC.Instance.npcID = 3001;
+		RovenOpening opening = World.Build<RovenOpening>("Roven Opening", o =>
+		{
+			o.bossPref = roven.gameObject;
+			o._animator = o.gameObject.AddComponent<Animator>();
+			o.markEnd.position = o.roven.transform.position + Vector3.right;
+			o.fireworkTrans.Add(o.transform);
+			int n = 1;
+			foreach (var f in new[] { "log01", "log02", "log03" })
+			{
+				NpcMessage log = World.Child(o, f).AddComponent<NpcMessage>();
+				log.messageSet.Add(World.Line("Roven", "Roven " + n++));
+				typeof(RovenOpening).GetField(f).SetValue(o, log);
+			}
+		});
+		ControlMessageBox box = ControlMessageBox.Instance;
+		EngineHost.Step();
+		Assert.Equal(0, DataNPC.Instance.npcID);
+		Assert.True(EngineHost.StepUntil(() => box.messageText.text == "Roven 1", 1000));
+		box.DecisionButtonI();
+		Assert.True(EngineHost.StepUntil(() => box.messageText.text == "Roven 2", 1000));
+		Assert.Equal(1, PlayerPrefs.GetInt("CG5"));
+		box.DecisionButtonI();
+		Assert.True(EngineHost.StepUntil(() => BossHPBar.Instance.proText.text == "The Boss", 1000));
+		Assert.True(EngineHost.StepUntil(() => roven.GetComponent<ActionList>().actionState == "Chase", 500));
+
+		roven.TakeDamage(5000, player.gameObject, "Power", string.Empty, 0, 0f, string.Empty, null);
+		Assert.True(roven.GetComponent<Animator>().GetBool("Defeat"));
+		Assert.True(player.immuneQuest);
+		Assert.True(EngineHost.StepUntil(() => box.messageText.text == "Roven 3", 1000));
+		Assert.True(SoundManagerA.Instance.GetComponent<AudioSource>().volume < 0.5f);
+		Assert.Equal(0, quest.expGet);
+		Assert.False(quest.isClear);
+		box.DecisionButtonI();
+		Assert.True(EngineHost.StepUntil(() => quest.isClear, 500));
+		roven.TakeDamage(10, player.gameObject, "Power", string.Empty, 0, 0f, string.Empty, null);
+		Assert.Equal(0, roven.status.hp);
+	}
 }
