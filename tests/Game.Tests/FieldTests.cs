@@ -216,5 +216,25 @@ public class FieldTests
 		Assert.Equal(1f, Time.timeScale);
 		World.Enter(World.Build<Coin>("Coin", c => c.PointsToAdd = 3), player);
 		Assert.Equal(3, GameManager.Instance.Points);
+
+		GameObject ball = Resources.Supply("Volcano Ball");
+		ball.AddComponent<Rigidbody2D>();
+		ball.AddComponent<MagicBullet>().TimeToLive = 10;
+		SpawnVolcanic volcano = World.Build<SpawnVolcanic>("Volcano", v => { v.volcanoBall = ball; v.spawnTime = 1f; v.damage = 12; v.forcePower = 300; });
+		EngineHost.Step();
+		World.Enter(volcano, player);
+		EngineHost.Run(2.1f);
+		World.Exit(volcano, player);
+		MagicBullet[] balls = Object.FindObjectsOfType<MagicBullet>();
+		Assert.Equal(3, balls.Length);
+		Assert.Equal(12, balls[0].Damage);
+		EngineHost.Run(2f);
+		Assert.Equal(3, Object.FindObjectsOfType<MagicBullet>().Length);
+
+		Resources.Supply("Ice").AddComponent<Rigidbody2D>();
+		World.Build<WendigoIceFall>("Ice Fall", w => w.iceFall = (GameObject)Resources.Load("Ice")).SpawnIceFall(4);
+		Rigidbody2D[] ice = System.Array.FindAll(Object.FindObjectsOfType<Rigidbody2D>(), r => r.name == "Ice(Clone)");
+		Assert.Equal(4, ice.Length);
+		Assert.All(ice, r => Assert.InRange(r.gravityScale, 0.15f, 0.3f));
 	}
 }
