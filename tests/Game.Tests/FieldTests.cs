@@ -55,6 +55,18 @@ public class FieldTests
 		Assert.Equal(30, player.summaryStat.hp);
 		Assert.Equal("", DataItem.Instance.slotCode[0]);
 
+		GameObject drop = Resources.Supply("Potion Drop");
+		foreach (System.Type part in new[] { typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(ItemPropertie) }) drop.AddComponent(part);
+		ItemPropertie potion = Object.Instantiate(drop).GetComponent<ItemPropertie>();
+		potion.itemName = "Potion";
+		potion.isUsable = true;
+		potion.destroyTime = 10;
+		EngineHost.Run(0.6f);
+		World.Enter(potion, player);
+		Assert.Equal("Potion", DataItem.Instance.slotCode[0]);
+		EngineHost.Step();
+		Assert.True(potion == null);
+
 		ButtonController.Instance.controlMode = ButtonController.ControllerMode.TownMode;
 		DataItem.Instance.slotCode[1] = "Potion";
 		DataItem.Instance.UseItemSlotII();
