@@ -73,7 +73,7 @@ public class FieldTests
 		Assert.Equal("Can't Use Item In Town", TextDamage.Instance.cText[0].text.text);
 		Assert.Equal("Potion", DataItem.Instance.slotCode[1]);
 
-		NpcMessage guide = World.Build<NpcMessage>("Guide", n => n.messageSet.Add(new MessageSet { npcName = "Guide", message = "Hi", messageTH = "Hi", decisionI = "End", decisionII = "", decisionIII = "", picCode = "" }));
+		NpcMessage guide = World.Build<NpcMessage>("Guide", n => n.messageSet.Add(World.Line("Guide", "Hi")));
 		EngineHost.Step();
 		World.Enter(guide, player);
 		CrossPlatformInputManager.SetButtonDown("Melee");

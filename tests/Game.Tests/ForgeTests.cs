@@ -10,7 +10,7 @@ public class ForgeTests
 	{
 		ForgeMenu forge = GameObject.Find("UI Root/Forge").GetComponent<ForgeMenu>();
 		foreach (string text in new[] { "Not enough gold.", "Done!", "Not enough materials.", "That is the limit for now." })
-			forge.npcMessage.messageSet.Add(new MessageSet { npcName = "Smith", message = text, messageTH = text, decisionI = "End", decisionII = "", decisionIII = "", picCode = "" });
+			forge.npcMessage.messageSet.Add(World.Line("Smith", text));
 		World.Make<NpcMessage>("Grey").tag = "NPC-Grey";
 		World.At<UILabel>("UI Root/Forge/Forge Menu/Reset Option/Label");
 		for (int i = 0; i < 3; i++)

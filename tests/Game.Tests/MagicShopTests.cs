@@ -26,7 +26,7 @@ public class MagicShopTests
 		MagicShop shop = World.At<NpcMessage>("UI Root/Magic Shop").gameObject.AddComponent<MagicShop>();
 		World.Wire(shop);
 		foreach (string text in new[] { "Hello", "Learned!", "Not enough materials." })
-			shop.GetComponent<NpcMessage>().messageSet.Add(new MessageSet { npcName = "Viola", message = text, messageTH = text, decisionI = "End", decisionII = "", decisionIII = "", picCode = "" });
+			shop.GetComponent<NpcMessage>().messageSet.Add(World.Line("Viola", text));
 		for (int i = 0; i < 3; i++) shop.cautionText.Add(new MagicShop.CautionText { textEN = "caution" + i });
 		shop.selectParticle.AddComponent<ParticleSystem>();
 		shop.selectParticle.AddComponent<SettingRingColor>();

@@ -5,10 +5,6 @@ public class PartnerTests
 {
 	public PartnerTests() { World.Reset(); }
 
-	static MessageSet Line(string text, string choice)
-	{
-		return new MessageSet { npcName = "Ireen", message = text, messageTH = text, decisionI = choice, decisionII = "End", decisionIII = "", picCode = "" };
-	}
 
 	[Fact]
 	public void APartnerIsInvitedGivenGiftsForFriendshipAndLeaves()
@@ -31,7 +27,7 @@ public class PartnerTests
 				m.descriptUpgrade.Add(World.Child(m, "Detail" + i).AddComponent<UILabel>());
 			}
 			m._npcMessage = m.gameObject.AddComponent<NpcMessage>();
-			m._npcMessage.messageSet.Add(Line("Thank you!", "End"));
+			m._npcMessage.messageSet.Add(World.Line("Ireen", "Thank you!"));
 		}, ui);
 		ManageMagicListNPC spells = World.Build<ManageMagicListNPC>("Partner Spells", l =>
 		{
@@ -45,9 +41,9 @@ public class PartnerTests
 			n.npcID = 3001;
 			n.transform.localScale = new Vector3(-1, 1, 1);
 			n.npcName = "Ireen";
-			n.messageSet.Add(Line("Hi.", "Leave"));
+			n.messageSet.Add(World.Line("Ireen", "Hi.", "Leave", "End"));
 			FriendshipLog log = n.gameObject.AddComponent<FriendshipLog>();
-			for (int i = 0; i < 5; i++) log.messageSet.Add(Line("Friendship " + i, "Leave"));
+			for (int i = 0; i < 5; i++) log.messageSet.Add(World.Line("Ireen", "Friendship " + i, "Leave", "End"));
 		});
 		EngineHost.Step();
 

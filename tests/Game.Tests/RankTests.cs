@@ -33,7 +33,7 @@ public class RankTests
 		UpgradeRanking up = World.Build<UpgradeRanking>("Upgrade Ranking", u =>
 		{
 			u.managePartnerNpc = World.Build<ManagePartnerNPC>("Partners");
-			u.logRank4.AddComponent<NpcMessage>().messageSet.Add(new MessageSet { npcName = "Grey", message = "Rank 4!", messageTH = "Rank 4!", decisionI = "End", decisionII = "", decisionIII = "", picCode = "" });
+			u.logRank4.AddComponent<NpcMessage>().messageSet.Add(World.Line("Grey", "Rank 4!"));
 		});
 		EngineHost.Run(6.5f);
 		Assert.Equal(PlayerRank.Rank4, player.GetComponent<PlayerAvatar>().playerRank);

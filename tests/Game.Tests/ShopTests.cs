@@ -5,10 +5,6 @@ public class ShopTests
 {
 	public ShopTests() { World.Reset(); }
 
-	static MessageSet Line(string text, string choiceI = "", string choiceII = "", string choiceIII = "")
-	{
-		return new MessageSet { npcName = "Grey", message = text, messageTH = text, decisionI = choiceI, decisionII = choiceII, decisionIII = choiceIII, picCode = "" };
-	}
 
 	// The shop's window under UI Root, its shelves as the scene names them, and its keeper.
 	static ShopMenu Shop()
@@ -16,7 +12,7 @@ public class ShopTests
 		NpcMessage grey = World.Build<NpcMessage>("Grey", n =>
 		{
 			n.npcName = "Grey";
-			foreach (string text in new[] { "Not enough gold.", "Thank you!", "Your bag is full.", "Your points are back." }) n.messageSet.Add(Line(text, "End"));
+			foreach (string text in new[] { "Not enough gold.", "Thank you!", "Your bag is full.", "Your points are back." }) n.messageSet.Add(World.Line("Grey", text));
 		});
 		grey.tag = "NPC-Grey";
 		World.At("UI Root/Shop/Confirm Window/Label Item Name").AddComponent<UILabel>();
@@ -56,11 +52,11 @@ public class ShopTests
 		{
 			n.npcName = "Teacher";
 			n.transform.localScale = new Vector3(-1, 1, 1);
-			MessageSet first = Line("Hello [P], tell [S] about the shop.", "Next");
+			MessageSet first = World.Line("Grey", "Hello [P], tell [S] about the shop.", "Next");
 			first.enablePlayerCode = first.enableSexCode = first.richTextEng = first.richTextThai = true;
 			first.picCode = "Pic-Shop";
 			n.messageSet.Add(first);
-			n.messageSet.Add(Line("What do you need?", "Shop", "End"));
+			n.messageSet.Add(World.Line("Grey", "What do you need?", "Shop", "End"));
 		});
 		VariableStatic.languageSet = 1;
 

@@ -70,7 +70,7 @@ public class FairyTests
 		return World.Build<FairyShop>("Fairy Shop", f =>
 		{
 			NpcMessage keeper = f.gameObject.AddComponent<NpcMessage>();
-			keeper.messageSet.Add(new MessageSet { npcName = "Flamy", message = "Not enough dust.", messageTH = "Not enough dust.", decisionI = "End", decisionII = "", decisionIII = "", picCode = "" });
+			keeper.messageSet.Add(World.Line("Flamy", "Not enough dust."));
 			f.mainFairy = f.gameObject.AddComponent<SpriteRenderer>();
 			for (int i = 0; i < 7; i++)
 			{
@@ -131,7 +131,7 @@ public class FairyTests
 		NpcMessage flamy = World.Build<NpcMessage>("Flamy", n =>
 		{
 			n.gameObject.AddComponent<SpriteRenderer>();
-			n.messageSet.Add(new MessageSet { npcName = "Flamy", message = "Hello!", messageTH = "Hello!", decisionI = "End", decisionII = "", decisionIII = "", picCode = "" });
+			n.messageSet.Add(World.Line("Flamy", "Hello!"));
 		});
 		flamy.tag = "Flamy";
 		Resources.Supply("PetAnimator/Fairy").AddComponent<Animator>();

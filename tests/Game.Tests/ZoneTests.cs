@@ -16,7 +16,7 @@ public class ZoneTests
 		foreach (Component zone in zones) World.Exit(zone, player);
 		Assert.False(box.lastBattleDecision || box.rankBoard || box.testerMode || box.gacha);
 
-		NpcMessage viola = World.Build<NpcMessage>("Viola", n => n.messageSet.Add(new MessageSet { npcName = "Viola", message = "A letter.", messageTH = "A letter.", decisionI = "End", decisionII = "", decisionIII = "", picCode = "" }));
+		NpcMessage viola = World.Build<NpcMessage>("Viola", n => n.messageSet.Add(World.Line("Viola", "A letter.")));
 		DetectNewLog log = World.Build<DetectNewLog>("Log", l => { l.logType = 1; l._npcMessage = viola; });
 		VariableStatic.violaPart1 = true;
 		World.Enter(log, player);
