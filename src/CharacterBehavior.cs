@@ -159,16 +159,10 @@ public class CharacterBehavior : MonoBehaviour, CanTakeDamage
 			_controller.SetHorizontalForce(_horizontalMove * (_running ? RunSpeed : WalkSpeed));
 		}
 
-		if (_animator != null)
-		{
-			CorgiTools.UpdateAnimatorBool(_animator, "Grounded", _controller.State.IsGrounded);
-			CorgiTools.UpdateAnimatorBool(_animator, "Running", _running && _horizontalMove != 0);
-			CorgiTools.UpdateAnimatorBool(_animator, "Casting", BehaviorState.Casting);
-			CorgiTools.UpdateAnimatorBool(_animator, "ActiveMagic", BehaviorState.ActiveMagic);
-			CorgiTools.UpdateAnimatorInteger(_animator, "CastType", BehaviorState.CastType);
-			CorgiTools.UpdateAnimatorBool(_animator, "Dead", BehaviorState.IsDead);
-			_animator.SetFloat("Speed", Mathf.Abs(_controller.Speed.x));
-		}
+		// The pose parameters, as the partner NPC sets them.
+		CorgiTools.UpdateAnimatorBool(_animator, "Grounded", _controller.State.IsGrounded);
+		CorgiTools.UpdateAnimatorInteger(_animator, "CastType", BehaviorState.CastType);
+		CorgiTools.UpdateAnimatorBool(_animator, "ActiveMagic", BehaviorState.ActiveMagic);
 	}
 
 	bool CanWalk()

@@ -7,24 +7,18 @@ public class CorgiControllerState
 {
 	public bool IsCollidingRight, IsCollidingLeft, IsCollidingAbove, IsCollidingBelow = true;
 	public bool IsGrounded { get { return IsCollidingBelow; } }
-	public bool IsFalling;
-	public bool HasCollisions { get { return IsCollidingRight || IsCollidingLeft || IsCollidingAbove || IsCollidingBelow; } }
-	public void Reset() { IsCollidingRight = IsCollidingLeft = IsCollidingAbove = false; IsCollidingBelow = true; IsFalling = false; }
 }
 
 [System.Serializable]
 public class CorgiControllerParameters
 {
 	public float Gravity = -15f;
-	public Vector2 MaxVelocity = new Vector2(100f, 100f);
-	public float SpeedAccelerationOnGround = 20f, SpeedAccelerationInAir = 5f;
 }
 
 public class CorgiController : MonoBehaviour
 {
-	public CorgiControllerParameters DefaultParameters = new CorgiControllerParameters();
+	public CorgiControllerParameters Parameters = new CorgiControllerParameters();
 	public CorgiControllerState State = new CorgiControllerState();
-	public CorgiControllerParameters Parameters { get { return DefaultParameters; } }
 	public Vector2 Speed { get { return speed; } }
 	public Vector2 BottomPosition { get { return new Vector2(transform.position.x, transform.position.y - 0.5f * transform.lossyScale.y); } }
 	/// <summary>Set by ice walls each frame a character stands in line with one; CountTurnOffIceFix clears it later.</summary>
@@ -36,10 +30,7 @@ public class CorgiController : MonoBehaviour
 	public void SetHorizontalForce(float x) { speed.x = x; }
 	public void SetVerticalForce(float y) { speed.y = y; }
 	public void AddForce(Vector2 force) { speed += force; }
-	public void AddHorizontalForce(float x) { speed.x += x; }
-	public void AddVerticalForce(float y) { speed.y += y; }
 	public void CollisionsOn() { collisionsOn = true; }
-	public void CollisionsOff() { collisionsOn = false; }
 
 	public void CountTurnOffIceFix(float delay)
 	{
@@ -52,8 +43,6 @@ public class CorgiController : MonoBehaviour
 	{
 		if (!State.IsGrounded) speed.y += Parameters.Gravity * Time.deltaTime;
 		else if (speed.y < 0) speed.y = 0;
-		speed.x = Mathf.Clamp(speed.x, -Parameters.MaxVelocity.x, Parameters.MaxVelocity.x);
-		speed.y = Mathf.Clamp(speed.y, -Parameters.MaxVelocity.y, Parameters.MaxVelocity.y);
 		transform.position += (Vector3)(speed * Time.deltaTime);
 	}
 }

@@ -1,6 +1,5 @@
 // Small working replacement for the Corgi Engine's level and combat parts (outside code, written from
 // how src calls them): camera, level bounds, checkpoints, paths, projectiles, melee and shooting.
-using System.Collections.Generic;
 using UnityEngine;
 
 public class CameraController : MonoBehaviour
@@ -29,27 +28,14 @@ public class PlayerBounds : MonoBehaviour
 	public void SetNewBound(BoxCollider2D newBound) { bound = newBound; }
 }
 
-public class CheckPoint : MonoBehaviour
-{
-	readonly List<IPlayerRespawnListener> listeners = new List<IPlayerRespawnListener>();
-	public void AssignObjectToCheckPoint(IPlayerRespawnListener listener) { listeners.Add(listener); }
-	public void SpawnPlayer(CharacterBehavior player)
-	{
-		player.transform.position = transform.position;
-		foreach (IPlayerRespawnListener l in listeners) l.onPlayerRespawnInThisCheckpoint(this, player);
-	}
-}
+public class CheckPoint : MonoBehaviour { }
 
-public class PathFollow : MonoBehaviour
-{
-	public float Speed = 1f;
-}
+public class PathFollow : MonoBehaviour { }
 
 public class Weapon : MonoBehaviour { }
 
 public class MeleeWeapon : MonoBehaviour
 {
-	public int DamageCaused = 10;
 	public string HitEffect;
 }
 
@@ -86,20 +72,9 @@ public class Projectile : MonoBehaviour
 {
 	public float Speed;
 	public LayerMask CollisionMask = -1;
-	public GameObject Owner { get; private set; }
-	public Vector2 Direction { get; private set; }
-	public bool CanDamageOwner;
-
-	public void Initialize(GameObject owner, Vector2 direction, Vector2 projectileSpeed)
-	{
-		Owner = owner;
-		Direction = direction;
-	}
-
 	protected virtual void OnTriggerEnter2D(Collider2D collider)
 	{
 		if ((CollisionMask.value & (1 << collider.gameObject.layer)) == 0) return;
-		if (collider.gameObject == Owner && !CanDamageOwner) return;
 		CanTakeDamage takeDamage = collider.GetComponent<CanTakeDamage>();
 		if (takeDamage != null) OnCollideTakeDamage(collider, takeDamage);
 		else OnCollideOther(collider);

@@ -12,6 +12,5 @@ public static class EncryptedPlayerPrefs
 	public static int GetInt(string key, int defaultValue = 0) { return PlayerPrefs.GetInt(key, defaultValue); }
 	public static float GetFloat(string key, float defaultValue = 0f) { return PlayerPrefs.GetFloat(key, defaultValue); }
 	public static string GetString(string key, string defaultValue = "") { return PlayerPrefs.GetString(key, defaultValue); }
-	public static bool HasKey(string key) { return PlayerPrefs.HasKey(key); }
 	public static void DeleteKey(string key) { PlayerPrefs.DeleteKey(key); }
 }

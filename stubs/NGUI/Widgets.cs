@@ -51,7 +51,7 @@ public class UISlider : MonoBehaviour
 
 public class UIGrid : MonoBehaviour
 {
-	public float cellWidth = 200f, cellHeight = 200f;
+	public float cellHeight = 200f;
 	public bool hideInactive = true;
 
 	/// <summary>Stacks the (active) children downwards, one cellHeight apart.</summary>

@@ -5,7 +5,7 @@ using UnityEngine;
 public class TextOutline : MonoBehaviour
 {
 	public float pixelSize = 1f;
-	public Color outlineColor = Color.black;
+	public Color outlineColor = new Color(0, 0, 0);
 	public bool isShow = true;
 
 	public void SetShadow()

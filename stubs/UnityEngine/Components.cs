@@ -18,7 +18,6 @@ namespace UnityEngine
 		public string sortingLayerName = "Default";
 		public int sortingOrder;
 		public Material material = new Material();
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 		internal override Component CloneFor(GameObject owner)
 		{
 			var r = (Renderer)base.CloneFor(owner);
@@ -33,7 +32,6 @@ namespace UnityEngine
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public bool flipX, flipY;
 	}
 
 	public class TextMesh : Component
@@ -41,8 +39,6 @@ namespace UnityEngine
 		public string text = "";
 		public Color color = Color.white;
 		public int fontSize;
-		public float characterSize = 1f;
-		public Font font;
 	}
 
 	public enum AnimatorControllerParameterType { Float = 1, Int = 3, Bool = 4, Trigger = 9 }
@@ -54,9 +50,6 @@ namespace UnityEngine
 		Dictionary<string, object> values = new Dictionary<string, object>();
 
 		public RuntimeAnimatorController runtimeAnimatorController;
-		public float speed = 1f;
-		/// <summary>The last state asked for with Play.</summary>
-		public string playedState;
 		internal override Component CloneFor(GameObject owner)
 		{
 			var a = (Animator)base.CloneFor(owner);
@@ -77,30 +70,20 @@ namespace UnityEngine
 		public void SetBool(string name, bool value) { values[name] = value; }
 		public void SetInteger(string name, int value) { values[name] = value; }
 		public void SetFloat(string name, float value) { values[name] = value; }
-		public void SetTrigger(string name) { values[name] = true; }
-		public void ResetTrigger(string name) { values[name] = false; }
 		public bool GetBool(string name) { object v; return values.TryGetValue(name, out v) && v is bool && (bool)v; }
-		public int GetInteger(string name) { object v; return values.TryGetValue(name, out v) && v is int ? (int)v : 0; }
-		public float GetFloat(string name) { object v; return values.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
-		public void Play(string stateName) { playedState = stateName; }
-		public void Play(string stateName, int layer, float normalizedTime) { playedState = stateName; }
 	}
 
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public float pitch = 1f, spatialBlend;
+		public float spatialBlend;
 		public AudioRolloffMode rolloffMode;
 		public bool loop, mute, playOnAwake = true;
 		public bool isPlaying { get; private set; }
-		/// <summary>The clips played once, in order, for a reader to check.</summary>
-		public readonly List<AudioClip> oneShots = new List<AudioClip>();
 		public void Play() { isPlaying = clip != null; }
 		public void Stop() { isPlaying = false; }
 		public void Pause() { isPlaying = false; }
-		public void PlayOneShot(AudioClip c) { oneShots.Add(c); }
-		public void PlayOneShot(AudioClip c, float volumeScale) { oneShots.Add(c); }
 		/// <summary>Plays a clip on a temporary source that removes itself after the clip.</summary>
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)
 		{
@@ -136,16 +119,13 @@ namespace UnityEngine
 		public void Simulate(float t, bool withChildren, bool restart) { }
 	}
 
-	public enum RigidbodyType2D { Dynamic, Kinematic, Static }
-	public enum ForceMode2D { Force, Impulse }
 
 	public class Rigidbody2D : Component
 	{
 		public Vector2 velocity;
-		public float gravityScale = 1f, mass = 1f, angularVelocity;
+		public float gravityScale = 1f, mass = 1f;
 		public bool isKinematic;
 		public void AddForce(Vector2 force) { velocity += force / mass; }
-		public void AddForce(Vector2 force, ForceMode2D mode) { velocity += force / mass; }
 	}
 
 	public class Rigidbody : Component
@@ -163,20 +143,17 @@ namespace UnityEngine
 	}
 	public class BoxCollider2D : Collider2D { public Vector2 size = Vector2.one; }
 	public class CircleCollider2D : Collider2D { public float radius = 0.5f; }
-	public class PolygonCollider2D : Collider2D { }
-	public class EdgeCollider2D : Collider2D { }
 
 	public class Collider : Component
 	{
 		public bool enabled = true;
 		public bool isTrigger;
 	}
-	public class BoxCollider : Collider { public Vector3 size = Vector3.one; public Vector3 center; }
+	public class BoxCollider : Collider { }
 
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5f;
-		public Color backgroundColor;
 		/// <summary>The first camera tagged MainCamera.</summary>
 		public static Camera main
 		{
@@ -193,12 +170,6 @@ namespace UnityEngine
 			Vector3 c = transform.position;
 			return new Vector3(c.x + (p.x - Screen.width / 2f) * unit, c.y + (p.y - Screen.height / 2f) * unit, p.z);
 		}
-		public Vector3 WorldToScreenPoint(Vector3 p)
-		{
-			float unit = 2f * orthographicSize / Screen.height;
-			Vector3 c = transform.position;
-			return new Vector3((p.x - c.x) / unit + Screen.width / 2f, (p.y - c.y) / unit + Screen.height / 2f, p.z);
-		}
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
@@ -208,8 +179,4 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)] public class MultilineAttribute : Attribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
 	[AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)] public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
 	[AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int min, int max) { } }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
-	[AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
 }

@@ -90,7 +90,6 @@ namespace UnityEngine
 			foreach (Behaviour b in LiveBehaviours()) if (b.isActiveAndEnabled && !b.destroyed) Send(b, "LateUpdate", null);
 			Resume(typeof(WaitForEndOfFrame));
 			RunDestroys();
-			Input.EndFrame();
 			LoadPendingScene();
 		}
 
@@ -252,10 +251,6 @@ namespace UnityEngine
 		internal static void CancelInvoke(MonoBehaviour owner, string method)
 		{
 			invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-		}
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return invokes.Any(i => i.owner == (object)owner && i.method == method);
 		}
 
 		static void RunInvokes()

@@ -36,7 +36,6 @@ namespace UnityEngine
 		{
 			get { return inScene && !destroyed && active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
-		public bool CompareTag(string t) { return tag == t; }
 
 		internal Component AddComponentRaw(Type type)
 		{

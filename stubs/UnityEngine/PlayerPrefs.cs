@@ -60,9 +60,7 @@ namespace UnityEngine
 			JsonElement? e = Get(key);
 			return e.HasValue && e.Value.ValueKind == JsonValueKind.String ? e.Value.GetString() : defaultValue;
 		}
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Values)); }
 	}
 }

@@ -12,8 +12,6 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float unscaledTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
-		public static float fixedDeltaTime = 0.02f;
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
 		public static int frameCount { get { return EngineHost.FrameCount; } }
 
 		internal static void Reset()
@@ -32,28 +30,23 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		static readonly HashSet<int> held = new HashSet<int>(), down = new HashSet<int>(), up = new HashSet<int>();
+		static readonly HashSet<int> held = new HashSet<int>();
 		/// <summary>The pointer's screen position, set by the host.</summary>
 		public static Vector3 mousePosition;
 
-		/// <summary>Presses or releases a mouse button; its down or up state lasts one frame.</summary>
+		/// <summary>Presses or releases a mouse button.</summary>
 		public static void SetMouseButton(int button, bool pressed)
 		{
-			if (pressed && held.Add(button)) down.Add(button);
-			if (!pressed && held.Remove(button)) up.Add(button);
+			if (pressed) held.Add(button);
+			else held.Remove(button);
 		}
 		public static bool GetMouseButton(int button) { return held.Contains(button); }
-		public static bool GetMouseButtonDown(int button) { return down.Contains(button); }
-		public static bool GetMouseButtonUp(int button) { return up.Contains(button); }
-		internal static void EndFrame() { down.Clear(); up.Clear(); }
-		internal static void Reset() { held.Clear(); EndFrame(); mousePosition = Vector3.zero; }
+		internal static void Reset() { held.Clear(); mousePosition = Vector3.zero; }
 	}
 
 	public static class Application
 	{
 		public static string loadedLevelName { get { return SceneManagement.SceneManager.GetActiveScene().name; } }
-		public static int targetFrameRate = -1;
-		public static void Quit() { Debug.Log("Application.Quit"); }
 	}
 
 	public static class Screen
@@ -65,10 +58,8 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 	}
 
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
@@ -104,7 +95,6 @@ namespace UnityEngine
 			if (i < 0) { names.Add(layerName); i = names.Count - 1; }
 			return i;
 		}
-		public static string LayerToName(int layer) { return layer < names.Count ? names[layer] : ""; }
 	}
 
 	public struct RaycastHit2D

@@ -12,7 +12,7 @@ public class MagicShopTests
 		node.magicID = id;
 		node.magicType = MagicCondition.MagicType.Active;
 		node.conditionLearn = cost;
-		node.canLearn = Color.green;
+		node.canLearn = Color.white;
 		node.cantLearn = Color.gray;
 		node.childMagic.AddRange(before);
 		board.magicList.Add(node);

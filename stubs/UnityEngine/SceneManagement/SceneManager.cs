@@ -9,7 +9,6 @@ namespace UnityEngine.SceneManagement
 	public struct Scene
 	{
 		public string name { get; internal set; }
-		public int buildIndex { get { return -1; } }
 	}
 
 	public static class SceneManager
@@ -30,7 +29,6 @@ namespace UnityEngine.SceneManagement
 		public static Scene GetActiveScene() { return active; }
 
 		public static void LoadScene(string sceneName) { Request(sceneName).immediate = true; }
-		public static void LoadScene(int sceneBuildIndex) { LoadScene(sceneBuildIndex.ToString()); }
 		public static AsyncOperation LoadSceneAsync(string sceneName) { return Request(sceneName); }
 
 		static AsyncOperation Request(string sceneName)
