@@ -365,8 +365,9 @@ public class ForgeMenu : MonoBehaviour {
 	
 	/// <summary>
 	/// This rebuilds the list of option indices whose stat has reached its cap (1.0, or 100 for the
-	/// ailment resists, which are whole percents), so rerolls cannot offer them. The indices must match the order of enhanceOptionW and enhanceOptionA. The same
-	/// positions are used in UpdateTextEffectEquip.
+	/// ailment resists, which are whole percents), so rerolls cannot offer them. The indices must
+	/// match the order of enhanceOptionW and enhanceOptionA. The same positions are used in
+	/// UpdateTextEffectEquip.
 	/// </summary>
 	void CheckLimit(bool _isWeapon){
 		limitIndexUpgrade.Clear();
