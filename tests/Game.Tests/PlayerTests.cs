@@ -38,9 +38,13 @@ public class PlayerTests
 		Assert.Equal(50, player.summaryStat.hp);
 		player.summaryStat.hp = 10;
 		player.summaryStat.mp = 10;
+		player.hpText = World.Label("HP");
+		player.mpGuage = World.Make<UISprite>("MP");
 		player.Healing(15);
 		player.HealingMP(100);
 		Assert.Equal(25, player.summaryStat.hp);
+		Assert.Equal("25/50", player.hpText.text);
+		Assert.Equal(1f, player.mpGuage.fillAmount);
 		Assert.Equal(25, player.summaryStat.mp);
 		player.Healing(100);
 		Assert.Equal(50, player.summaryStat.hp);
