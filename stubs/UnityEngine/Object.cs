@@ -59,31 +59,40 @@ namespace UnityEngine
 			return clone;
 		}
 
-		// Fields that point inside the copied hierarchy are pointed at the copy, as Unity does.
+		// As Unity's copy does: lists, arrays and [Serializable] objects are copied, not shared with
+		// the original, and references into the copied hierarchy point at the copy.
 		static void RemapFields(Component c, Dictionary<object, object> map)
 		{
 			for (Type t = c.GetType(); t != null && t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				{
-					object v = f.GetValue(c);
-					if (v == null || f.Name == "<gameObject>k__BackingField") continue;
-					object mapped;
-					if (v is Object && map.TryGetValue(v, out mapped)) f.SetValue(c, mapped);
-					else if (v is Array && typeof(Object).IsAssignableFrom(v.GetType().GetElementType()))
-					{
-						Array a = (Array)((Array)v).Clone();
-						for (int i = 0; i < a.Length; i++)
-							if (a.GetValue(i) != null && map.TryGetValue(a.GetValue(i), out mapped)) a.SetValue(mapped, i);
-						f.SetValue(c, a);
-					}
-					else if (v is IList && v.GetType().IsGenericType && !(v is Array))
-					{
-						IList l = (IList)Activator.CreateInstance(v.GetType(), v);
-						for (int i = 0; i < l.Count; i++)
-							if (l[i] != null && map.TryGetValue(l[i], out mapped)) l[i] = mapped;
-						f.SetValue(c, l);
-					}
-				}
+					if (f.Name != "<gameObject>k__BackingField") f.SetValue(c, Copy(f.GetValue(c), map, 0));
+		}
+
+		static readonly MethodInfo shallow = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+
+		static object Copy(object v, Dictionary<object, object> map, int depth)
+		{
+			object mapped;
+			if (v == null || depth > 10) return v;
+			if (v is Object) return map.TryGetValue(v, out mapped) ? mapped : v;
+			Type t = v.GetType();
+			if (v is Array)
+			{
+				Array a = (Array)((Array)v).Clone();
+				for (int i = 0; i < a.Length; i++) a.SetValue(Copy(a.GetValue(i), map, depth + 1), i);
+				return a;
+			}
+			if (v is IList && t.IsGenericType)
+			{
+				IList l = (IList)Activator.CreateInstance(t);
+				foreach (object x in (IList)v) l.Add(Copy(x, map, depth + 1));
+				return l;
+			}
+			if (!t.IsClass || t == typeof(string) || !t.IsDefined(typeof(SerializableAttribute), false)) return v;
+			object o = shallow.Invoke(v, null);
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+				f.SetValue(o, Copy(f.GetValue(o), map, depth + 1));
+			return o;
 		}
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
