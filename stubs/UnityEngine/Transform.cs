@@ -15,7 +15,6 @@ namespace UnityEngine
 		public Quaternion localRotation = Quaternion.identity;
 		public Vector3 localScale = Vector3.one;
 
-		internal override Component CloneFor(GameObject owner) { return owner.transform; }
 		internal void CopyTo(Transform t)
 		{
 			t.localPosition = localPosition;
