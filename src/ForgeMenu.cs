@@ -2525,7 +2525,7 @@ public class ForgeMenu : MonoBehaviour {
 	
 	/// <summary>
 	/// Forging is allowed only while the enhance count is below the limit of the current tier. From
-	/// tier 1 upward the player's rank must also be past the rank that caps at that tier. This
+	/// tier 1 upward the player's rank must also be at least the rank that caps at that tier. This
 	/// relies on the declared order of PlayerRank values.
 	/// </summary>
 	public bool CheckEnhance(){
@@ -2540,30 +2540,30 @@ public class ForgeMenu : MonoBehaviour {
 			
 			//rank 4
 			else if(currentRank == 1){
-				// Example: a weapon at +7 can be forged only when playerRank compares greater than
-				// Rank4. UpdateMaxEnhance shows Rank4 as the rank capped at 10.
-				if(currentWeaponEn < 10 && pAvatar.playerRank > PlayerRank.Rank4){
+				// Example: a weapon at +7 can be forged only when playerRank is Rank4 or higher.
+				// UpdateMaxEnhance shows Rank4 as the rank capped at 10.
+				if(currentWeaponEn < 10 && pAvatar.playerRank >= PlayerRank.Rank4){
 					return true;
 				}
 			}
 			
 			//rank 3
 			else if(currentRank == 2){
-				if(currentWeaponEn < 15 && pAvatar.playerRank > PlayerRank.Rank3){
+				if(currentWeaponEn < 15 && pAvatar.playerRank >= PlayerRank.Rank3){
 					return true;
 				}
 			}
 			
 			//rank 2
 			else if(currentRank == 3){
-				if(currentWeaponEn < 20 && pAvatar.playerRank > PlayerRank.Rank2){
+				if(currentWeaponEn < 20 && pAvatar.playerRank >= PlayerRank.Rank2){
 					return true;
 				}
 			}
 			
 			//rank 1
 			else if(currentRank == 4){
-				if(currentWeaponEn < 25 && pAvatar.playerRank > PlayerRank.Rank1){
+				if(currentWeaponEn < 25 && pAvatar.playerRank >= PlayerRank.Rank1){
 					return true;
 				}
 			}
@@ -2577,28 +2577,28 @@ public class ForgeMenu : MonoBehaviour {
 			
 			//rank 4
 			else if(currentRank == 1){
-				if(currentArmorEn < 10 && pAvatar.playerRank > PlayerRank.Rank4){
+				if(currentArmorEn < 10 && pAvatar.playerRank >= PlayerRank.Rank4){
 					return true;
 				}
 			}
 			
 			//rank 3
 			else if(currentRank == 2){
-				if(currentArmorEn < 15 && pAvatar.playerRank > PlayerRank.Rank3){
+				if(currentArmorEn < 15 && pAvatar.playerRank >= PlayerRank.Rank3){
 					return true;
 				}
 			}
 			
 			//rank 2
 			else if(currentRank == 3){
-				if(currentArmorEn < 20 && pAvatar.playerRank > PlayerRank.Rank2){
+				if(currentArmorEn < 20 && pAvatar.playerRank >= PlayerRank.Rank2){
 					return true;
 				}
 			}
 			
 			//rank 1
 			else if(currentRank == 4){
-				if(currentArmorEn < 25 && pAvatar.playerRank > PlayerRank.Rank1){
+				if(currentArmorEn < 25 && pAvatar.playerRank >= PlayerRank.Rank1){
 					return true;
 				}
 			}

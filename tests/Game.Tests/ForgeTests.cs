@@ -80,6 +80,30 @@ public class ForgeTests
 	}
 
 	[Fact]
+	public void EachRankForgesUpToTheCapItsLabelShows()
+	{
+		CharacterBehavior player = World.Town();
+		ForgeMenu forge = Forge(player);
+		player.GetComponent<PlayerAvatar>().playerRank = PlayerRank.Rank4;
+		forge.OpenShop();
+		forge.currentWeaponEn = 5;
+		forge.SelectForgeWeapon();
+		Assert.Equal("5 / 10", forge.maxEnhanceLabel.text);
+		forge.Enhance();
+		Assert.Equal("Not enough materials.", Said());
+		forge.currentWeaponEn = 10;
+		forge.UpdateRankPlayer();
+		forge.Enhance();
+		Assert.Equal("That is the limit for now.", Said());
+
+		player.GetComponent<PlayerAvatar>().playerRank = PlayerRank.Rank1;
+		forge.currentArmorEn = 20;
+		forge.SelectForgeArmor();
+		forge.Enhance();
+		Assert.Equal("Not enough materials.", Said());
+	}
+
+	[Fact]
 	public void AResistForgedOnceIsStillOfferedUntilItsCapOf100()
 	{
 		CharacterBehavior player = World.Town();
