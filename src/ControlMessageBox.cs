@@ -486,11 +486,11 @@ public class ControlMessageBox : MonoBehaviour
 		}
 		messageName.text = string.Empty;
 		messageText.text = string.Empty;
-		// With empty choices and countDecision set to 0 afterward, all three buttons are hidden
+		// With countDecision set to 0 first and empty choices, all three buttons are hidden
 		// and the counter starts fresh for the next conversation.
+		countDecision = 0;
 		SettingDecisionButton (string.Empty, string.Empty, string.Empty);
 		indexPlay = 0;
-		countDecision = 0;
 		messageBox.PlayReverse();
 		// Waiting 0.1 seconds less than the tween lets the portrait hide just before the fade-out
 		// ends.

@@ -225,9 +225,9 @@ public class ShopMenu : MonoBehaviour {
 		replaceI.spriteName = "btn_basic_gray";
 		replaceII.spriteName = "btn_basic_gray";
 		replaceIII.spriteName = "btn_basic_gray";
-		replaceWindow.SetActive (false);
 		GameObject.Find ("UI Root/Shop/Replace Window/Confirm Button").GetComponent<UISprite> ().enabled = false;
 		GameObject.Find ("UI Root/Shop/Replace Window/Confirm Button/Text").GetComponent<UILabel> ().enabled = false;
+		replaceWindow.SetActive (false);
 	}
 
 	/// <summary>

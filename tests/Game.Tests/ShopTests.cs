@@ -81,6 +81,8 @@ public class ShopTests
 		box.DecisionButtonI();
 		EngineHost.Run(1.5f);
 		Assert.Equal("Potion", World.At<UILabel>("UI Root/Shop/Grid/ItemShelf01/Label").text);
+		Assert.False(box.chooseButton[0].gameObject.activeSelf);
+		Assert.False(box.chooseButton[1].gameObject.activeSelf);
 		Assert.Empty(box.messageSave);
 		Assert.False(GameManager.Instance.CanMove);
 	}
@@ -115,6 +117,13 @@ public class ShopTests
 		shop.BuyItem();
 		Assert.Equal(1000, gold.material[0].ItemAmount);
 		Assert.Equal("Replace Window", ControlMessageBox.Instance.specialCode);
+		EngineHost.Step();
+		ControlMessageBox.Instance.DecisionButtonI();
+		EngineHost.Run(1.5f);
+		Assert.True(shop.replaceWindow.activeSelf);
+		shop.CancelReplaceWindow();
+		Assert.False(shop.replaceWindow.activeSelf);
+		Assert.False(World.At<UISprite>("UI Root/Shop/Replace Window/Confirm Button").enabled);
 
 		player.mainStat.at = 8;
 		player.statusPoint = 0;
