@@ -147,11 +147,12 @@ public class FairyShop : MonoBehaviour
 		showEffect.SetActive(false);
 		mainFairy.color = new Color(1f, 1f, 1f, 0f);
 		
+		// Reloads the stat of the equipped fairy, since the summon may have raised its level.
+		if(DataFairy.Instance.selectID != 0){
+			DataFairy.Instance.LoadingStat(DataFairy.Instance.FindFairyIndex(DataFairy.Instance.selectID));
+		}
 		SetDescriptionFairy();
 		SettingFairy();
-		// Reloads the stat for the fairy just summoned, since its level may have changed, and this
-		// happens even when that fairy is not the one equipped.
-		DataFairy.Instance.LoadingStat(DataFairy.Instance.indexF);
 		
 		if(CheckFairyMax()){
 			summonButton.SetActive(false);

@@ -122,6 +122,29 @@ public class FairyTests
 	}
 
 	[Fact]
+	public void ASummonKeepsTheEquippedFairysBonus()
+	{
+		CharacterBehavior player = World.Town();
+		FairyShop shop = Shop();
+		DataMaterial.Instance.material[34].ItemAmount = 10;
+		DataFairy.Instance.fairyData[3].fairyLv = 2;
+		shop.OpenFairyShop();
+		shop.SelectFairy04();
+		int seed = 0;
+		do Random.InitState(++seed); while (Random.Range(0, 7) != 5);
+		Random.InitState(seed);
+		shop.Gacha();
+		EngineHost.Run(3f);
+		shop.ConfirmFairy();
+		Assert.Equal(1, DataFairy.Instance.fairyData[5].fairyLv);
+		Assert.EndsWith(" + 10%", shop.descriptFairy.text);
+		Resources.Supply("PetAnimator/Fairy").AddComponent<Animator>();
+		shop.BackButton();
+		Assert.Equal(0.1f, player.fairyBoost.boostCTDec, 3);
+		Assert.Equal(0f, player.fairyBoost.boostCDDec);
+	}
+
+	[Fact]
 	public void TheFirstVisitToTheRoomRunsTheFairyStoryOnce()
 	{
 		CharacterBehavior player = World.Town();
