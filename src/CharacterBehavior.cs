@@ -104,6 +104,7 @@ public class CharacterBehavior : MonoBehaviour, CanTakeDamage
 	float _horizontalMove;
 	float _verticalMove;
 	bool _running;
+	bool _wasClimbing;
 	float _defaultGravity;
 
 	void Awake()
@@ -122,8 +123,9 @@ public class CharacterBehavior : MonoBehaviour, CanTakeDamage
 		GameManager.Instance.Player = this;
 		UpdateAttribute();
 		UpdateHUD();
-		// A continued game reads its slot once the scene's data objects are up.
-		if (VariableStatic.loadGame)
+		// A player fresh from the title, in a new game or a continued one, reads its slot once the
+		// scene's data objects are up.
+		if (VariableStatic.isSpawnPlayer)
 		{
 			StartCoroutine(LoadSavedGame());
 		}
@@ -137,6 +139,7 @@ public class CharacterBehavior : MonoBehaviour, CanTakeDamage
 			yield return null;
 		}
 		VariableStatic.loadGame = false;
+		VariableStatic.isSpawnPlayer = false;
 		SaveData.Instance.LoadData();
 		UpdateAttribute();
 		RefilHPMP();
@@ -146,17 +149,45 @@ public class CharacterBehavior : MonoBehaviour, CanTakeDamage
 	{
 		playTime += Time.deltaTime;
 
-		if (BehaviorState.LadderColliding && Mathf.Abs(_verticalMove) > 0.1f && !BehaviorState.IsDead)
+		// Stick down on a ladder's top climbs down through its platform: collisions stay off until
+		// Ladder's end of climb turns them on.
+		bool climbDown = BehaviorState.LadderTopColliding && _verticalMove < -0.1f;
+		if ((BehaviorState.LadderColliding && Mathf.Abs(_verticalMove) > 0.1f || climbDown) && !BehaviorState.IsDead)
 		{
 			BehaviorState.LadderClimbing = true;
 			BehaviorState.CanMoveFreely = false;
+			if (climbDown)
+			{
+				_controller.CollisionsOff();
+			}
+		}
+		if (BehaviorState.LadderClimbing && !BehaviorState.LadderColliding && !BehaviorState.LadderTopColliding)
+		{
+			// Leaving the ladder ends the climb.
+			BehaviorState.LadderClimbing = false;
+			BehaviorState.CanMoveFreely = true;
+		}
+		if (BehaviorState.LadderClimbing)
+		{
+			// A climbing player holds on: no gravity, and the stick sets the climb speed.
+			_controller.Parameters.Gravity = 0;
 			BehaviorState.LadderClimbingSpeed = _verticalMove * LadderSpeed;
 			_controller.SetVerticalForce(BehaviorState.LadderClimbingSpeed);
 		}
+		else if (_wasClimbing)
+		{
+			ResetGravity();
+		}
+		_wasClimbing = BehaviorState.LadderClimbing;
 
 		if (CanWalk())
 		{
 			_controller.SetHorizontalForce(_horizontalMove * (_running ? RunSpeed : WalkSpeed));
+		}
+		else if (!BehaviorState.Dashing && !BehaviorState.Smash)
+		{
+			// A player who cannot walk stands still; a dash or a smash sets its own force.
+			_controller.SetHorizontalForce(0f);
 		}
 
 		// The pose parameters, as the partner NPC sets them.
@@ -348,6 +379,10 @@ public class CharacterBehavior : MonoBehaviour, CanTakeDamage
 			summaryStat.hp -= hurt;
 			TextDamage.Instance.SpawnText("Damage", hurt.ToString(), transform.position);
 			QuestManageHit();
+			if (gathering.isGathering)
+			{
+				gathering.GatheringBreak();
+			}
 
 			// Thorn Reflect hands the same damage back to the enemy, which takes it as it is.
 			if (PlayerBuff.Instance.thornReflect && instigator != null && instigator.GetComponent<EnemyStatus>() != null)

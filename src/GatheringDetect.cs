@@ -115,7 +115,6 @@ public class GatheringDetect : MonoBehaviour {
 		_gatheringTime = gatheringTime;
 		
 		StopAllCoroutines();
-		StartCoroutine(CountGathering());
 	}
 	
 	IEnumerator CountGathering()

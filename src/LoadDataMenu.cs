@@ -64,7 +64,7 @@ public class LoadDataMenu : MonoBehaviour {
 
 	/// <summary>
 	/// Goes through the loading scene to the Intro when the slot has not passed it yet, else to the
-	/// School hub; loadGame tells the player to read the slot once the scene is up.
+	/// School hub, where the player, fresh from the title, reads the slot once the scene is up.
 	/// </summary>
 	public void ContinueGame()
 	{

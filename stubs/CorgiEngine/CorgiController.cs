@@ -31,6 +31,7 @@ public class CorgiController : MonoBehaviour
 	public void SetVerticalForce(float y) { speed.y = y; }
 	public void AddForce(Vector2 force) { speed += force; }
 	public void CollisionsOn() { collisionsOn = true; }
+	public void CollisionsOff() { collisionsOn = false; }
 
 	public void CountTurnOffIceFix(float delay)
 	{

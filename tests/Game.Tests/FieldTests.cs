@@ -76,9 +76,15 @@ public class FieldTests
 		NpcMessage guide = World.Build<NpcMessage>("Guide", n => n.messageSet.Add(World.Line("Guide", "Hi")));
 		EngineHost.Step();
 		World.Enter(guide, player);
+		CrossPlatformInputManager.SetAxis("Horizontal", -0.5f);
+		EngineHost.Step(2);
 		CrossPlatformInputManager.SetButtonDown("Melee");
 		EngineHost.Step(2);
 		Assert.Equal("Hi", ControlMessageBox.Instance.messageText.text);
+		CrossPlatformInputManager.SetAxis("Horizontal", 0f);
+		float x = player.transform.position.x;
+		EngineHost.Run(0.5f);
+		Assert.Equal(x, player.transform.position.x);
 
 		ControlGUI.Instance.ManageController(false);
 		Assert.False(ControlGUI.Instance.controller.activeSelf);
@@ -92,15 +98,37 @@ public class FieldTests
 	public void LaddersPadsAndBouncesMoveThePlayer()
 	{
 		CharacterBehavior player = World.Town();
+		World.Make<InputManager>("Input");
 		Ladder ladder = World.Build<Ladder>("Ladder", l => l.ladderPlatform.transform.position = new Vector3(0, 10, 0));
 		ladder.transform.position = new Vector3(3, 0, 0);
+		player._controller.State.IsCollidingBelow = false;
 		World.Enter(ladder, player);
-		player.SetVerticalMove(1f);
-		EngineHost.Step();
+		CrossPlatformInputManager.SetAxis("Vertical", 1f);
+		EngineHost.Step(2);
 		Assert.True(player.BehaviorState.LadderClimbing);
 		Assert.Equal(player.LadderSpeed, player._controller.Speed.y);
 		ladder.SendMessage("OnTriggerStay2D", player.GetComponent<Collider2D>());
 		Assert.Equal(3f, player.transform.position.x);
+		CrossPlatformInputManager.SetAxis("Vertical", 0f);
+		EngineHost.Step(2);
+		float y = player.transform.position.y;
+		EngineHost.Run(0.5f);
+		Assert.Equal(y, player.transform.position.y);
+		World.Exit(ladder, player);
+		EngineHost.Step();
+		Assert.False(player.BehaviorState.LadderClimbing);
+		Assert.True(player._controller.Speed.y < 0);
+
+		LadderTop top = World.Make<LadderTop>("Ladder Top");
+		top.SendMessage("OnTriggerStay2D", player.GetComponent<Collider2D>());
+		CrossPlatformInputManager.SetAxis("Vertical", -1f);
+		EngineHost.Step(2);
+		Assert.True(player.BehaviorState.LadderClimbing);
+		Assert.False(player._controller.collisionsOn);
+		Assert.Equal(-player.LadderSpeed, player._controller.Speed.y);
+		World.Exit(top, player);
+		CrossPlatformInputManager.SetAxis("Vertical", 0f);
+		EngineHost.Step();
 
 		World.Enter(World.Make<Jumper>("Pad"), player);
 		Assert.Equal(Mathf.Sqrt(2f * 40f * 15f), player._controller.Speed.y, 3);
@@ -124,6 +152,12 @@ public class FieldTests
 		World.Enter(player.gathering, node.transform);
 		Assert.True(player.gathering.canGathering);
 		Assert.True(ButtonController.Instance.gatheringButton.activeSelf);
+		player.gathering.Gathering();
+		EngineHost.Run(0.5f);
+		player.TakeDamage(10, null, "Normal", string.Empty, 0, 0f, string.Empty, null);
+		Assert.False(player.BehaviorState.Casting);
+		EngineHost.Run(1f);
+		Assert.True(node != null);
 		player.gathering.Gathering();
 		Assert.True(player.BehaviorState.Casting);
 		EngineHost.Run(0.9f);

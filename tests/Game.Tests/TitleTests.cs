@@ -70,6 +70,10 @@ public class TitleTests
 		Assert.Equal(0, PlayerPrefs.GetInt("IntroPass2", 9));
 		EngineHost.Run(3.2f);
 		Assert.Equal(new[] { "Intro" }, SceneManager.Requests);
+
+		CharacterBehavior player = World.Town();
+		Assert.Equal(new[] { 55, 28, 6, 6, 6 }, new[] { player.mainStat.hp, player.mainStat.mp, player.mainStat.at, player.mainStat.df, player.mainStat.mg });
+		Assert.Equal(PlayerSex.Female, player.GetComponent<PlayerAvatar>().gender);
 	}
 
 	[Fact]
