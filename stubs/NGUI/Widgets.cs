@@ -72,20 +72,17 @@ public class TypewriterEffect : MonoBehaviour
 	UILabel label;
 	string fullText;
 	float shown;
-	bool active;
+	bool active, reset;
 
 	public bool isActive { get { return active; } }
 
 	void OnEnable() { ResetToBeginning(); }
 
-	/// <summary>Starts revealing the label's current text from its first character.</summary>
+	/// <summary>Starts over: the writer's next run reveals the label's text, as it stands then, from its first character.</summary>
 	public void ResetToBeginning()
 	{
-		label = GetComponent<UILabel>();
-		fullText = label.text;
-		shown = 0f;
 		active = true;
-		label.text = "";
+		reset = true;
 	}
 
 	/// <summary>Shows the whole text at once.</summary>
@@ -93,13 +90,20 @@ public class TypewriterEffect : MonoBehaviour
 	{
 		if (!active) return;
 		active = false;
-		label.text = fullText;
+		if (!reset) label.text = fullText;
+		reset = false;
 	}
 
 	void Update()
 	{
 		if (!active) return;
-		if (label.text != fullText.Substring(0, Mathf.Min((int)shown, fullText.Length))) { ResetToBeginning(); return; }
+		if (reset || label.text != fullText.Substring(0, Mathf.Min((int)shown, fullText.Length)))
+		{
+			label = GetComponent<UILabel>();
+			fullText = label.text;
+			shown = 0f;
+			reset = false;
+		}
 		shown += charsPerSecond * Time.unscaledDeltaTime;
 		label.text = fullText.Substring(0, Mathf.Min((int)shown, fullText.Length));
 		if ((int)shown >= fullText.Length) active = false;

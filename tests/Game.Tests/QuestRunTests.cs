@@ -10,6 +10,10 @@ public class QuestRunTests
 	{
 		CharacterBehavior player = World.Town();
 		QuestManage quest = World.Quest(1);
+		DescriptionText.Instance.ResetDefault();
+		quest.ShowQuestName(0.5f);
+		EngineHost.Run(1f);
+		Assert.Equal("Quest 2", DescriptionText.Instance.questText.GetComponent<UILabel>().text);
 		Assert.True(quest.CheckSubObjective(Objective.None, 0));
 		Assert.True(quest.CheckSubObjective(Objective.PerfectClear, 0));
 		Assert.True(quest.CheckSubObjective(Objective.NoStatusEffectClear, 0));
