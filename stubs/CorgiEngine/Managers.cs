@@ -1,6 +1,6 @@
 // Small working replacement for the Corgi Engine's managers (outside code, written from how src calls
 // them): GameManager keeps CanMove, Paused and the player; LevelManager.GotoLevel loads a scene;
-// GUIManager, SoundManager and CorgiTools keep what is set. Raycasts hit nothing.
+// GUIManager, SoundManager and CorgiTools keep what is set. Raycasts go to Physics2D.
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

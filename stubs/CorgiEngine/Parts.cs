@@ -34,15 +34,53 @@ public class PathFollow : MonoBehaviour { }
 
 public class Weapon : MonoBehaviour { }
 
+/// <summary>
+/// The player's melee weapon: while a swing lasts, an enemy that its trigger touches takes the
+/// wielder's attack with HitEffect, as a spell's bolt hits. With the Critical Strike passive a hit
+/// is critical by CriticalChance percent; with Power Knockback it pushes the enemy by KnockbackChance.
+/// </summary>
 public class MeleeWeapon : MonoBehaviour
 {
 	public string HitEffect;
+	public float SwingTime = 0.3f;
+	public float CriticalChance = 20f;
+	public float KnockbackChance = 50f;
+	public float KnockbackX = 8f, KnockbackY = 3f, KnockbackTime = 0.5f;
+	CharacterBehavior wielder;
+	bool swinging;
+
+	public void Swing(CharacterBehavior player)
+	{
+		wielder = player;
+		swinging = true;
+		CancelInvoke("EndSwing");
+		Invoke("EndSwing", SwingTime);
+	}
+
+	void EndSwing() { swinging = false; }
+
+	void OnTriggerEnter2D(Collider2D collider)
+	{
+		EnemyStatus enemy = collider.GetComponent<EnemyStatus>();
+		if (!swinging || collider.gameObject.tag != "Enemy" || enemy == null) return;
+		bool critical = DataMagic.Instance.criticalStrike && CriticalChance - Random.Range(0, 101) > 0;
+		enemy.TakeDamage(wielder.summaryStat.at, gameObject, critical ? "Critical" : "Power", string.Empty, 0, 0f, HitEffect, wielder.gameObject);
+
+		AIMovement enemyMove = collider.GetComponent<AIMovement>();
+		if (DataMagic.Instance.powerKnockback && KnockbackChance - Random.Range(0, 101) > 0 && !enemyMove.noPushBack)
+		{
+			enemyMove.takeAttack = true;
+			enemyMove.disableMove = true;
+			collider.GetComponent<CorgiController>().SetForce(new Vector2(wielder._isFacingRight ? KnockbackX : -KnockbackX, KnockbackY));
+			enemyMove.CountTurnOff(KnockbackTime);
+		}
+	}
 }
 
 public class CharacterMelee : MonoBehaviour
 {
-	public bool meleeing;
-	public void Melee() { meleeing = true; }
+	/// <summary>Swings the weapon that the player's look holds.</summary>
+	public void Melee() { GetComponent<PlayerAvatar>().meleeScript.Swing(GetComponent<CharacterBehavior>()); }
 }
 
 public class CharacterShoot : MonoBehaviour

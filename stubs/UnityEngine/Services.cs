@@ -1,5 +1,5 @@
 // Stand-in for Unity's static services (not Unity itself): Time, Input, Application, Screen, Debug,
-// LayerMask, Physics2D and Gizmos. Raycasts hit nothing; input is set by the host.
+// LayerMask, Physics2D and Gizmos. Raycasts meet box colliders; input is set by the host.
 using System;
 using System.Collections.Generic;
 
@@ -109,6 +109,37 @@ namespace UnityEngine
 	public static class Physics2D
 	{
 		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore) { }
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask) { return new RaycastHit2D(); }
+
+		/// <summary>The nearest active box collider, on a layer of the mask, that the ray meets within the distance.</summary>
+		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
+		{
+			RaycastHit2D nearest = new RaycastHit2D();
+			direction = direction.normalized;
+			foreach (GameObject go in EngineHost.Objects)
+			{
+				if (!go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0) continue;
+				foreach (BoxCollider2D box in go.GetComponents<BoxCollider2D>())
+				{
+					Vector2 centre = go.transform.TransformPoint(box.offset);
+					Vector2 size = Vector3.Scale(go.transform.lossyScale, box.size);
+					float near = 0f, far = distance;
+					if (!box.enabled || !Slab(origin.x, direction.x, centre.x, Math.Abs(size.x) / 2, ref near, ref far)
+						|| !Slab(origin.y, direction.y, centre.y, Math.Abs(size.y) / 2, ref near, ref far)) continue;
+					if (nearest.collider == null || near < nearest.distance)
+						nearest = new RaycastHit2D { collider = box, distance = near, point = origin + direction * near };
+				}
+			}
+			return nearest;
+		}
+
+		// Narrows [near, far] to where the ray is within the box along one axis; false when that is empty.
+		static bool Slab(float start, float step, float centre, float half, ref float near, ref float far)
+		{
+			if (step == 0f) return Math.Abs(start - centre) <= half;
+			float t1 = (centre - half - start) / step, t2 = (centre + half - start) / step;
+			near = Math.Max(near, Math.Min(t1, t2));
+			far = Math.Min(far, Math.Max(t1, t2));
+			return near <= far;
+		}
 	}
 }

@@ -56,6 +56,14 @@ public class BattleTests
 		EngineHost.Run(1.1f);
 		Assert.Equal(4, player.BehaviorState.CastType);
 		Assert.Equal("Inferno", TextDamage.Instance.cText[0].text.text);
+		GameObject flame = Resources.Supply("Flame");
+		flame.AddComponent<CircleCollider2D>();
+		flame.AddComponent<MagicBullet>().TimeToLive = 5;
+		DataMagic.Instance.activeMagic.First(m => m.magicName == "Inferno").magicOBJ = flame;
+		EnemyStatus slime = FightTests.Enemy(500, 20, 0);
+		player.SendMessage("SpawnMagicAttack");
+		World.Enter(Object.FindObjectOfType<MagicBullet>(), slime);
+		Assert.True(slime.status.hp < 500);
 		Assert.True(VariableStatic.waitDrawGesture);
 		EngineHost.Run(1.6f);
 		Assert.False(VariableStatic.waitDrawGesture);
@@ -99,7 +107,51 @@ public class FightTests
 		});
 	}
 
-	// The art the fight needs: a fire bolt and the loot a kill drops.
+	[Fact]
+	public void AWildEnemySeesThePlayerAlongItsRayAndChases()
+	{
+		CharacterBehavior player = World.Town();
+		World.Quest();
+		EnemyStatus slime = Enemy(100, 20, 5);
+		player.transform.position = new Vector3(5, 0.2f, 0);
+		World.Enter(World.Make<DetectEnemyCode>("Camera Zone"), slime);
+		EngineHost.Step(3);
+		AIMovement ai = slime.GetComponent<AIMovement>();
+		Assert.Same(player.gameObject, ai.target);
+		Assert.True(ai.CharacterFacingRight);
+		Assert.Equal(ai.Speed, slime.GetComponent<CorgiController>().Speed.x);
+		player.transform.position = new Vector3(-ai.ViewDistance - 1, 0.2f, 0);
+		EngineHost.Step(2);
+		Assert.Equal(0f, slime.GetComponent<CorgiController>().Speed.x);
+	}
+
+	[Fact]
+	public void MeleeHitsOnlyDuringASwingAndItsPassivesStrikeHardAndPush()
+	{
+		CharacterBehavior player = World.Town();
+		World.Quest();
+		player.gameObject.AddComponent<CharacterMelee>();
+		EnemyStatus slime = Enemy(100, 20, 0);
+		MeleeWeapon sword = player.GetComponent<PlayerAvatar>().meleeScript;
+		EngineHost.Step();
+		World.Enter(sword, slime);
+		Assert.Equal(100, slime.status.hp);
+
+		DataMagic.Instance.criticalStrike = DataMagic.Instance.powerKnockback = true;
+		sword.CriticalChance = sword.KnockbackChance = 100;
+		player.GetComponent<CharacterMelee>().Melee();
+		World.Enter(sword, slime);
+		Assert.InRange(slime.status.hp, 100 - 10, 100 - 9);
+		Assert.True(slime.GetComponent<AIMovement>().takeAttack);
+		Assert.Equal(new Vector2(sword.KnockbackX, sword.KnockbackY), slime.GetComponent<CorgiController>().Speed);
+		EngineHost.Run(1f);
+		Assert.False(slime.GetComponent<AIMovement>().takeAttack);
+		int hp = slime.status.hp;
+		World.Enter(sword, slime);
+		Assert.Equal(hp, slime.status.hp);
+	}
+
+
 	static void Art()
 	{
 		GameObject bolt = Resources.Supply("Bolt");
@@ -149,6 +201,32 @@ public class FightTests
 		Casting.Instance.Cast(1);
 		Assert.Equal(5, player.summaryStat.mp);
 		Assert.Equal("Insufficient MP", TextDamage.Instance.cText[0].text.text);
+	}
+
+	[Fact]
+	public void ASpellWithACastTimeSpawnsItsBoltWhenThePoseSendsActiveMagic()
+	{
+		CharacterBehavior player = World.Town();
+		World.Quest();
+		Art();
+		DataMagic.Instance.activeMagic[0].selectMagic = DataMagic.SelectMagic.Slot1;
+		DataMagic.Instance.activeMagic[0].castime = 1f;
+		EngineHost.Step();
+
+		Casting.Instance.Cast(1);
+		Assert.True(player.BehaviorState.Casting);
+		EngineHost.Run(1.1f);
+		Assert.False(player.BehaviorState.Casting);
+		Assert.Null(Object.FindObjectOfType<MagicBullet>());
+		player.SendMessage("ActiveMagic");
+		Assert.NotNull(Object.FindObjectOfType<MagicBullet>());
+
+		EngineHost.Run(3f);
+		Casting.Instance.Cast(1);
+		Assert.Equal(15, player.summaryStat.mp);
+		player.SendMessage("PCanCast");
+		Casting.Instance.Cast(1);
+		Assert.Equal(5, player.summaryStat.mp);
 	}
 
 	[Fact]

@@ -34,9 +34,11 @@ public class FieldTests
 		EngineHost.Step();
 		Assert.True(player._controller.Speed.y > 0);
 		CrossPlatformInputManager.SetButtonUp("Jump");
+		EnemyStatus slime = FightTests.Enemy(100, 0, 0);
 		CrossPlatformInputManager.SetButtonDown("Melee");
 		EngineHost.Step();
-		Assert.True(player.GetComponent<CharacterMelee>().meleeing);
+		World.Enter(player.GetComponent<PlayerAvatar>().meleeScript, slime);
+		Assert.InRange(slime.status.hp, 100 - 6, 100 - 4);
 		CrossPlatformInputManager.SetButtonUp("Melee");
 
 		CrossPlatformInputManager.SetButtonDown("Cast1");

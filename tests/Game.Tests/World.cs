@@ -74,6 +74,7 @@ static class World
 	{
 		var go = new GameObject("Player(Clone)");
 		go.tag = "Player";
+		go.layer = LayerMask.NameToLayer("Player");
 		go.SetActive(false);
 		go.AddComponent<SpriteRenderer>();
 		go.AddComponent<Animator>();
@@ -83,6 +84,7 @@ static class World
 		PlayerAvatar avatar = go.AddComponent<PlayerAvatar>();
 		avatar.avatarSet.Add(new PlayerAvatar.AvatarSet());
 		avatar.playerRank = PlayerRank.Rank5;
+		avatar.meleeScript = Child(go.transform, "Weapon").AddComponent<MeleeWeapon>();
 		PlayerBuff buff = go.AddComponent<PlayerBuff>();
 		foreach (string name in Effects.Concat(new[] { "Wind Body", "Stone Body", "Shadow Mist", "God Mode", "Thorn Reflect", "Auto Resurrection", "Magic Ark", "Reckless Wave", "Naturalize Recycle", "Aqua Barrier" }))
 			buff.buffEffect.Add(new PlayerBuff.BuffEffect { buffname = name, buffEffect = Effect(go, name), sfxIn = "", sfxOut = "" });
