@@ -105,6 +105,7 @@ public class CharacterBehavior : MonoBehaviour, CanTakeDamage
 	float _verticalMove;
 	bool _running;
 	bool _wasClimbing;
+	bool _passingLadderTop;
 	float _defaultGravity;
 
 	void Awake()
@@ -150,7 +151,7 @@ public class CharacterBehavior : MonoBehaviour, CanTakeDamage
 		playTime += Time.deltaTime;
 
 		// Stick down on a ladder's top climbs down through its platform: collisions stay off until
-		// Ladder's end of climb turns them on.
+		// the player has left the top's trigger below it.
 		bool climbDown = BehaviorState.LadderTopColliding && _verticalMove < -0.1f;
 		if ((BehaviorState.LadderColliding && Mathf.Abs(_verticalMove) > 0.1f || climbDown) && !BehaviorState.IsDead)
 		{
@@ -159,7 +160,13 @@ public class CharacterBehavior : MonoBehaviour, CanTakeDamage
 			if (climbDown)
 			{
 				_controller.CollisionsOff();
+				_passingLadderTop = true;
 			}
+		}
+		if (_passingLadderTop && !BehaviorState.LadderTopColliding)
+		{
+			_passingLadderTop = false;
+			_controller.CollisionsOn();
 		}
 		if (BehaviorState.LadderClimbing && !BehaviorState.LadderColliding && !BehaviorState.LadderTopColliding)
 		{

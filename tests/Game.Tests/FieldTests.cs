@@ -131,6 +131,7 @@ public class FieldTests
 		World.Exit(top, player);
 		CrossPlatformInputManager.SetAxis("Vertical", 0f);
 		EngineHost.Step();
+		Assert.True(player._controller.collisionsOn);
 
 		World.Enter(World.Make<Jumper>("Pad"), player);
 		Assert.Equal(Mathf.Sqrt(2f * 40f * 15f), player._controller.Speed.y, 3);
