@@ -402,7 +402,12 @@ public class ControlMessageBox : MonoBehaviour
             return;
         } else if (chooseButton[1].GetComponentInChildren<UILabel>().text == "Invite") {
             disablePress = true;
-            DataNPC.Instance.AddNpc();
+			if (DataNPC.Instance.npcID == 0) {
+				DataNPC.Instance.AddNpc ();
+			} else {
+				PartnerDecision.Instance.OpenWindow ();
+				PartnerDecision.Instance.isReplace = true;
+			}
             StartCoroutine(EndButton(true));
             specialCode = "Recheck";
             messageSave.Clear();
@@ -466,7 +471,12 @@ public class ControlMessageBox : MonoBehaviour
             return;
         } else if (chooseButton[2].GetComponentInChildren<UILabel>().text == "Invite") {
             disablePress = true;
-            DataNPC.Instance.AddNpc();
+			if (DataNPC.Instance.npcID == 0) {
+				DataNPC.Instance.AddNpc ();
+			} else {
+				PartnerDecision.Instance.OpenWindow ();
+				PartnerDecision.Instance.isReplace = true;
+			}
             StartCoroutine(EndButton(true));
             specialCode = "Recheck";
             messageSave.Clear();

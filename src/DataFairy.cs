@@ -42,8 +42,8 @@ public class DataFairy : MonoBehaviour
     }
 
     /// <summary>
-    /// Picks a random fairy among indices 0 to 6 and redraws until it finds one below level 3. It
-    /// returns an index, not an ID.
+    /// Picks a random fairy among indices 0 to 6 and redraws until it finds one below level 3, or
+    /// keeps the first pick once every fairy is at level 3. It returns an index, not an ID.
     /// </summary>
     public int RandomFairy()
     {
@@ -52,7 +52,7 @@ public class DataFairy : MonoBehaviour
         {
             indexF = Random.Range(0, 7);
         }
-        while (fairyData[indexF].fairyLv >= 3);
+        while (fairyData[indexF].fairyLv >= 3 && fairyData.Exists(f => f.fairyLv < 3));
         return indexF;
     }
 

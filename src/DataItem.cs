@@ -108,6 +108,7 @@ public class DataItem : MonoBehaviour
         {
             if (itemData[a].itemName == _icon)
             {
+                itemSlotShop[_index].SetActive(true);
                 itemSlotShop[_index].GetComponentInChildren<UI2DSprite>().sprite2D = itemData[a].itemIcon;
             }
         }
@@ -231,6 +232,14 @@ public class DataItem : MonoBehaviour
                         // overlap.
                         TextDamage.Instance.SpawnText("Heal-MP", tempRefilMp.ToString(), new Vector3(player.transform.position.x, player.transform.position.y - 0.5f, player.transform.position.z));
                         player.HealingMP((int)tempRefilMp);
+                    }
+                    else
+                    {
+                        TextDamage.Instance.SpawnText("Heal", itemData[a].amountRefil.ToString(), player.transform.position);
+                        player.Healing(itemData[a].amountRefil);
+
+                        TextDamage.Instance.SpawnText("Heal-MP", itemData[a].amountRefil.ToString(), new Vector3(player.transform.position.x, player.transform.position.y - 0.5f, player.transform.position.z));
+                        player.HealingMP(itemData[a].amountRefil);
                     }
 
                     // For the All type, the effect spawns whether or not the refill is a percent.

@@ -188,7 +188,8 @@ public class FairyShop : MonoBehaviour
 		switch(curLv){
 			case 0:	descriptionText.text += "Get !!";		starFairy.spriteName = "star_02";		break;
 			case 1:	descriptionText.text += "Level Up !!";	starFairy.spriteName = "star_03";		break;
-			case 2:	descriptionText.text += "Level Max !!";	starFairy.spriteName = "star_04";		break;
+			case 2:
+			case 3:	descriptionText.text += "Level Max !!";	starFairy.spriteName = "star_04";		break;
 		}
 		
 		descriptionG.SetActive(true);

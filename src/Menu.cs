@@ -149,7 +149,8 @@ public class Menu : MonoBehaviour
 	/// <summary>
 	/// This copies the committed stats into defaultStat as a working draft, and the upgrade and
 	/// decrease buttons edit only this draft. The draft is reset on every OpenMenu, so changes that
-	/// were never applied are dropped when the menu is reopened.
+	/// were never applied are dropped when the menu is reopened, with their colours and the apply
+	/// button.
 	/// </summary>
 	private void GetDefaultStat()
 	{
@@ -160,6 +161,8 @@ public class Menu : MonoBehaviour
 		defaultStat.mg = charBehavior.mainStat.mg;
 		defaultStat.point = charBehavior.statusPoint;
 		UpdateStatToText();
+		foreach (string _stat in new[] { "HP", "MP", "AT", "DF", "MG" }) UpdateColorText(_stat);
+		applyButton.SetActive (false);
 	}
 
 	private void UpdateStatToText()

@@ -13,7 +13,7 @@ public class NpcMessage : MonoBehaviour
 	void Start()
 	{
 		// A negative x scale means the sprite is mirrored, so the NPC faces left.
-		if(transform.localScale.x <= -1)
+		if(transform.localScale.x < 0)
 		{
 			facingRight = false;
 		}

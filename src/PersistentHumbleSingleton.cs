@@ -47,8 +47,8 @@ public class PersistentHumbleSingleton<T> : MonoBehaviour where T:Component
 				Destroy(searched.gameObject);
 			}
 		}
-        // we reaffect the instance
-		if(PersistentHumbleSingleton<T>._instance==null)
+        // we reaffect the instance when none is held or the held one is older and so destroyed
+		if(PersistentHumbleSingleton<T>._instance==null||PersistentHumbleSingleton<T>._instance.GetComponent<PersistentHumbleSingleton<T>>().InitializationTime<InitializationTime)
 		{
 			PersistentHumbleSingleton<T>._instance=this as T;
 		}

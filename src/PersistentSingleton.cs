@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Keeps the first instance: later copies destroy their whole GameObject in Awake. Instance finds
-/// an existing one or creates one on first use.
+/// Keeps the first instance across scene loads: later copies destroy their whole GameObject in
+/// Awake. Instance finds an existing one or creates one on first use.
 /// </summary>
 public class PersistentSingleton<T> : MonoBehaviour where T:Component 
 {
@@ -35,6 +35,7 @@ public class PersistentSingleton<T> : MonoBehaviour where T:Component
 			CorgiTools.DebugLogTime( "awake instance is null " );
 			//If I am the first instance, make me the Singleton
 			_instance=this as T;
+			DontDestroyOnLoad(gameObject);
 		}
 		else
 		{

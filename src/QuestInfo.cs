@@ -140,7 +140,7 @@ public class QuestInfo : MonoBehaviour
         string timeLeft = string.Empty;
 
         //set min
-        if (_second > 60)
+        if (_second >= 60)
         {
             int Mins = Mathf.FloorToInt(_second / 60 % 60);
             if (Mins < 10)

@@ -179,7 +179,7 @@ public class QuestManage : MonoBehaviour {
 			if (GameObject.FindGameObjectWithTag("Enemy")==null) {
 				return true;
 			}
-		}else if (_objective == Objective.SlayMonster) {
+		}else if (_objective == Objective.SlayMonster || _objective == Objective.CollectItem) {
 			if (questData.subObjective[_index].amountCurrent >= questData.subObjective[_index].amount) {
 				return true;
 			}

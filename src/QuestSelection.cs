@@ -116,7 +116,8 @@ public class QuestSelection : MonoBehaviour
             leoCloseQuest = false;
         } else {
 
-            if (manualOpen)
+            // Only a cancel that closes the window hands the controller back.
+            if (manualOpen && questState == QuestState.SelectRank)
             {
                 ControlGUI.Instance.ManageController(true);
                 manualOpen = false;

@@ -856,13 +856,13 @@ public class RankingBoard : MonoBehaviour
 
     /// <summary>
     /// Each frame, copies this object's sprite alpha to the scroll panel so the list fades in with
-    /// the window.
+    /// the window, and ends once the list is fully shown.
     /// </summary>
     IEnumerator FadeRankingPanel(){
         while(true){
             scrollPanel.alpha = GetComponent<UI2DSprite>().color.a;
             if(scrollPanel.alpha >= 1){
-                this.StopCoroutine(FadeRankingPanel());
+                yield break;
             }
             yield return null;
         }

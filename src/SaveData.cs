@@ -19,9 +19,7 @@ public class SaveData : MonoBehaviour {
 
     /// <summary>
     /// Removes every per-slot key this class writes, so the next load falls back to the defaults
-    /// given in LoadData. Most keys use the slot argument, but the ranking board, quest star,
-    /// companion and fairy keys use VariableStatic.currentSlot. A caller clearing a slot other than
-    /// the current one must keep that in mind.
+    /// given in LoadData. Every key uses the slot argument, so any slot can be cleared.
     /// </summary>
     public void DeleteData(int slot) {
         EncryptedPlayerPrefs.DeleteKey("IntroPass" + slot);
@@ -92,37 +90,35 @@ public class SaveData : MonoBehaviour {
         EncryptedPlayerPrefs.DeleteKey("Gendar" + slot);
         EncryptedPlayerPrefs.DeleteKey("Hair" + slot);
         EncryptedPlayerPrefs.DeleteKey("Rank" + slot);
-        // From here to the fairy keys, the suffix is the current slot rather than the slot
-        // argument.
-        EncryptedPlayerPrefs.DeleteKey("Rank5Save" + VariableStatic.currentSlot);
-        EncryptedPlayerPrefs.DeleteKey("CurRank" + VariableStatic.currentSlot);
+        EncryptedPlayerPrefs.DeleteKey("Rank5Save" + slot);
+        EncryptedPlayerPrefs.DeleteKey("CurRank" + slot);
 
         // There are nine entries per rank tier, matching the AmoutP default of 9 in LoadData. Save
         // writes as many entries as the live list holds, so entries past index 8 are not removed
         // here.
         for (int i = 0; i < 9; i++) {
-            EncryptedPlayerPrefs.DeleteKey("Rank5N" + i + VariableStatic.currentSlot);
-            EncryptedPlayerPrefs.DeleteKey("Rank5S" + i + VariableStatic.currentSlot);
+            EncryptedPlayerPrefs.DeleteKey("Rank5N" + i + slot);
+            EncryptedPlayerPrefs.DeleteKey("Rank5S" + i + slot);
         }
         for (int i = 0; i < 9; i++) {
-            EncryptedPlayerPrefs.DeleteKey("Rank4N" + i + VariableStatic.currentSlot);
-            EncryptedPlayerPrefs.DeleteKey("Rank4S" + i + VariableStatic.currentSlot);
+            EncryptedPlayerPrefs.DeleteKey("Rank4N" + i + slot);
+            EncryptedPlayerPrefs.DeleteKey("Rank4S" + i + slot);
         }
         for (int i = 0; i < 9; i++) {
-            EncryptedPlayerPrefs.DeleteKey("Rank3N" + i + VariableStatic.currentSlot);
-            EncryptedPlayerPrefs.DeleteKey("Rank3S" + i + VariableStatic.currentSlot);
+            EncryptedPlayerPrefs.DeleteKey("Rank3N" + i + slot);
+            EncryptedPlayerPrefs.DeleteKey("Rank3S" + i + slot);
         }
         for (int i = 0; i < 9; i++) {
-            EncryptedPlayerPrefs.DeleteKey("Rank2N" + i + VariableStatic.currentSlot);
-            EncryptedPlayerPrefs.DeleteKey("Rank2S" + i + VariableStatic.currentSlot);
+            EncryptedPlayerPrefs.DeleteKey("Rank2N" + i + slot);
+            EncryptedPlayerPrefs.DeleteKey("Rank2S" + i + slot);
         }
         for (int i = 0; i < 9; i++) {
-            EncryptedPlayerPrefs.DeleteKey("Rank1N" + i + VariableStatic.currentSlot);
-            EncryptedPlayerPrefs.DeleteKey("Rank1S" + i + VariableStatic.currentSlot);
+            EncryptedPlayerPrefs.DeleteKey("Rank1N" + i + slot);
+            EncryptedPlayerPrefs.DeleteKey("Rank1S" + i + slot);
         }
         // This count is shared by all rank tiers, because Save writes only the player's current
         // tier.
-        EncryptedPlayerPrefs.DeleteKey("AmoutP" + VariableStatic.currentSlot);
+        EncryptedPlayerPrefs.DeleteKey("AmoutP" + slot);
 
         EncryptedPlayerPrefs.DeleteKey("enhanceW" + slot);
         EncryptedPlayerPrefs.DeleteKey("enhanceA" + slot);
@@ -157,20 +153,20 @@ public class SaveData : MonoBehaviour {
 
         // These bounds cover fifty quest star entries and seven friendship values.
         for (int i = 0; i < 50; i++) {
-            EncryptedPlayerPrefs.DeleteKey("starGet" + i + VariableStatic.currentSlot);
+            EncryptedPlayerPrefs.DeleteKey("starGet" + i + slot);
         }
 
         for (int i = 0; i < 7; i++) {
-            EncryptedPlayerPrefs.DeleteKey("FS" + i + VariableStatic.currentSlot);
+            EncryptedPlayerPrefs.DeleteKey("FS" + i + slot);
         }
 
-        EncryptedPlayerPrefs.DeleteKey("selectNPCID" + VariableStatic.currentSlot);
-        EncryptedPlayerPrefs.DeleteKey("selectNPCIndex" + VariableStatic.currentSlot);
-        EncryptedPlayerPrefs.DeleteKey("selectNPCAT" + VariableStatic.currentSlot);
-        EncryptedPlayerPrefs.DeleteKey("selectNPCCD" + VariableStatic.currentSlot);
-        EncryptedPlayerPrefs.DeleteKey("selectNPCS1" + VariableStatic.currentSlot);
-        EncryptedPlayerPrefs.DeleteKey("selectNPCS2" + VariableStatic.currentSlot);
-        EncryptedPlayerPrefs.DeleteKey("selectNPCS3" + VariableStatic.currentSlot);
+        EncryptedPlayerPrefs.DeleteKey("selectNPCID" + slot);
+        EncryptedPlayerPrefs.DeleteKey("selectNPCIndex" + slot);
+        EncryptedPlayerPrefs.DeleteKey("selectNPCAT" + slot);
+        EncryptedPlayerPrefs.DeleteKey("selectNPCCD" + slot);
+        EncryptedPlayerPrefs.DeleteKey("selectNPCS1" + slot);
+        EncryptedPlayerPrefs.DeleteKey("selectNPCS2" + slot);
+        EncryptedPlayerPrefs.DeleteKey("selectNPCS3" + slot);
 
         EncryptedPlayerPrefs.DeleteKey("SlotPassive1" + slot);
         EncryptedPlayerPrefs.DeleteKey("SlotPassive2" + slot);
@@ -180,13 +176,13 @@ public class SaveData : MonoBehaviour {
         EncryptedPlayerPrefs.DeleteKey("SlotActive2" + slot);
         EncryptedPlayerPrefs.DeleteKey("SlotActive3" + slot);
         EncryptedPlayerPrefs.DeleteKey("SlotActive4" + slot);
-        EncryptedPlayerPrefs.DeleteKey("SelectFairyID" + VariableStatic.currentSlot);
+        EncryptedPlayerPrefs.DeleteKey("SelectFairyID" + slot);
         // The seven fairy levels here match the seven-entry loop above for companion friendship
         // values.
         for (int i = 0; i < 7; i++) {
-           EncryptedPlayerPrefs.DeleteKey("FairyLV" + i + VariableStatic.currentSlot);
+           EncryptedPlayerPrefs.DeleteKey("FairyLV" + i + slot);
         }
-        EncryptedPlayerPrefs.DeleteKey("FairyStory" + VariableStatic.currentSlot);
+        EncryptedPlayerPrefs.DeleteKey("FairyStory" + slot);
     }
 
     /// <summary>

@@ -154,8 +154,8 @@ public class SummaryScreen : MonoBehaviour {
 		int currentG = DataMaterial.Instance.material[DataMaterial.Instance.ConvertNameToIndex("Gold")].ItemAmount;
 
 		// Gold counts up in ten steps. The integer division runs first, so a gain of 250 moves 25
-		// per tick, and a gain under 10 gives a step of 0, which skips the loop.
-		float between = Mathf.FloorToInt((currentG - pastGold) / 10);
+		// per tick, and a gain under 10 moves 1 per tick.
+		float between = Mathf.Max(1, Mathf.FloorToInt((currentG - pastGold) / 10));
 		while(pastGold < currentG && between != 0){
 			pastGold += (int)between;
 
@@ -179,7 +179,7 @@ public class SummaryScreen : MonoBehaviour {
 	public string UpdateTimingQuest (float _second)
 	{
 		string minutes = "";
-		if (_second > 60) {
+		if (_second >= 60) {
 			int getMinute = Mathf.FloorToInt (_second / 60F % 60F);
 			if (getMinute < 10) {
 				minutes += "0" + getMinute + ":";
@@ -297,9 +297,9 @@ public class SummaryScreen : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Reward 0 always shows when any reward exists. Reward entries 1 and 2 follow the sub
-	/// objectives, so a quest that clears sub objective 1 but not 0 shows reward entry 1 for it.
-	/// The material drops fill the following slots.
+	/// Reward 0 always shows when any reward exists. Reward entries 1 and 2 belong to sub
+	/// objectives 0 and 1 and take the next free slots, so a quest that clears sub objective 1 but
+	/// not 0 shows reward entry 2 in slot 1. The material drops fill the following slots.
 	/// </summary>
 	IEnumerator DisplayReward(){
 		int index = 0;
@@ -325,9 +325,9 @@ public class SummaryScreen : MonoBehaviour {
 		
 			if (QuestManage.Instance.questData.subObjective [1].isClear) {
 				rewardOBJ [index].SetActive (true);
-				rewardOBJ [index].GetComponent<UILabel> ().text = "[E1BE6AFF]" + QuestManage.Instance.questData.reward [index].amount + "  " + QuestManage.Instance.questData.reward [index].itemName + "[-]";
+				rewardOBJ [index].GetComponent<UILabel> ().text = "[E1BE6AFF]" + QuestManage.Instance.questData.reward [2].amount + "  " + QuestManage.Instance.questData.reward [2].itemName + "[-]";
 				rewardOBJ [index].GetComponent<TweenAlpha> ().PlayForward ();
-				rewardOBJ [index].GetComponentInChildren<UI2DSprite> ().sprite2D = DataMaterial.Instance.ConvertNameToIcon (QuestManage.Instance.questData.reward [index].itemName);
+				rewardOBJ [index].GetComponentInChildren<UI2DSprite> ().sprite2D = DataMaterial.Instance.ConvertNameToIcon (QuestManage.Instance.questData.reward [2].itemName);
 				index++;
 				SoundManagerA.Instance.PlayingSound ("ItemReview");
 				yield return new WaitForSeconds (0.2f);

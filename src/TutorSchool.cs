@@ -118,13 +118,14 @@ public class TutorSchool : MonoBehaviour
 		if (VariableStatic.tutorialPart == 1) 
 		{
 			StartCoroutine (TutorialPart01 ());
+			// defaultBlackPos is the guide's school spot, which the warp-back steps of both parts
+			// use.
+			defaultBlackPos = blackTutor.transform.position;
 			blackQuest.SetActive (false);
 		} 
 		else if (VariableStatic.tutorialPart == 2) 
 		{
 			StartCoroutine (TutorialPart02 ());
-			// defaultBlackPos is captured only on part 2, and the warp-back steps use it. On part
-			// 1 it stays at Vector3.zero unless this runs first.
 			defaultBlackPos = blackTutor.transform.position;
 			blackQuest.SetActive (false);
 		}

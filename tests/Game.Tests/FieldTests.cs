@@ -56,6 +56,12 @@ public class FieldTests
 		CrossPlatformInputManager.SetButtonUp("Item1");
 		Assert.Equal(30, player.summaryStat.hp);
 		Assert.Equal("", DataItem.Instance.slotCode[0]);
+		DataItem.Instance.itemData.Add(new DataItem.ItemData { itemName = "Elixir", refilType = DataItem.RefilType.All, amountRefil = 5, effectItem = (GameObject)Resources.Load("Effect/Potion") });
+		player.summaryStat.mp = 10;
+		DataItem.Instance.slotCode[2] = "Elixir";
+		DataItem.Instance.UseItemSlotIII();
+		Assert.Equal(35, player.summaryStat.hp);
+		Assert.Equal(15, player.summaryStat.mp);
 
 		GameObject drop = Resources.Supply("Potion Drop");
 		foreach (System.Type part in new[] { typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(ItemPropertie) }) drop.AddComponent(part);

@@ -99,5 +99,29 @@ public class PartnerTests
 		Assert.True(town.mira.activeSelf);
 		Assert.False(town.kite.activeSelf);
 		Assert.True(DataFairy.Instance.enableDropDust);
+
+		// An Invite on the second button, with a partner already there, asks to replace it.
+		World.Enter(ireen, player);
+		ControlMessageBox.Instance.InteractOBJ();
+		EngineHost.Step();
+		ControlMessageBox.Instance.DecisionButtonI();
+		EngineHost.Run(1f);
+		NpcMessage luke = World.Build<NpcMessage>("Luke", n =>
+		{
+			n.npcID = 3002;
+			n.transform.localScale = new Vector3(-1, 1, 1);
+			n.messageSet.Add(World.Line("Luke", "Hey.", "End", "Leave"));
+			n.gameObject.AddComponent<FriendshipLog>().messageSet.Add(n.messageSet[0]);
+		});
+		EngineHost.Step();
+		World.Exit(ireen, player);
+		World.Enter(luke, player);
+		ControlMessageBox.Instance.InteractOBJ();
+		EngineHost.Step();
+		ControlMessageBox.Instance.DecisionButtonII();
+		Assert.Equal(3001, DataNPC.Instance.npcID);
+		Assert.True(decision.isReplace);
+		decision.ConfirmRemove();
+		Assert.Equal(3002, DataNPC.Instance.npcID);
 	}
 }

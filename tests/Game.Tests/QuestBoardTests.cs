@@ -42,6 +42,10 @@ public class QuestBoardTests
 		board.SelectQuestIndex02();
 		Assert.Equal("Quest 2", board.headerText.text);
 		Assert.Equal("10 Rank Point", board.objectiveDescript[0].itemName.text);
+		board.CloseWindow();
+		Assert.Equal(QuestSelection.QuestState.SelectQuest, board.questState);
+		Assert.False(GameManager.Instance.CanMove);
+		board.SelectQuestIndex02();
 
 		QuestManage map = Resources.Supply("Quest/2").AddComponent<QuestManage>();
 		board.StartQuest();

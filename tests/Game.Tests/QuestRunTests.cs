@@ -32,6 +32,11 @@ public class QuestRunTests
 		Assert.False(quest.CheckSubObjective(Objective.SlayAllMonster, 0));
 		quest.timerQuest = 181;
 		Assert.False(quest.CheckSubObjective(Objective.ClearTime, 0));
+		quest.questData.subObjective[1].amount = 2;
+		quest.questData.subObjective[1].amountCurrent = 1;
+		Assert.False(quest.CheckSubObjective(Objective.CollectItem, 1));
+		quest.questData.subObjective[1].amountCurrent = 2;
+		Assert.True(quest.CheckSubObjective(Objective.CollectItem, 1));
 
 		quest.Collecting();
 		quest.Collecting();
@@ -69,5 +74,18 @@ public class QuestRunTests
 		EngineHost.Run(6f);
 		Assert.Equal(90, player.totalExp);
 		Assert.Equal("score_star", SummaryScreen.Instance.starMission[2].spriteName);
+	}
+
+	[Fact]
+	public void ASubObjectiveClearedAloneShowsItsOwnReward()
+	{
+		World.Town();
+		QuestManage quest = World.Quest(0);
+		for (int i = 0; i < 3; i++) quest.SlayMonster(0);
+		quest.timerQuest = 181;
+		EngineHost.Run(15f);
+		Assert.False(quest.questData.subObjective[0].isClear);
+		Assert.True(quest.questData.subObjective[1].isClear);
+		Assert.Equal("[E1BE6AFF]2  Fire Stone I[-]", SummaryScreen.Instance.rewardOBJ[1].GetComponent<UILabel>().text);
 	}
 }

@@ -142,6 +142,17 @@ public class FairyTests
 		shop.BackButton();
 		Assert.Equal(0.1f, player.fairyBoost.boostCTDec, 3);
 		Assert.Equal(0f, player.fairyBoost.boostCDDec);
+
+		// Summoning again before confirming, once every fairy is at level 3, still ends.
+		foreach (DataFairy.FairyData fairy in DataFairy.Instance.fairyData) fairy.fairyLv = 3;
+		DataFairy.Instance.fairyData[6].fairyLv = 2;
+		DataMaterial.Instance.material[34].ItemAmount = 20;
+		shop.Gacha();
+		EngineHost.Run(3f);
+		shop.Gacha();
+		EngineHost.Run(3f);
+		Assert.Equal(0, DataMaterial.Instance.material[34].ItemAmount);
+		Assert.All(DataFairy.Instance.fairyData, f => Assert.Equal(3, f.fairyLv));
 	}
 
 	[Fact]

@@ -178,5 +178,9 @@ public class TitleTests
 		SaveData.Instance.Save();
 		Assert.Equal(saved, System.IO.File.ReadAllText(PlayerPrefs.FilePath));
 		Assert.Equal(3, player.level);
+
+		// Clearing another slot leaves this one's keys.
+		SaveData.Instance.DeleteData(1);
+		Assert.Equal(saved, System.IO.File.ReadAllText(PlayerPrefs.FilePath));
 	}
 }

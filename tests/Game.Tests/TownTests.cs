@@ -67,6 +67,7 @@ public class TownTests
 		WarpToScene exit = World.Build<WarpToScene>("Exit", w => { w.sceneName = "Forest"; w.toBattle = true; });
 		World.Enter(exit, player);
 		Assert.True(ButtonController.Instance.interactMode);
+		GameManager manager = GameManager.Instance;
 		ControlMessageBox.Instance.InteractOBJ();
 		EngineHost.Run(1.5f);
 		Assert.Contains("Forest", SceneManager.Requests);
@@ -75,5 +76,7 @@ public class TownTests
 		World.Enter(World.Build<FinishLevel>("Finish", f => f.LevelName = "Boss Room"), player);
 		World.Enter(World.Make<LevelRestarter>("Pit"), player);
 		Assert.Equal("Boss Room", SceneManager.Requests[SceneManager.Requests.Count - 2]);
+		EngineHost.Step();
+		Assert.Same(manager, GameManager.Instance);
 	}
 }

@@ -67,6 +67,26 @@ public class TutorialTests
 	}
 
 	[Fact]
+	public void TheSchoolTutorialWarpsTheGuideBackToItsSpot()
+	{
+		VariableStatic.tutorialPart = 1;
+		World.Town();
+		World.Bound(World.Level("School"), "SchoolBounds");
+		TutorSchool tutor = World.Build<TutorSchool>("School Tutorial", t =>
+		{
+			Logs(t);
+			t.schoolWarp = World.Build<Warp>("School Door", w => { w.enableName = "School"; w.boundName = "SchoolBounds"; });
+			t.blackTutor.transform.position = new Vector3(7, 0, 0);
+		});
+		EngineHost.Run(0.6f);
+		// The guide stands at the shop, where the tour took it, when the warp back starts.
+		tutor.blackTutor.transform.position = new Vector3(20, 0, 0);
+		ControlMessageBox.Instance.StartCoroutine(tutor.WarpToSchool());
+		EngineHost.Run(1.5f);
+		Assert.Equal(new Vector3(7, 0, 0), tutor.blackTutor.transform.position);
+	}
+
+	[Fact]
 	public void SkippingTheSchoolTutorialGivesWhatTheSkipGives()
 	{
 		VariableStatic.tutorialPart = 1;
