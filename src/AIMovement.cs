@@ -479,7 +479,7 @@ public class AIMovement : MonoBehaviour
 								moveToEnd = true;
 							} 
 							// Flip Character to match with direction
-							transform.localScale = new Vector3(Mathf.Abs(transform.localScale.x) * _facingModifier, transform.localScale.y, transform.localScale.z);
+							transform.localScale = new Vector3(Mathf.Abs(transform.localScale.x), transform.localScale.y, transform.localScale.z);
 							CharacterFacingRight = false;
 						}
 						else
@@ -499,7 +499,7 @@ public class AIMovement : MonoBehaviour
 								moveToEnd = false;
 							}
 							// Flip Character to match with direction
-							transform.localScale = new Vector3(-Mathf.Abs(transform.localScale.x) * _facingModifier, transform.localScale.y, transform.localScale.z);
+							transform.localScale = new Vector3(-Mathf.Abs(transform.localScale.x), transform.localScale.y, transform.localScale.z);
 							CharacterFacingRight = true;
 						}
 			}
@@ -662,7 +662,7 @@ public class AIMovement : MonoBehaviour
 				
 			}
 			// when enemy take attack and want move
-			else if(!takeAttack || noPushBack || !isAttack)
+			else if(!takeAttack || noPushBack)
 			{
 				if(target != null)
 				{
@@ -724,8 +724,8 @@ public class AIMovement : MonoBehaviour
 					if(_distance <= attackDistance && !IsDelayAttack)
 					{
 						isAttack = true;
-						StartCoroutine(CountDelayAttack(delayAttack));
 						IsDelayAttack = true;
+						StartCoroutine(CountDelayAttack(delayAttack));
 					}
 				}
 				else
@@ -733,8 +733,8 @@ public class AIMovement : MonoBehaviour
 					if(CheckDirectionAttack() && (_distance <= attackDistance) && !IsDelayAttack)
 					{
 						isAttack = true;
-						StartCoroutine(CountDelayAttack(delayAttack));
 						IsDelayAttack = true;
+						StartCoroutine(CountDelayAttack(delayAttack));
 					}
 				}
 			}

@@ -118,18 +118,18 @@ public class EnemyBuff : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Counts down once per frame; when the time drops below zero the buff is removed and the loop
-	/// ends.
+	/// Counts down once per frame; when the time reaches zero the buff is removed and the loop ends,
+	/// so a buff given no time is removed on its first frame.
 	/// </summary>
 	IEnumerator CountBuffDuration(string _buffName)
 	{
 		// Each step looks the buff up again by name so it stays correct after other buffs are
 		// removed.
-		while(buff[FindBuffIndex(_buffName)].countDurationBuff > 0)
+		while(buff[FindBuffIndex(_buffName)].countDurationBuff >= 0)
 		{
 			buff[FindBuffIndex(_buffName)].countDurationBuff -= Time.deltaTime;
 			
-			if(buff[FindBuffIndex(_buffName)].countDurationBuff < 0)
+			if(buff[FindBuffIndex(_buffName)].countDurationBuff <= 0)
 			{
 				buff[FindBuffIndex(_buffName)].countDurationBuff = 0;
 				RemoveBuff(_buffName);

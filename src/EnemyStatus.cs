@@ -201,13 +201,14 @@ public class EnemyStatus : MonoBehaviour, CanTakeDamage
 
 	/// <summary>
 	/// Returns true when the new ailment is blocked. Burn, Freeze, Stun and Hex each exclude the
-	/// other three while those are active.
+	/// other three while those are active, and an enemy weak to Water takes no Burn and one weak to
+	/// Earth no Freeze.
 	/// </summary>
 	bool CheckResistAbnormal(string _abnormal)
 	{
 		if(_abnormal == "Burn")
 		{
-			if( freeze || stun || hex)
+			if( freeze || stun || hex || weakElement == "Water")
 			{
 
 				return true;
@@ -215,7 +216,7 @@ public class EnemyStatus : MonoBehaviour, CanTakeDamage
 		}
 		else if(_abnormal == "Freeze")
 		{
-			if( burn || stun || hex)
+			if( burn || stun || hex || weakElement == "Earth")
 			{
 				return true;
 			}

@@ -24,12 +24,11 @@ public class ItemDrop : MonoBehaviour {
 				GameObject item = Instantiate(DataMaterial.Instance.itemPref, transform.position, Quaternion.identity) as GameObject;
 				item.GetComponent<ItemPropertie>().itemName = itemDropList[i].itemName;
 				item.GetComponent<ItemPropertie>().isUsable = itemDropList[i].isUsable;
-				// For a range, Random.Range with floats includes the top value, and the int cast
-				// rounds toward zero. So 1..3 gives 1 or 2, and gives 3 only when the roll lands
-				// exactly on 3.
+				// For a range, the int Random.Range excludes its upper bound, so the top value is
+				// raised by one: 1..3 gives 1, 2 or 3 alike.
 				if(itemDropList[i].amount.x != itemDropList[i].amount.y)
 				{
-					item.GetComponent<ItemPropertie>().amountSet = (int)Random.Range(itemDropList[i].amount.x, itemDropList[i].amount.y);
+					item.GetComponent<ItemPropertie>().amountSet = Random.Range((int)itemDropList[i].amount.x, (int)itemDropList[i].amount.y + 1);
 				}else{
 					item.GetComponent<ItemPropertie>().amountSet = (int)itemDropList[i].amount.x;
 				}
@@ -55,7 +54,7 @@ public class ItemDrop : MonoBehaviour {
 				item.GetComponent<ItemPropertie>().isUsable = itemDropList[i].isUsable;
 				if(itemDropList[i].amount.x != itemDropList[i].amount.y)
 				{
-					item.GetComponent<ItemPropertie>().amountSet = (int)Random.Range(itemDropList[i].amount.x, itemDropList[i].amount.y);
+					item.GetComponent<ItemPropertie>().amountSet = Random.Range((int)itemDropList[i].amount.x, (int)itemDropList[i].amount.y + 1);
 				}else{
 					item.GetComponent<ItemPropertie>().amountSet = (int)itemDropList[i].amount.x;
 				}
@@ -64,12 +63,12 @@ public class ItemDrop : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Random.Range(0, 101) with ints gives 0 to 100. The check succeeds when the roll is at most
-	/// _percent, so 20 succeeds on 21 of 101 outcomes and 0 still succeeds on a roll of 0.
+	/// Random.Range(1, 101) with ints gives 1 to 100. The check succeeds when the roll is at most
+	/// _percent, so 20 succeeds on 20 of 100 outcomes and 0 never does.
 	/// </summary>
 	public bool CalculatePercent(float _percent)
 	{
-		if(_percent - Random.Range(0, 101) >= 0f)
+		if(_percent - Random.Range(1, 101) >= 0f)
 		{
 			return true;
 		}else{

@@ -21,9 +21,9 @@ public class SpawnVolcanic : MonoBehaviour {
         while (true) {
 
             // The first ball spawns as soon as the player first enters, and every later one waits
-            // spawnTime.
+            // spawnTime, counted frame by frame so a wait cut by leaving goes on where it stopped.
             if (fTime == true) {
-                yield return new WaitForSeconds(spawnTime);
+                for (float wait = 0f; wait < spawnTime; wait += Time.deltaTime) yield return null;
             } else {
                 fTime = true;
             }

@@ -126,6 +126,38 @@ public class FightTests
 	}
 
 	[Fact]
+	public void APatrolFacesItsWayAndAnAttackWithNoDelayComesAgain()
+	{
+		CharacterBehavior player = World.Town();
+		World.Quest();
+		EnemyStatus slime = Enemy(100, 20, 5);
+		AIMovement ai = slime.GetComponent<AIMovement>();
+		ai.enemyNatural = AIMovement.EnemyNatural.MoveOnly;
+		ai.limitMoveLeft = World.Make<Transform>("Left");
+		ai.limitMoveLeft.position = new Vector3(-3, 0, 0);
+		ai.limitMoveRight = World.Make<Transform>("Right");
+		ai.limitMoveRight.position = new Vector3(3, 0, 0);
+		slime.transform.localScale = new Vector3(-1, 1, 1);
+		slime.attackAnimation = true;
+		ai.ignoreRayAttack = true;
+		ai.delayAttack = 0;
+		player.transform.position = new Vector3(50, 0, 0);
+		EngineHost.Step();
+		World.Enter(World.Make<DetectEnemyCode>("Camera Zone"), slime);
+		EngineHost.Step(3);
+		Assert.Equal(ai.CharacterFacingRight, slime.transform.localScale.x < 0);
+		Assert.Equal(ai.CharacterFacingRight, slime.GetComponent<CorgiController>().Speed.x > 0);
+
+		ai.target = player.gameObject;
+		player.transform.position = slime.transform.position;
+		EngineHost.Step();
+		Assert.True(ai.isAttack);
+		slime.SendMessage("TurnOffAttack");
+		EngineHost.Step(2);
+		Assert.True(ai.isAttack);
+	}
+
+	[Fact]
 	public void MeleeHitsOnlyDuringASwingAndItsPassivesStrikeHardAndPush()
 	{
 		CharacterBehavior player = World.Town();
@@ -299,5 +331,12 @@ public class FightTests
 		World.Enter(loot, player);
 		Assert.Equal("Fire Stone I", quest.materialGet[0].materialName);
 		Assert.Equal("2 Fire Stone I", DisplayItemGet.Instance.itemDetail.text);
+
+		// A drop of one to three gives each amount, the top one too.
+		ItemDrop drop = World.Make<ItemDrop>("Drop");
+		drop.itemDropList = new System.Collections.Generic.List<ItemDrop.ItemDropProp> { new ItemDrop.ItemDropProp { itemName = "Ore", percentDrop = 100, amount = new Vector2(1, 3) } };
+		for (int i = 0; i < 30; i++) drop.SetItemDrop();
+		var amounts = System.Array.FindAll(Object.FindObjectsOfType<ItemPropertie>(), p => p.itemName == "Ore");
+		Assert.Equal(new[] { 1, 2, 3 }, System.Array.ConvertAll(amounts, p => p.amountSet).Distinct().OrderBy(a => a));
 	}
 }
