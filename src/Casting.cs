@@ -135,10 +135,9 @@ public class Casting : MonoBehaviour
             return;
         }
 
-        // These two flags are set before the cooldown check, so they change even when the slot
-        // then turns out to be cooling down.
+        // This flag is set before the cooldown check, so it changes even when the slot then turns
+        // out to be cooling down.
         QuestManage.Instance.preventSpell = false;
-        PlayerBuff.Instance.immuneBuff = true;
         // Slots 1 to 3 each own one cooldown field; any other slot number skips the cooldown
         // check.
         if (slot == 1)
@@ -153,8 +152,9 @@ public class Casting : MonoBehaviour
         {
             if (cooldownSlotIII > 0) { return; }
         }
+        PlayerBuff.Instance.immuneBuff = true;
 
-        // Hold spells skip the cast bar, the cooldown start and the reduced MP cost; their
+        // Hold spells skip the cast bar, the cooldown start and the Dark Trade roll; their
         // cooldown only begins in CastCancel.
         if (DataMagic.Instance.activeMagic[indexActive].magicType == DataMagic.MagicType.Hold)
         {
@@ -277,9 +277,9 @@ public class Casting : MonoBehaviour
         {
             castingElement = DataMagic.Instance.activeMagic[indexActive].element.ToString();
 
-            // Unlike a normal cast, the hold cost is the raw mpUse with no element reduction and
-            // no Dark Trade roll.
-            _characterBehavior.summaryStat.mp -= DataMagic.Instance.activeMagic[indexActive].mpUse;
+            // The hold cost takes the element reduction that Cast checked, but unlike a normal
+            // cast there is no Dark Trade roll.
+            _characterBehavior.summaryStat.mp -= Mathf.FloorToInt(DataMagic.Instance.activeMagic[indexActive].mpUse * CalculateMpDecrease(DataMagic.Instance.activeMagic[indexActive].element.ToString()));
             _characterBehavior.BehaviorState.CastType = DataMagic.Instance.activeMagic[indexActive].pose;
             TextDamage.Instance.SpawnText("Magic", DataMagic.Instance.activeMagic[indexActive].magicName, transform.position);
             SpawnEffect("Cast" + castingElement);
@@ -349,8 +349,9 @@ public class Casting : MonoBehaviour
                 }
             }
             // These resets happen for every active hold, so a release from another slot still ends
-            // it.
+            // it, and the buff immunity that Cast set for the hold ends with it.
             _characterBehavior.BehaviorState.CastType = 0;
+            PlayerBuff.Instance.immuneBuff = false;
             repeatCast = false;
             alreadyActiveHold = false;
         }
@@ -389,7 +390,7 @@ public class Casting : MonoBehaviour
             castingBar.SetActive(false);
             drawSpell = true;
 
-            StartCoroutine(WaitDrawSpell(DataMagic.Instance.activeMagic[indexActive].cooldownTime));
+            StartCoroutine("WaitDrawSpell", DataMagic.Instance.activeMagic[indexActive].cooldownTime);
             ControlDrawMagic.Instance.ShowDrawSpell();
             // The circle spawned by SpawnEffect is found by its clone name, so that effect name
             // must stay "Cast" + element + "Special".
@@ -534,8 +535,8 @@ public class Casting : MonoBehaviour
             UltimateMagicDisable.Instance.RescaleRadius(0.01f);
         }
         _characterBehavior.BehaviorState.ActiveMagic = false;
-        // immuneBuff was set in Cast; it is only cleared here, so a cast with no pose timer leaves
-        // it set.
+        // immuneBuff was set in Cast; it is cleared here, or in CastCancel for a hold, so a cast
+        // with no pose timer leaves it set.
         PlayerBuff.Instance.immuneBuff = false;
         yield return null;
     }

@@ -44,9 +44,9 @@ public class GrivityField : MonoBehaviour {
 	void OnTriggerExit2D(Collider2D col){
 		if(col.gameObject.tag == "Enemy"){
 			for(int i = 0; i < aiMovement.Count;i++){
-				// Enemies are matched by object name, so two enemies that share a name can release
-				// the wrong one.
-				if(aiMovement[i].gameObject.name == col.gameObject.name){
+				// Enemies are matched by object, so two enemies that share a name are told apart,
+				// and an entry whose enemy was killed in the field is passed over.
+				if(aiMovement[i] != null && aiMovement[i].gameObject == col.gameObject){
 					indexM--;
 					aiMovement[i].gameObject.GetComponent<CorgiController>().enabled = true;
 					aiMovement[i].gameObject.GetComponent<CorgiController>().icewallFix = true;

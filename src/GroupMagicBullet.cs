@@ -112,7 +112,7 @@ public class GroupMagicBullet : MonoBehaviour {
 		GameObject eff = (GameObject) Instantiate(effectSpawn,pos,Quaternion.identity);
 		eff.GetComponent<MagicBullet>().Damage = this.Damage;
 
-		// Unlike SpawnRandom, ownAttack and forceTimer are not copied here.
+		eff.GetComponent<MagicBullet>().ownAttack = this.ownAttack;
 		eff.GetComponent<MagicBullet>().TimeToLive = this.TimeToLive;
 		eff.GetComponent<MagicBullet>().isRight = this.isRight;
 		eff.GetComponent<MagicBullet>().magicType = this.magicType;
@@ -125,6 +125,7 @@ public class GroupMagicBullet : MonoBehaviour {
 		eff.GetComponent<MagicBullet>().percentForce = this.percentForce;
 		eff.GetComponent<MagicBullet>().forceX = this.forceX;
 		eff.GetComponent<MagicBullet>().forceY = this.forceY;
+		eff.GetComponent<MagicBullet>().forceTimer = this.forceTimer;
 
 		multipleX += patternX;
 

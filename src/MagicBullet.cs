@@ -332,7 +332,7 @@ public class MagicBullet : Projectile, CanTakeDamage
 			DestroyProjectile ();
 		}
 
-		if (hitPlatform) {
+		else if (hitPlatform) {
 			if (collider.gameObject.tag == "Platform" && !isTrap) {
 				DestroyProjectile ();
 			}
@@ -469,10 +469,9 @@ public class MagicBullet : Projectile, CanTakeDamage
 						_controller.SetForce (new Vector2 (-1 * Mathf.Sign (totalVelocity.x) * Mathf.Clamp (Mathf.Abs (totalVelocity.x) * 7, 8, 10), Mathf.Abs (Mathf.Sign (totalVelocity.y) * Mathf.Clamp (Mathf.Abs (totalVelocity.y) * 2, 3, 5))));
 					} else {
 						if (isRight) {
-							// Mathf.Clamp with min -6 above max -8 returns -6 or -8, never the
-							// scaled value, which gives an airborne push from the right-moving
-							// side.
-							_controller.SetForce (new Vector2 (-1 * Mathf.Sign (totalVelocity.x) * Mathf.Clamp (Mathf.Abs (totalVelocity.x) * -4, -6, -8), Mathf.Abs (Mathf.Sign (totalVelocity.y) * Mathf.Clamp (Mathf.Abs (totalVelocity.y) * 1, 2, 4))));
+							// Airborne knockback: horizontal size is 4 times |x| clamped to 6..8,
+							// pushed against the reversed velocity, so away from the shooter.
+							_controller.SetForce (new Vector2 (-1 * Mathf.Sign (totalVelocity.x) * Mathf.Clamp (Mathf.Abs (totalVelocity.x) * 4, 6, 8), Mathf.Abs (Mathf.Sign (totalVelocity.y) * Mathf.Clamp (Mathf.Abs (totalVelocity.y) * 1, 2, 4))));
 						} else {
 							_controller.SetForce (new Vector2 (-1 * Mathf.Sign (totalVelocity.x) * Mathf.Clamp (Mathf.Abs (totalVelocity.x) * 4, 6, 8), Mathf.Abs (Mathf.Sign (totalVelocity.y) * Mathf.Clamp (Mathf.Abs (totalVelocity.y) * 1, 2, 4))));
 						}
@@ -497,12 +496,12 @@ public class MagicBullet : Projectile, CanTakeDamage
 		}
 			
 		// Pass-through projectiles stay alive but each hit spawns the destroy effect and costs one
-		// second of lifetime.
-		if (!canThrough) {
+		// second of lifetime. An ice wall has already destroyed the projectile above.
+		if (!canThrough && collider.gameObject.tag != "IceWall") {
 			DestroyProjectile ();
 		} 
 
-		if (canThrough && !hitPlatform && !noDestroyEffect) {
+		if (canThrough && !hitPlatform && !noDestroyEffect && collider.gameObject.tag != "IceWall") {
 			Instantiate (DestroyedEffect, transform.position, transform.rotation);
 			TimeToLive--;
 		}
@@ -606,7 +605,7 @@ public class MagicBullet : Projectile, CanTakeDamage
 			}
 			return true;
 		} 
-		else if (_element == "Fire") {
+		else if (_element == "Earth") {
 			if (magicType == "Wind"){
 				return false;
 			}

@@ -51,48 +51,50 @@ public class MagicFly : MonoBehaviour
 
 		_controller.SetVerticalForce(JetpackForce);
 
+		// The hold calls Fly every frame, so only the call that takes off starts the burn.
+		bool burning = _characterBehavior.BehaviorState.Jetpacking;
 		_characterBehavior.BehaviorState.Jetpacking=true;
 		_characterBehavior.BehaviorState.CanMelee=false;
 		_characterBehavior.BehaviorState.CanJump=false;
 
-		Jetpack.gameObject.SetActive (true);
-		Jetpack.enableEmission=true;
-
-		if (!JetpackUnlimited)
+		if (Jetpack!=null)
 		{
-			// Each call to Fly starts another burn coroutine while flying, and each one drains MP
-			// separately.
+			Jetpack.gameObject.SetActive (true);
+			Jetpack.enableEmission=true;
+		}
+
+		if (!JetpackUnlimited && !burning)
+		{
 			StartCoroutine(JetpackFuelBurn());
 		}
 	}
 
 	public void FlyStop()
 	{
+		_characterBehavior.BehaviorState.Jetpacking=false;
+		_characterBehavior.BehaviorState.CanMelee=true;
+        _characterBehavior.BehaviorState.CanJump = true;
 
         if (Jetpack == null)
         { 
             return;
         }
 
-		_characterBehavior.BehaviorState.Jetpacking=false;
-		_characterBehavior.BehaviorState.CanMelee=true;
-
         Jetpack.enableEmission = false;
         Jetpack.gameObject.SetActive(false);
-
-        _characterBehavior.BehaviorState.CanJump = true;
 	}
 
 	//update MP magic fly
 	private IEnumerator JetpackFuelBurn()
 	{
-		// MP drains at 3 per second for each running coroutine; the value is truncated, so 10 MP
-		// becomes 9 after the first frame.
-		float timer = _characterBehavior.summaryStat.mp;
-		while (timer > 0 && _characterBehavior.BehaviorState.Jetpacking)	
+		// MP drains at 3 per second: the drain is summed in timer and taken from the current MP a
+		// whole point at a time, so other changes to MP during the flight are kept.
+		float timer = 0f;
+		while (_characterBehavior.summaryStat.mp > 0 && _characterBehavior.BehaviorState.Jetpacking)	
 		{
-			timer -= Time.deltaTime * 3f;
-			_characterBehavior.summaryStat.mp = (int)timer;
+			timer += Time.deltaTime * 3f;
+			_characterBehavior.summaryStat.mp -= (int)timer;
+			timer -= (int)timer;
 			_characterBehavior.UpdateHUD ();
 			yield return 0;
 		}			

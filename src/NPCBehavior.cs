@@ -82,8 +82,8 @@ public class NPCBehavior : MonoBehaviour
 	/// </summary>
 	IEnumerator UseMagic()
 	{
-		// maxMagic counts the nonzero slots, so with a gap (for example slots 5, 0, 7) the loop
-		// ends after two slots and the third is never reached.
+		// maxMagic is the position after the last nonzero slot, so with a gap (for example slots
+		// 5, 0, 7) the loop still reaches the third slot.
 		while(indexMagic < maxMagic)
 		{
 			if(!activeMagic)
@@ -155,15 +155,15 @@ public class NPCBehavior : MonoBehaviour
 		maxMagic = 0;
 		if(magicSlot[0] != 0)
 		{
-			maxMagic += 1;
+			maxMagic = 1;
 		}
 		if(magicSlot[1] != 0)
 		{
-			maxMagic += 1;
+			maxMagic = 2;
 		}
 		if(magicSlot[2] != 0)
 		{
-			maxMagic += 1;
+			maxMagic = 3;
 		}
 	}
 }

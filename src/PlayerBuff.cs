@@ -184,7 +184,10 @@ public class PlayerBuff : MonoBehaviour {
 				// All buff windows are hidden on any removal.
 				DisplayBuff.Instance.HideAllBuffWindow();
 				
+				// Only the first entry of the name goes, so a second countdown of the same name
+				// still finds its own.
 				buff.RemoveAt(i);
+				break;
 			}
 		}
 	}

@@ -99,14 +99,15 @@ public class PlayerStatus : MonoBehaviour
 		checkStatus = false;
 		
 		// At full HP the total is rebuilt from base, so the player stays full; otherwise the
-		// bonuses are added onto the current value, e.g. 50 + 10 + 0 + 0 = 60.
+		// change of the total is added onto the current value, e.g. 40 of 50 with a new +10 gives
+		// 50 of 60, and a second call with nothing new changes nothing.
 		if(summaryStat.hp == hpMax)
 		{	
 			summaryStat.hp = mainStat.hp + equipStat.hp + buffStat.hp + passiveStat.hp;
 		}
 		else
 		{
-			summaryStat.hp = summaryStat.hp + equipStat.hp + buffStat.hp + passiveStat.hp;
+			summaryStat.hp = summaryStat.hp + (mainStat.hp + equipStat.hp + buffStat.hp + passiveStat.hp) - hpMax;
 		}
 		
 		if(summaryStat.mp == mpMax)
@@ -115,7 +116,7 @@ public class PlayerStatus : MonoBehaviour
 		}
 		else
 		{
-			summaryStat.mp = summaryStat.mp + equipStat.mp + buffStat.mp + passiveStat.mp;
+			summaryStat.mp = summaryStat.mp + (mainStat.mp + equipStat.mp + buffStat.mp + passiveStat.mp) - mpMax;
 		}
 		
 		// at, df, mg and sp totals leave out mainStat.

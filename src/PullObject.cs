@@ -23,9 +23,8 @@ public class PullObject : MonoBehaviour {
 		if (col.gameObject.tag == "Enemy") {
 
 			for (int i = 0; i < pullObject.Count; i++) {
-				// Entries are matched by name, so enemies that share a name can release the wrong
-				// list entry.
-				if (pullObject[i] != null && pullObject [i].name == col.gameObject.name) {
+				// Entries are matched by object, so enemies that share a name are told apart.
+				if (pullObject[i] != null && pullObject [i] == col.gameObject) {
 					col.transform.parent = null;
 					pullObject.RemoveAt (i);
 					return;

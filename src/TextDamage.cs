@@ -17,6 +17,8 @@ public class TextDamage : MonoBehaviour
 	
 	public void SpawnText(string type,string text,Vector3 position)
 	{
+		// With every pooled text in use there is none to show, and the text is skipped.
+		if(FindfreeText() == -1) return;
 		cText[FindfreeText()].text.text = text;
 		// The text is raised 0.5 units above the given position.
 		cText[FindfreeText()].transform.position = new Vector3(position.x,position.y+0.5f,position.z);

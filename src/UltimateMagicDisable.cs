@@ -17,6 +17,8 @@ public class UltimateMagicDisable : MonoBehaviour {
 	
 	public void RescaleRadius(float _size)
 	{
+		// A new size replaces a pending switch-off from an earlier small one.
+		CancelInvoke("DisableCollider");
 		radius.enabled = true;
 		radius.radius = _size;
 		// A radius of 0.1 or below turns the collider off 0.1 s later, giving exit events time to

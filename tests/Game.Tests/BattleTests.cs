@@ -227,7 +227,10 @@ public class FightTests
 
 		Casting.Instance.Cast(1);
 		Assert.Equal(17, player.summaryStat.mp);
-		EngineHost.Run(3.1f);
+		EngineHost.Run(0.5f);
+		Casting.Instance.Cast(1);
+		Assert.False(PlayerBuff.Instance.immuneBuff);
+		EngineHost.Run(2.6f);
 		Assert.Equal(0f, Casting.Instance.cooldownSlotI);
 		player.summaryStat.mp = 5;
 		Casting.Instance.Cast(1);
@@ -259,6 +262,71 @@ public class FightTests
 		player.SendMessage("PCanCast");
 		Casting.Instance.Cast(1);
 		Assert.Equal(5, player.summaryStat.mp);
+	}
+
+	[Fact]
+	public void AHoldSpellFliesOnItsReducedCostUntilReleased()
+	{
+		CharacterBehavior player = World.Town();
+		World.Quest();
+		DataMagic.Instance.activeMagic.Find(m => m.magicName == "Holy Wing").selectMagic = DataMagic.SelectMagic.Slot2;
+		player.equipStat.elementEnchance.holyMpDec = 0.5f;
+		player.UpdateAttribute();
+		EngineHost.Step();
+		player.summaryStat.mp = 8;
+		Casting.Instance.Cast(2);
+		Assert.Equal(8 - 5, player.summaryStat.mp);
+		Assert.True(player.BehaviorState.Jetpacking);
+		player.HealingMP(10);
+		EngineHost.Run(0.1f);
+		Assert.Equal(13, player.summaryStat.mp);
+		EngineHost.Run(1f);
+		Assert.Equal(10, player.summaryStat.mp);
+		Casting.Instance.CastCancel(2);
+		Assert.False(player.BehaviorState.Jetpacking);
+		Assert.False(PlayerBuff.Instance.immuneBuff);
+	}
+
+	[Fact]
+	public void FieldsAndBoltsHoldCancelAndPushByTheirRules()
+	{
+		CharacterBehavior player = World.Town();
+		World.Quest();
+		GrivityField field = World.Build<GrivityField>("Gravity Field", f => f.liveTime = 10);
+		EnemyStatus first = Enemy(100, 0, 0), second = Enemy(100, 0, 0);
+		World.Enter(field, first);
+		World.Enter(field, second);
+		World.Exit(field, second);
+		Assert.True(second.GetComponent<CorgiController>().enabled);
+		Assert.False(first.GetComponent<CorgiController>().enabled);
+
+		GameObject boom = Resources.Supply("Boom");
+		System.Func<string, MagicBullet> bolt = type => World.Build<MagicBullet>(type + " Bolt", b => { b.magicType = type; b.TimeToLive = 5; b.DestroyedEffect = boom; b.gameObject.AddComponent<CircleCollider2D>(); });
+		MagicBullet wind = bolt("Wind");
+		World.Enter(bolt("Earth"), wind);
+		EngineHost.Step();
+		Assert.True(wind != null);
+
+		System.Func<int> booms = () => System.Array.FindAll(Object.FindObjectsOfType<Transform>(), t => t.name == "Boom(Clone)").Length;
+		int before = booms();
+		WallHP ice = World.Build<WallHP>("Ice Wall", w => { w.hpWall = 5; w.gameObject.AddComponent<BoxCollider2D>(); });
+		ice.tag = "IceWall";
+		BoxCollider2D platform = World.Make<BoxCollider2D>("Platform");
+		platform.tag = "Platform";
+		World.Enter(bolt("Fire"), ice);
+		MagicBullet low = bolt("Fire");
+		low.hitPlatform = true;
+		World.Enter(low, platform);
+		EngineHost.Step();
+		Assert.Equal(before + 2, booms());
+
+		MagicBullet shot = bolt("Dark");
+		shot.isRight = true;
+		shot.Speed = 10;
+		EngineHost.Step(3);
+		player._controller.State.IsCollidingBelow = false;
+		World.Enter(shot, player);
+		Assert.True(player._controller.Speed.x > 0);
 	}
 
 	[Fact]

@@ -77,8 +77,12 @@ public class FieldTests
 
 		ButtonController.Instance.controlMode = ButtonController.ControllerMode.TownMode;
 		DataItem.Instance.slotCode[1] = "Potion";
+		TextDamage.Instance.settingText.Add(new TextDamage.SettingText { textType = "Caution", colorText = Color.white, speedFade = 1 });
 		DataItem.Instance.UseItemSlotII();
 		Assert.Equal("Can't Use Item In Town", TextDamage.Instance.cText[0].text.text);
+		// With the only pooled text still showing, a second caution is skipped.
+		DataItem.Instance.UseItemSlotII();
+		Assert.True(TextDamage.Instance.cText[0].isUse);
 		Assert.Equal("Potion", DataItem.Instance.slotCode[1]);
 
 		NpcMessage guide = World.Build<NpcMessage>("Guide", n => n.messageSet.Add(World.Line("Guide", "Hi")));
@@ -210,6 +214,7 @@ public class FieldTests
 		Assert.Equal(3001, data.npcID);
 		Assert.Equal(2001, data.magicSlot[0]);
 		Assert.Equal(100, data.attack);
+		data.magicSlot[2] = 2012;
 
 		summon.Summon();
 		DetectSummon opened = Object.FindObjectOfType<DetectSummon>();
@@ -222,6 +227,7 @@ public class FieldTests
 		Assert.True(summon.cooldownCur > 0);
 		summon.Summon();
 		Assert.Single(Object.FindObjectsOfType<DetectSummon>());
+		Assert.True(EngineHost.StepUntil(() => ireen != null && ireen.GetComponent<CastingNPC>().indexActive == DataMagic.Instance.ConvertIDToIndex(2012, "Active"), 500));
 		EngineHost.Run(5f);
 		Assert.True(ireen == null);
 	}

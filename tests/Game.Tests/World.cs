@@ -89,6 +89,7 @@ static class World
 		foreach (string name in Effects.Concat(new[] { "Wind Body", "Stone Body", "Shadow Mist", "God Mode", "Thorn Reflect", "Auto Resurrection", "Magic Ark", "Reckless Wave", "Naturalize Recycle", "Aqua Barrier" }))
 			buff.buffEffect.Add(new PlayerBuff.BuffEffect { buffname = name, buffEffect = Effect(go, name), sfxIn = "", sfxOut = "" });
 		Wire(Child(go.transform, "Gathering").AddComponent<GatheringDetect>());
+		go.AddComponent<MagicFly>();
 		Casting casting = go.AddComponent<Casting>();
 		Wire(casting);
 		casting.tranformBullet = new[] { go.transform, Child(go.transform, "Spawn1").transform, Child(go.transform, "Spawn2").transform };
