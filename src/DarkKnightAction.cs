@@ -388,6 +388,8 @@ public class DarkKnightAction : MonoBehaviour {
 		enemyStat.atkAddBuff = string.Empty;
 		enemyStat.percent = 0f;
 		enemyStat.duration = 0f;
+		// A chase stopped mid-cycle can leave the collider at half size.
+		mainCol.size = saveSize;
 		_couUpdateNormalAnim = aiMovement.UpdateAnimator();
 		StartCoroutine(_couUpdateNormalAnim);
 		StartAction();
@@ -396,9 +398,10 @@ public class DarkKnightAction : MonoBehaviour {
 
 	public void DisableCode ()
 	{
-		// Stops any running move and its helper coroutines. The Invoke of TurnOffChase is not a
-		// coroutine and is not cancelled.
+		// Stops any running move and its helper coroutines, and the pending TurnOffChase, so only
+		// EnableCode starts the next move.
 		StopAllCoroutines();
+		CancelInvoke();
 		canEnable =true;
 	}
 }

@@ -181,6 +181,8 @@ public class FreezalonAction : MonoBehaviour {
 		StartCoroutine(_CSwitchDirec);
 		yield return new WaitForSeconds(0.1f);
 		StopCoroutine(_CSwitchDirec);
+		// ResetJumpState starts a fresh animator updater, so the running one stops here.
+		StopCoroutine(_CUpdateNormalAnim);
 		// When the boss is within 4.5 units of the wall it faces, it flips so the jump heads away
 		// from that wall.
 		if (!aiMovement.CharacterFacingRight) 
@@ -206,7 +208,7 @@ public class FreezalonAction : MonoBehaviour {
 		// 12.6.
 		aiMovement._controller.SetVerticalForce(Mathf.Sqrt(2f * jumpHigh * Mathf.Abs(aiMovement._controller.Parameters.Gravity)));
 		float forwardPower = Random.Range(2f,4f);
-		aiMovement._controller.SetHorizontalForce(forwardPower);
+		aiMovement._controller.SetHorizontalForce(aiMovement.CharacterFacingRight ? forwardPower : -forwardPower);
 		bool isAir =true;
 		yield return new WaitForSeconds(0.1f);
 		if (aiMovement.CharacterFacingRight) 
@@ -238,8 +240,9 @@ public class FreezalonAction : MonoBehaviour {
 				aiMovement.effectAttack = nAttackEffect;
 				aiMovement.spawnAttackEffect = spawnNAttackPoint;
 				enemyStat.attackAnimation = true;
-				// This can be called on several frames while falling. Restarting an already
-				// running enumerator is harmless only in the sense that the coroutine continues.
+				// This can be called on several frames while falling, so the running copy of the
+				// enumerator is stopped first and only one coroutine advances it.
+				StopCoroutine(_couAttack);
 				StartCoroutine(_couAttack);
 			}
 			if (aiMovement._controller.State.IsGrounded) 
@@ -334,6 +337,8 @@ public class FreezalonAction : MonoBehaviour {
 		aiMovement._animator.SetBool("JumpUp",false);
 		aiMovement._animator.SetBool("AttackH",false);
 		aiMovement._animator.SetBool("Grounded",true);
+		// An interrupted jump leaves contact damage off.
+		GetComponent<GiveDamageToPlayer>().enabled =true;
 		_CUpdateNormalAnim = aiMovement.UpdateAnimator();
 		StartCoroutine(_CUpdateNormalAnim);
 		canEnable =false;
@@ -341,7 +346,9 @@ public class FreezalonAction : MonoBehaviour {
 	
 	public void DisableCode ()
 	{
+		// The pending TurnOffChase and Roar's falling ice stop with the move.
 		StopAllCoroutines();
+		CancelInvoke();
 		// _yMax is cleared so an interrupted jump does not carry its peak height into the next
 		// jump.
 		_yMax =0f;

@@ -598,15 +598,18 @@ public class GoldenGryphonAction : MonoBehaviour
         if (!canEnable) { return; }
         aiMovement._animator.SetBool("AirBall", false);
         aiMovement._animator.SetBool("Dash", false);
+        // A chase stopped mid-cycle can leave the collider at half size.
+        mainCol.size = saveSize;
         StartAction();
         canEnable = false;
     }
 
     public void DisableCode()
     {
-        // Stops the action coroutines. Invoke and InvokeRepeating timers are not coroutines, so a
-        // pending TurnOffChase or AttackTrap can still fire.
+        // Stops the action coroutines, and the Invoke and InvokeRepeating timers with them, so a
+        // pending TurnOffChase or AttackTrap does not fire.
         StopAllCoroutines();
+        CancelInvoke();
         if (saveHurricane != null)
         {
             Destroy(saveHurricane);

@@ -109,7 +109,7 @@ public class GryphonAction : MonoBehaviour
     public void StartAction()
     {
         // While the animator is disabled no action is chosen, and the loop stays stopped until
-        // EnableCode or a pending CallStartAction calls this again.
+        // EnableCode calls this again.
         if (!aiMovement._animator.enabled) { return; }
         actionList.Thinkking();
 
@@ -328,8 +328,8 @@ public class GryphonAction : MonoBehaviour
             dashAmount--;
         }
         aiMovement._animator.SetBool("Dash", false);
-        // Uses Invoke rather than a yield, so StopAllCoroutines in DisableCode does not cancel the
-        // pending StartAction.
+        // Uses Invoke rather than a yield; DisableCode cancels the pending StartAction with its
+        // other timers.
         Invoke("CallStartAction", 1f);
     }
 
@@ -359,6 +359,10 @@ public class GryphonAction : MonoBehaviour
         if (!canEnable) { return; }
         aiMovement._animator.SetBool("Dash", false);
         aiMovement._animator.SetBool("AirBall", false);
+        // An interrupted wing attack would end in TurnOffAttackAnim and start a second action.
+        aiMovement._animator.SetBool("WingAttack", false);
+        // A chase stopped mid-cycle can leave the collider at half size.
+        mainCol.size = saveSize;
         StartAction();
         canEnable = false;
     }
@@ -366,6 +370,7 @@ public class GryphonAction : MonoBehaviour
     public void DisableCode()
     {
         StopAllCoroutines();
+        CancelInvoke();
         canEnable = true;
     }
 }

@@ -84,8 +84,8 @@ public class HKnightAction : MonoBehaviour
 
 	/// <summary>
 	/// Loops forever, halving the collider for timerReset seconds and then restoring saveSize. With
-	/// a 2x2 box it goes 1x1, back to 2x2, and so on. Only TurnOffChase stops it, and it restores
-	/// the size.
+	/// a 2x2 box it goes 1x1, back to 2x2, and so on. TurnOffChase and DisableCode stop it, and
+	/// TurnOffChase and EnableCode restore the size.
 	/// </summary>
 	IEnumerator ResetCollider()
 	{
@@ -194,8 +194,9 @@ public class HKnightAction : MonoBehaviour
 		StartCoroutine(_couCheckSwitchDirect);
 		yield return new WaitForSeconds(0.2f);
 		// Stopped so the default animator updates cannot override the cast and MagicType
-		// parameters while the spell plays.
+		// parameters while the spell plays; the facing check ends with the turn.
 		StopCoroutine(_couUpdateNormalAnim);
+		StopCoroutine(_couCheckSwitchDirect);
 		aiMovement._animator.SetBool("Cast", true);
 		Instantiate(magicCircle, transform.position, Quaternion.identity);
 		yield return new WaitForSeconds(1.5f);
@@ -249,6 +250,7 @@ public class HKnightAction : MonoBehaviour
 		StartCoroutine(_couCheckSwitchDirect);
 		yield return new WaitForSeconds(0.2f);
 		StopCoroutine(_couUpdateNormalAnim);
+		StopCoroutine(_couCheckSwitchDirect);
 		//Speical Attack
 		aiMovement._animator.SetBool("Cast", true);
 		Instantiate(magicCircle, transform.position, Quaternion.identity);
@@ -291,6 +293,8 @@ public class HKnightAction : MonoBehaviour
 		if(!canEnable) { return; }
 		aiMovement._animator.SetBool("Cast", false);
 		aiMovement._animator.SetInteger("MagicType", 0);
+		// A chase stopped mid-cycle can leave the collider at half size.
+		mainCol.size = saveSize;
 		_couUpdateNormalAnim = aiMovement.UpdateAnimator();
 		StartCoroutine(_couUpdateNormalAnim);
 		StartAction();
@@ -299,9 +303,10 @@ public class HKnightAction : MonoBehaviour
 
 	public void DisableCode()
 	{
-		// This also stops any pending timers, but Invoke("TurnOffChase") is not a coroutine and
-		// can still fire.
+		// This also stops any pending timers, and the pending TurnOffChase, which is not a
+		// coroutine, is cancelled with them.
 		StopAllCoroutines();
+		CancelInvoke();
 		if(saveCharge != null)
 		{
 			Destroy(saveCharge);

@@ -86,9 +86,10 @@ public class KingSlimeAction : MonoBehaviour
 		// leap, is public and has no caller in this file.
 		yield return new WaitForSeconds(1f);
 		isJump = true;
-		// Each jump attack starts another never-ending copy of this loop, and only
-		// StopAllCoroutines in DisableCode ends them.
-		StartCoroutine(UpdateAnimationJump());
+		// The loop never ends by itself, so the copy an earlier jump attack started is stopped
+		// before a new one starts; StopAllCoroutines in DisableCode ends it too.
+		StopCoroutine("UpdateAnimationJump");
+		StartCoroutine("UpdateAnimationJump");
 	}
 
 	IEnumerator Stun()
@@ -153,7 +154,7 @@ public class KingSlimeAction : MonoBehaviour
 		// 12.6.
 		aiMovement._controller.SetVerticalForce(Mathf.Sqrt(2f * jumpHigh * Mathf.Abs(aiMovement._controller.Parameters.Gravity)));
 		float forwardPower = Random.Range(2f, 4f);
-		aiMovement._controller.SetHorizontalForce(forwardPower);
+		aiMovement._controller.SetHorizontalForce(aiMovement.CharacterFacingRight ? forwardPower : -forwardPower);
 		bool isAir = true;
 		yield return new WaitForSeconds(0.1f);
 		// The facing direction is sampled after a short delay, once the character has left the
@@ -227,10 +228,8 @@ public class KingSlimeAction : MonoBehaviour
 		if(!canEnable) { return; }
 		aiMovement._animator.SetBool("IsJump", false);
 		aiMovement._animator.SetInteger("JumpState", 0);
-		// ResetJumpState already calls StartAction, so the next line asks for a second action as
-		// well.
+		// ResetJumpState also starts the next action.
 		ResetJumpState();
-		StartAction();
 		canEnable = false;
 	}
 
@@ -239,6 +238,7 @@ public class KingSlimeAction : MonoBehaviour
 		aiMovement._animator.SetBool("IsJump", false);
 		aiMovement._animator.SetInteger("JumpState", 0);
 		StopAllCoroutines();
+		CancelInvoke();
 		canEnable = true;
 	}
 }

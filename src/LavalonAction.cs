@@ -165,7 +165,7 @@ public class LavalonAction : MonoBehaviour
 		float jumpHigh = Random.Range(4f, 6f);
 		aiMovement._controller.SetVerticalForce(Mathf.Sqrt(2f * jumpHigh * Mathf.Abs(aiMovement._controller.Parameters.Gravity)));
 		float forwardPower = Random.Range(2f, 4f);
-		aiMovement._controller.SetHorizontalForce(forwardPower);
+		aiMovement._controller.SetHorizontalForce(aiMovement.CharacterFacingRight ? forwardPower : -forwardPower);
 		bool isAir = true;
 		yield return new WaitForSeconds(0.1f);
 		if(aiMovement.CharacterFacingRight)
@@ -306,6 +306,8 @@ public class LavalonAction : MonoBehaviour
 		aiMovement._animator.SetBool("Attack2", false);
 		aiMovement._animator.SetBool("JumpUp", false);
 		aiMovement._animator.SetBool("Grounded", true);
+		// An interrupted jump leaves contact damage off.
+		GetComponent<GiveDamageToPlayer>().enabled = true;
 		_CUpdateNormalAnim = aiMovement.UpdateAnimator();
 		StartCoroutine(_CUpdateNormalAnim);
 		StartAction();
@@ -315,8 +317,9 @@ public class LavalonAction : MonoBehaviour
 	public void DisableCode()
 	{
 		// The buff fields are not cleared here, so a Burn set mid-attack stays on the boss until
-		// the next attack resets it.
+		// the next attack resets it. The pending TurnOffChase is cancelled with the move.
 		StopAllCoroutines();
+		CancelInvoke();
 		canEnable = true;
 	}
 }

@@ -260,7 +260,7 @@ public class RovenAction : MonoBehaviour
     // Stop first because this enumerator may already be running from an earlier chase or jump.
     StopCoroutine(_couAttack); // ต้องใช้ stop เพราะว่าก่อนเราประการ couAttack เราอาจเคยใช้มันมาก่อน เลยเอามาใส่ที่นี่
     StartCoroutine(_couAttack);
-    StartCoroutine(SwitchAttackType());
+    StartCoroutine("SwitchAttackType");
     // The method is named as a string, so renaming TurnOffChase would silently break the end of
     // the chase.
     Invoke("TurnOffChase", chaseTime);
@@ -268,7 +268,7 @@ public class RovenAction : MonoBehaviour
 
   public void ResetAnimState()
   {
-    StopCoroutine(SwitchAttackType());
+    StopCoroutine("SwitchAttackType");
     _animator.SetBool("Attack", false);
     _animator.SetBool("AttackT", false);
     _animator.SetBool("Cast", false);
@@ -283,7 +283,7 @@ public class RovenAction : MonoBehaviour
     StopCoroutine(_CdetectPlayer);
     StopCoroutine(_CmoveToPlayer);
     StopCoroutine(_couAttack);
-    StopCoroutine(SwitchAttackType());
+    StopCoroutine("SwitchAttackType");
     aiMovement.isAttack = false;
     aiMovement._controller.SetForce(Vector2.zero);
     aiMovement._controller.SetHorizontalForce(0f);
@@ -323,7 +323,7 @@ public class RovenAction : MonoBehaviour
     // gravity -30, v = sqrt(300), about 17.3.
     aiMovement._controller.SetVerticalForce(Mathf.Sqrt(2 * jumpHigh * Mathf.Abs(aiMovement._controller.Parameters.Gravity)));
     float forwardPower = Random.Range(2f, 4f);
-    aiMovement._controller.SetHorizontalForce(forwardPower);
+    aiMovement._controller.SetHorizontalForce(aiMovement.CharacterFacingRight ? forwardPower : -forwardPower);
     isAir = true;
     yield return new WaitForSeconds(0.1f);
 
@@ -942,9 +942,10 @@ public class RovenAction : MonoBehaviour
 
   public void RovenLose()
   {           
-    // Stopping every coroutine freezes the boss. Effects from active buffs and casts are then
-    // removed one by one.
+    // Stopping every coroutine and the pending TurnOffChase freezes the boss. Effects from active
+    // buffs and casts are then removed one by one.
     StopAllCoroutines();   
+    CancelInvoke();
     if(isMist)
     {
       StartCoroutine(FadeInCharacter());
@@ -998,9 +999,10 @@ public class RovenAction : MonoBehaviour
 
   public void DisableCode()
   {    
-    // Also stops the buff timer. saveTimerBuff and saveBuffID keep what EnableCode needs to
-    // schedule it again.
+    // Also stops the buff timer and the pending TurnOffChase. saveTimerBuff and saveBuffID keep
+    // what EnableCode needs to schedule the buff again.
     StopAllCoroutines();
+    CancelInvoke();
     if(isMist)
     {
       StartCoroutine(FadeInCharacter());

@@ -143,7 +143,7 @@ public class SkeletonKingAction : MonoBehaviour {
 
     IEnumerator UseDarkBall()
     {
-        StartCoroutine(UpdateAnimationMagic());
+        StartCoroutine("UpdateAnimationMagic");
         Instantiate(magicCircle, transform.position, Quaternion.identity);
         isCast = true;
         castState = 0;
@@ -161,9 +161,9 @@ public class SkeletonKingAction : MonoBehaviour {
         yield return new WaitForSeconds(0.7f);
         castState = 1;
         isCast = false;
-        // The iterator passed here is a fresh one, not the running instance started above.
-        StopCoroutine(UpdateAnimationMagic());
         yield return new WaitForSeconds(1);
+        // Stopped by name, once the loop has shown the end of the cast.
+        StopCoroutine("UpdateAnimationMagic");
         StartAction();
     }
     IEnumerator Teleport()
@@ -191,7 +191,7 @@ public class SkeletonKingAction : MonoBehaviour {
 
     IEnumerator Lighting()
     {
-        StartCoroutine(UpdateAnimationMagic());
+        StartCoroutine("UpdateAnimationMagic");
         SetRandomLighting();
         Instantiate(magicCircle, transform.position, Quaternion.identity);
         isCast = true;
@@ -216,6 +216,7 @@ public class SkeletonKingAction : MonoBehaviour {
         castState = 1;
         isCast = false;
         yield return new WaitForSeconds(1);
+        StopCoroutine("UpdateAnimationMagic");
         StartAction();
     }
 
@@ -260,6 +261,7 @@ public class SkeletonKingAction : MonoBehaviour {
     public void DisableCode()
     {
         StopAllCoroutines();
+        CancelInvoke();
         canEnable = true;
     }
 }

@@ -137,7 +137,7 @@ public class WendigoAction : MonoBehaviour {
         StartCoroutine(_CSwitchDirec);
         yield return new WaitForSeconds(0.2f);
         StopCoroutine(_CSwitchDirec);
-        StartCoroutine(UpdateAnimationAttack());
+        StartCoroutine("UpdateAnimationAttack");
         aiMovement.multipleAttack = multipleAttackSmash;
         aiMovement.effectAttack = effectAttackSmash;
         yield return new WaitForSeconds(0.8f);
@@ -147,7 +147,7 @@ public class WendigoAction : MonoBehaviour {
         sIceFall.SpawnIceFall(Random.Range(2,5));
         isSmash = false;
         yield return new WaitForSeconds(0.5f);
-        StopCoroutine(UpdateAnimationAttack());
+        StopCoroutine("UpdateAnimationAttack");
         StartAction();
     }
     IEnumerator ForcePunch()
@@ -155,7 +155,7 @@ public class WendigoAction : MonoBehaviour {
         StartCoroutine(_CSwitchDirec);
         yield return new WaitForSeconds(0.2f);
         StopCoroutine(_CSwitchDirec);
-        StartCoroutine(UpdateAnimationAttack());
+        StartCoroutine("UpdateAnimationAttack");
         aiMovement.multipleAttack = multipleAttackPunch;
         aiMovement.effectAttack = effectAttackPunch;
         isPunch = true;
@@ -166,7 +166,7 @@ public class WendigoAction : MonoBehaviour {
         yield return new WaitForSeconds(0.8f);
         isPunch = false;
         yield return new WaitForSeconds(0.5f);
-        StopCoroutine(UpdateAnimationAttack());
+        StopCoroutine("UpdateAnimationAttack");
         StartAction();
     }
 
@@ -176,6 +176,9 @@ public class WendigoAction : MonoBehaviour {
             return;
         aiMovement._animator.SetBool("Smash", false);
         aiMovement._animator.SetBool("ForcePunch", false);
+        // An interrupted Smash or ForcePunch leaves its flag set for the next attack's loop.
+        isSmash = false;
+        isPunch = false;
         // A fresh iterator is needed because the old one was stopped part-way through by
         // DisableCode.
         _CUpdateNormalAnim = aiMovement.UpdateAnimator();
@@ -186,6 +189,7 @@ public class WendigoAction : MonoBehaviour {
     public void DisableCode()
     {
         StopAllCoroutines();
+        CancelInvoke();
         canEnable = true;
     }
 }

@@ -13,7 +13,7 @@ public class BossTests
 		var go = new GameObject("Boss");
 		go.tag = "Enemy";
 		go.SetActive(false);
-		foreach (Type part in new[] { typeof(SpriteRenderer), typeof(Animator), typeof(CorgiController), typeof(BoxCollider2D), typeof(EnemyStatus), typeof(EnemyBuff), typeof(AIMovement), typeof(ActionList), typeof(ItemDrop), action })
+		foreach (Type part in new[] { typeof(SpriteRenderer), typeof(Animator), typeof(CorgiController), typeof(BoxCollider2D), typeof(EnemyStatus), typeof(EnemyBuff), typeof(AIMovement), typeof(ActionList), typeof(ItemDrop), typeof(GiveDamageToPlayer), action })
 			World.Wire(go.AddComponent(part));
 		EnemyStatus stat = go.GetComponent<EnemyStatus>();
 		stat.isBoss = true;
@@ -81,6 +81,63 @@ public class BossTests
 		Assert.True(quest.isClear);
 		Assert.True(quest.questData.mainObjective.isClear);
 		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Theory]
+	[InlineData(typeof(KingSlimeAction), "Chase")]
+	[InlineData(typeof(GryphonAction), "Chase")]
+	[InlineData(typeof(GoldenGryphonAction), "Chase")]
+	[InlineData(typeof(HKnightAction), "Chase")]
+	[InlineData(typeof(DarkKnightAction), "Chase")]
+	[InlineData(typeof(FreezalonAction), "Chase")]
+	[InlineData(typeof(LavalonAction), "Chase")]
+	[InlineData(typeof(SkeletonKingAction), "Chase")]
+	[InlineData(typeof(WendigoAction), "NormalAttack")]
+	[InlineData(typeof(RovenAction), "Chase")]
+	public void ABossHaltedMidChaseGoesOnWithOneChainOfActions(Type action, string move)
+	{
+		World.Town();
+		World.Quest(9);
+		ManageBossQuest arena = World.Build<ManageBossQuest>("Boss Quest", m => m.gameObject.AddComponent<ItemDrop>());
+		EnemyStatus boss = Boss(action, move);
+		action.GetField("chaseTime").SetValue(boss.GetComponent(action), 1f);
+		boss.gameObject.SetActive(true);
+		EngineHost.Step();
+		arena.StartFight(boss.gameObject);
+		ActionList actions = boss.GetComponent<ActionList>();
+		Assert.True(EngineHost.StepUntil(() => actions.actionState == move, 500));
+		// An ultimate's area halts the boss for a moment, and lets it go before the chase ends.
+		EngineHost.Run(0.3f);
+		boss.SendMessage("DisableUpdateAll");
+		EngineHost.Run(0.2f);
+		boss.SendMessage("EnableUpdateAll");
+		int stamina = actions.curStamina;
+		EngineHost.Run(2.2f);
+		Assert.Equal(stamina - 20, actions.curStamina);
+	}
+
+	[Theory]
+	[InlineData(typeof(FreezalonAction), "Jump")]
+	[InlineData(typeof(LavalonAction), "Jump")]
+	[InlineData(typeof(GryphonAction), "Hurricane")]
+	public void ABossHaltedMidMoveTakesUpItsFightCleanly(Type action, string move)
+	{
+		World.Town();
+		World.Quest(9);
+		ManageBossQuest arena = World.Build<ManageBossQuest>("Boss Quest", m => m.gameObject.AddComponent<ItemDrop>());
+		EnemyStatus boss = Boss(action, move);
+		boss.gameObject.SetActive(true);
+		EngineHost.Step();
+		arena.StartFight(boss.gameObject);
+		GiveDamageToPlayer touch = boss.GetComponent<GiveDamageToPlayer>();
+		Animator animator = boss.GetComponent<Animator>();
+		// Halted in the air, with contact damage off, or in the wing attack's animation.
+		Assert.True(EngineHost.StepUntil(() => !touch.enabled || animator.GetBool("WingAttack"), 500));
+		boss.SendMessage("DisableUpdateAll");
+		EngineHost.Run(0.2f);
+		boss.SendMessage("EnableUpdateAll");
+		Assert.True(touch.enabled);
+		Assert.False(animator.GetBool("WingAttack"));
 	}
 
 	[Fact]
