@@ -83,6 +83,28 @@ public class BossTests
 		Assert.Equal(1f, Time.timeScale);
 	}
 
+	// The boss in its arena with a one-second chase, handed the fight without its opening.
+	static EnemyStatus Fight(Type action, string move)
+	{
+		World.Town();
+		World.Quest(9);
+		ManageBossQuest arena = World.Build<ManageBossQuest>("Boss Quest", m => m.gameObject.AddComponent<ItemDrop>());
+		EnemyStatus boss = Boss(action, move);
+		action.GetField("chaseTime").SetValue(boss.GetComponent(action), 1f);
+		boss.gameObject.SetActive(true);
+		EngineHost.Step();
+		arena.StartFight(boss.gameObject);
+		return boss;
+	}
+
+	// An ultimate's area halts the boss for a moment, and lets it go before its move would end.
+	static void Halt(EnemyStatus boss)
+	{
+		boss.SendMessage("DisableUpdateAll");
+		EngineHost.Run(0.2f);
+		boss.SendMessage("EnableUpdateAll");
+	}
+
 	[Theory]
 	[InlineData(typeof(KingSlimeAction), "Chase")]
 	[InlineData(typeof(GryphonAction), "Chase")]
@@ -96,21 +118,11 @@ public class BossTests
 	[InlineData(typeof(RovenAction), "Chase")]
 	public void ABossHaltedMidChaseGoesOnWithOneChainOfActions(Type action, string move)
 	{
-		World.Town();
-		World.Quest(9);
-		ManageBossQuest arena = World.Build<ManageBossQuest>("Boss Quest", m => m.gameObject.AddComponent<ItemDrop>());
-		EnemyStatus boss = Boss(action, move);
-		action.GetField("chaseTime").SetValue(boss.GetComponent(action), 1f);
-		boss.gameObject.SetActive(true);
-		EngineHost.Step();
-		arena.StartFight(boss.gameObject);
+		EnemyStatus boss = Fight(action, move);
 		ActionList actions = boss.GetComponent<ActionList>();
 		Assert.True(EngineHost.StepUntil(() => actions.actionState == move, 500));
-		// An ultimate's area halts the boss for a moment, and lets it go before the chase ends.
 		EngineHost.Run(0.3f);
-		boss.SendMessage("DisableUpdateAll");
-		EngineHost.Run(0.2f);
-		boss.SendMessage("EnableUpdateAll");
+		Halt(boss);
 		int stamina = actions.curStamina;
 		EngineHost.Run(2.2f);
 		Assert.Equal(stamina - 20, actions.curStamina);
@@ -122,20 +134,12 @@ public class BossTests
 	[InlineData(typeof(GryphonAction), "Hurricane")]
 	public void ABossHaltedMidMoveTakesUpItsFightCleanly(Type action, string move)
 	{
-		World.Town();
-		World.Quest(9);
-		ManageBossQuest arena = World.Build<ManageBossQuest>("Boss Quest", m => m.gameObject.AddComponent<ItemDrop>());
-		EnemyStatus boss = Boss(action, move);
-		boss.gameObject.SetActive(true);
-		EngineHost.Step();
-		arena.StartFight(boss.gameObject);
+		EnemyStatus boss = Fight(action, move);
 		GiveDamageToPlayer touch = boss.GetComponent<GiveDamageToPlayer>();
 		Animator animator = boss.GetComponent<Animator>();
 		// Halted in the air, with contact damage off, or in the wing attack's animation.
 		Assert.True(EngineHost.StepUntil(() => !touch.enabled || animator.GetBool("WingAttack"), 500));
-		boss.SendMessage("DisableUpdateAll");
-		EngineHost.Run(0.2f);
-		boss.SendMessage("EnableUpdateAll");
+		Halt(boss);
 		Assert.True(touch.enabled);
 		Assert.False(animator.GetBool("WingAttack"));
 	}
