@@ -132,14 +132,24 @@ public class BossTests
 	[InlineData(typeof(FreezalonAction), "Jump")]
 	[InlineData(typeof(LavalonAction), "Jump")]
 	[InlineData(typeof(GryphonAction), "Hurricane")]
+	[InlineData(typeof(GoldenGryphonAction), "AirTrap")]
 	public void ABossHaltedMidMoveTakesUpItsFightCleanly(Type action, string move)
 	{
 		EnemyStatus boss = Fight(action, move);
+		if (action == typeof(GoldenGryphonAction))
+			foreach (var side in new[] { ((GoldenGryphonAction)boss.GetComponent(action)).leftDashPos, ((GoldenGryphonAction)boss.GetComponent(action)).rightDashPos })
+				for (int i = 0; i < 3; i++) { side.Add(World.Make<Transform>("Dash Point")); side[i].position = new Vector3(10, 0, 0); }
 		GiveDamageToPlayer touch = boss.GetComponent<GiveDamageToPlayer>();
 		Animator animator = boss.GetComponent<Animator>();
-		// Halted in the air, with contact damage off, or in the wing attack's animation.
-		Assert.True(EngineHost.StepUntil(() => !touch.enabled || animator.GetBool("WingAttack"), 500));
-		Halt(boss);
+		AIMovement ai = boss.GetComponent<AIMovement>();
+		// Halted in the air, with contact damage off, in the wing attack's animation, or dashing
+		// with traps falling.
+		Assert.True(EngineHost.StepUntil(() => !touch.enabled || animator.GetBool("WingAttack") || animator.GetBool("Dash"), 500));
+		GameObject lastAttack = ai.bullet;
+		boss.SendMessage("DisableUpdateAll");
+		EngineHost.Run(0.7f);
+		Assert.Same(lastAttack, ai.bullet);
+		boss.SendMessage("EnableUpdateAll");
 		Assert.True(touch.enabled);
 		Assert.False(animator.GetBool("WingAttack"));
 	}
