@@ -136,9 +136,7 @@ public class ButtonController : MonoBehaviour
 	/// </summary>
 	private float ConvertGuage (float curValue, float maxValue)
 	{
-		float result = curValue / maxValue;
-		
-		return result;
+		return curValue / maxValue;
 	}
 
 	public void SwitchButtonToInteract ()

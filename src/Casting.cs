@@ -968,7 +968,7 @@ public class Casting : MonoBehaviour
     public int CalculateMagicDamage(float _baseDamage, float _multipleDmg, string _element)
     {
         if(_baseDamage == 0 && _multipleDmg == 0) { return 0; }
-        float damageFinal = 0f;
+        float damageFinal;
         if (_element == "Power")
         {
             damageFinal = (_characterBehavior.summaryStat.at * _multipleDmg) + _baseDamage;
@@ -1040,8 +1040,7 @@ public class Casting : MonoBehaviour
     /// </summary>
     public float ConvertPercent(float _num)
     {
-        float _result = 1 - _num;
-        return _result;
+        return 1 - _num;
     }
 
     /// <summary>
@@ -1077,7 +1076,6 @@ public class Casting : MonoBehaviour
     /// </summary>
     float ConvertGuage(float curValue, float maxValue)
     {
-        var data = curValue / maxValue;
-        return data;
+        return curValue / maxValue;
     }
 }

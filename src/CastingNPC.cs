@@ -86,7 +86,7 @@ public class CastingNPC : MonoBehaviour {
             if (DataMagic.Instance.activeMagic[indexActive].spawnNumber == 1) {
                 if (DataMagic.Instance.activeMagic[indexActive].magicOBJ != null) {
                     magicOBJ = DataMagic.Instance.activeMagic[indexActive].magicOBJ;
-                    GameObject go = Instantiate(magicOBJ, _characterBehavior.transform.position, Quaternion.identity) as GameObject;
+                    Instantiate(magicOBJ, _characterBehavior.transform.position, Quaternion.identity);
                 }
 
                 // If FindOldBuff returns true, no second copy of the buff is added.
@@ -101,7 +101,7 @@ public class CastingNPC : MonoBehaviour {
                 //SpawnMagic
                 magicOBJ = DataMagic.Instance.activeMagic[indexActive].magicOBJ;
                 // Recover effects always spawn at spawn point 1, which needs at least two entries.
-                GameObject go = Instantiate(magicOBJ, tranformBullet[1].position, Quaternion.identity) as GameObject;
+                Instantiate(magicOBJ, tranformBullet[1].position, Quaternion.identity);
                  //Apply HP recovery
                 if (DataMagic.Instance.activeMagic[indexActive].buffStat.hp > 0) {
                     // Healing uses the damage formula, so it scales with this companion's attack
@@ -133,10 +133,9 @@ public class CastingNPC : MonoBehaviour {
         if (_baseDamage == 0 && _multipleDmg == 0) {
             return 0;
         }
-        float damage = 0;
         // Example: attack 10, multiplier 1.5, base 20 gives 10*2*1.5+20 = 50, then 40 to 60 after
         // the roll.
-        damage = ((_npcBehavior.attack * 2f) * _multipleDmg) + _baseDamage;
+        float damage = ((_npcBehavior.attack * 2f) * _multipleDmg) + _baseDamage;
         damage *= Random.Range(0.8f, 1.2f);
         // The cast truncates toward zero, so 59.9 becomes 59.
         return (int)damage;

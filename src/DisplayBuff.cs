@@ -51,8 +51,7 @@ public class DisplayBuff : MonoBehaviour {
 
 	float ConvertGuage (float curValue, float maxValue)
 	{
-		float result = curValue / maxValue;
-		return result;
+		return curValue / maxValue;
 	}
 	
 	Sprite UpdateImg (string _buffName)

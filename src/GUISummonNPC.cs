@@ -100,8 +100,7 @@ public class GUISummonNPC : MonoBehaviour
 	
 	float ConvertGuage(float curValue, float maxValue)
 	{
-		float _value = (curValue) / maxValue;
-		return _value;
+		return curValue / maxValue;
 	}
 	
 	public void DisableSummon()

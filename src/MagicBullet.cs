@@ -288,8 +288,7 @@ public class MagicBullet : Projectile, CanTakeDamage
 				
 				if(!checkRotate){
 					var lookPos = targetLock.transform.position - transform.position;
-					var rotation = Quaternion.LookRotation(lookPos);
-					transform.rotation = rotation;
+					transform.rotation = Quaternion.LookRotation(lookPos);
 					checkRotate = true;
 				}
 

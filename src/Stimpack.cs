@@ -18,12 +18,12 @@ public class Stimpack : MonoBehaviour, IPlayerRespawnListener
 	public void OnTriggerEnter2D(Collider2D collider)
 	{
 		// if the object colliding with our stimpack is not the player, we do nothing and exit
-		CharacterBehavior controller = collider.gameObject.GetComponent<CharacterBehavior>();
+		CharacterBehavior character = collider.gameObject.GetComponent<CharacterBehavior>();
 		// Any object carrying CharacterBehavior is healed, not only the one tagged Player.
-		if (controller==null)	{ return; }
+		if (character==null)	{ return; }
 
 		// we increase the player's health by HealthToGive
-		controller.GiveHealth(HealthToGive,this.gameObject);
+		character.GiveHealth(HealthToGive,this.gameObject);
 		
 		// we instantiate our effect and disable our stimpack
 		Instantiate (Effect, transform.position, transform.rotation);	
