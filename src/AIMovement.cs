@@ -118,8 +118,8 @@ public class AIMovement : MonoBehaviour
 			saveLMF = limitMoveLeft.transform.position;
 			saveLMR = limitMoveRight.transform.position;
 
-			int tmp = Random.Range(0, 2);
-			if(tmp == 0)
+			int randomEnd = Random.Range(0, 2);
+			if(randomEnd == 0)
 			{
 				moveToEnd = false;
 			}

@@ -90,9 +90,9 @@ public class ActionList : MonoBehaviour
 		// random number
 		for(int i = 0; i < actionEvent.Count; i++)
 		{
-			int rdn = Random.Range(0, numAction.Count);
-			randomAction.Add(numAction[rdn]);
-			numAction.RemoveAt(rdn);
+			int randomIndex = Random.Range(0, numAction.Count);
+			randomAction.Add(numAction[randomIndex]);
+			numAction.RemoveAt(randomIndex);
 		}
 
 		for(int i = 0; i < randomAction.Count; i++)

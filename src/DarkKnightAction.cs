@@ -326,9 +326,9 @@ public class DarkKnightAction : MonoBehaviour {
 		}
 		for (int i = 0; i < lightingTransL.Count; i++) 
 		{
-			int temp = Random.Range(0,numLighting.Count);
-			randomLighting.Add(numLighting[temp]);
-			numLighting.RemoveAt(temp);
+			int randomIndex = Random.Range(0,numLighting.Count);
+			randomLighting.Add(numLighting[randomIndex]);
+			numLighting.RemoveAt(randomIndex);
 		}
 	}
 

@@ -154,7 +154,7 @@ public class EnemyStatus : MonoBehaviour, CanTakeDamage
 			// The ailment lands when percent minus the roll is above 0. Normal enemy: roll 0..99,
 			// so percent 30 lands 30% of the time. Boss: rolls 0..99 and 0..49 are both
 			// subtracted, so even percent 100 can fail.
-			int calPercent = 0 ;
+			int calPercent;
 			if(isBoss)
 			{
 				calPercent = percent - UnityEngine.Random.Range(0,100) - UnityEngine.Random.Range(0,50);

@@ -172,16 +172,14 @@ public class GatheringDetect : MonoBehaviour {
 	/// </summary>
 	float ConvertGuage(float curValue, float maxValue)
 	{
-		float i;
-
-		i = curValue / maxValue;
+		float ratio = curValue / maxValue;
 		
-		if(i > 1f)
+		if(ratio > 1f)
 		{
-			i = 1f;
+			ratio = 1f;
 		}
 		
-		return i;
+		return ratio;
 	}
 	
 	IEnumerator WaitActiveMagic(float time)

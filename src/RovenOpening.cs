@@ -158,7 +158,7 @@ public class RovenOpening : MonoBehaviour
         // Random.Range with an int maximum excludes that maximum, so every index is valid while
         // the list is not empty.
         indexTrans = Random.Range(0, fireworkTrans.Count);
-        GameObject tempEname = Instantiate(fireworkEffect, fireworkTrans[indexTrans].position, Quaternion.identity) as GameObject;
+        Instantiate(fireworkEffect, fireworkTrans[indexTrans].position, Quaternion.identity);
     }
 
 }

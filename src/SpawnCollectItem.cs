@@ -28,9 +28,9 @@ public class SpawnCollectItem : MonoBehaviour
         
         for(int i = 0; i < maxSpawn; i++)
         {
-            int NumRandom = Random.Range(0,numSpawn.Count);
-            randomSpawn.Add(numSpawn[NumRandom]);
-            numSpawn.RemoveAt(NumRandom);
+            int randomIndex = Random.Range(0,numSpawn.Count);
+            randomSpawn.Add(numSpawn[randomIndex]);
+            numSpawn.RemoveAt(randomIndex);
         }
     }
     
