@@ -983,8 +983,7 @@ public class ControlMessageBox : MonoBehaviour
 		if (Place < 0) {
 			return Source;
 		}
-		string result = Source.Remove(Place, Find.Length).Insert(Place, Replace);
-		return result;
+		return Source.Remove(Place, Find.Length).Insert(Place, Replace);
 	}
 
 	[System.Serializable]

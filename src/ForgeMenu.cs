@@ -561,7 +561,7 @@ public class ForgeMenu : MonoBehaviour {
 				enhanceIcon[0].GetComponentInChildren<UILabel>().text = enhanceOptionW[random1].descriptionTH + " + " + enhanceOptionW[random1].enhanceAmount[currentRank] + "%";
 			}
 			// A fresh effect object is spawned at each slot on every reroll.
-			GameObject obj1 = Instantiate(enhanceEffectOBJ, enhanceIcon[0].transform.position, Quaternion.identity) as GameObject;
+			Instantiate(enhanceEffectOBJ, enhanceIcon[0].transform.position, Quaternion.identity);
 			
 			enhanceIcon[1].sprite2D = enhanceOptionW[random2].enhanceIcon;
 			if(random2 == 0){
@@ -569,7 +569,7 @@ public class ForgeMenu : MonoBehaviour {
 			}else{
 				enhanceIcon[1].GetComponentInChildren<UILabel>().text = enhanceOptionW[random2].descriptionTH + " + " + enhanceOptionW[random2].enhanceAmount[currentRank] + "%";
 			}
-			GameObject obj2 = Instantiate(enhanceEffectOBJ, enhanceIcon[1].transform.position, Quaternion.identity) as GameObject;
+			Instantiate(enhanceEffectOBJ, enhanceIcon[1].transform.position, Quaternion.identity);
 			
 			enhanceIcon[2].sprite2D = enhanceOptionW[random3].enhanceIcon;
 			if(random3 == 0){
@@ -578,7 +578,7 @@ public class ForgeMenu : MonoBehaviour {
 			else{
 				enhanceIcon[2].GetComponentInChildren<UILabel>().text = enhanceOptionW[random3].descriptionTH + " + " + enhanceOptionW[random3].enhanceAmount[currentRank] + "%";
 			}
-			GameObject obj3 = Instantiate(enhanceEffectOBJ, enhanceIcon[2].transform.position, Quaternion.identity) as GameObject;
+			Instantiate(enhanceEffectOBJ, enhanceIcon[2].transform.position, Quaternion.identity);
 		}else{
 			enhanceIcon[0].sprite2D = enhanceOptionW[random1].enhanceIcon;
 			if(random1 == 0){
@@ -586,7 +586,7 @@ public class ForgeMenu : MonoBehaviour {
 			}else{
 				enhanceIcon[0].GetComponentInChildren<UILabel>().text = enhanceOptionW[random1].description + " + " + enhanceOptionW[random1].enhanceAmount[currentRank] + "%";
 			}
-			GameObject obj1 = Instantiate(enhanceEffectOBJ, enhanceIcon[0].transform.position, Quaternion.identity) as GameObject;
+			Instantiate(enhanceEffectOBJ, enhanceIcon[0].transform.position, Quaternion.identity);
 			
 			enhanceIcon[1].sprite2D = enhanceOptionW[random2].enhanceIcon;
 			if(random2 == 0){
@@ -594,7 +594,7 @@ public class ForgeMenu : MonoBehaviour {
 			}else{
 				enhanceIcon[1].GetComponentInChildren<UILabel>().text = enhanceOptionW[random2].description + " + " + enhanceOptionW[random2].enhanceAmount[currentRank] + "%";
 			}
-			GameObject obj2 = Instantiate(enhanceEffectOBJ, enhanceIcon[1].transform.position, Quaternion.identity) as GameObject;
+			Instantiate(enhanceEffectOBJ, enhanceIcon[1].transform.position, Quaternion.identity);
 			
 			enhanceIcon[2].sprite2D = enhanceOptionW[random3].enhanceIcon;
 			if(random3 == 0){
@@ -603,7 +603,7 @@ public class ForgeMenu : MonoBehaviour {
 			else{
 				enhanceIcon[2].GetComponentInChildren<UILabel>().text = enhanceOptionW[random3].description + " + " + enhanceOptionW[random3].enhanceAmount[currentRank] + "%";
 			}
-			GameObject obj3 = Instantiate(enhanceEffectOBJ, enhanceIcon[2].transform.position, Quaternion.identity) as GameObject;
+			Instantiate(enhanceEffectOBJ, enhanceIcon[2].transform.position, Quaternion.identity);
 
 		}
 		
@@ -650,7 +650,7 @@ public class ForgeMenu : MonoBehaviour {
 			}else{
 				enhanceIcon[0].GetComponentInChildren<UILabel>().text = enhanceOptionA[random1].descriptionTH + " + " + enhanceOptionA[random1].enhanceAmount[currentRank] + "%";
 			}
-			GameObject obj1 = Instantiate(enhanceEffectOBJ, enhanceIcon[0].transform.position, Quaternion.identity) as GameObject;
+			Instantiate(enhanceEffectOBJ, enhanceIcon[0].transform.position, Quaternion.identity);
 			
 			enhanceIcon[1].sprite2D = enhanceOptionA[random2].enhanceIcon;
 			if(random2 == 0 || random2 == 1 || random2 == 2){
@@ -658,7 +658,7 @@ public class ForgeMenu : MonoBehaviour {
 			}else{
 				enhanceIcon[1].GetComponentInChildren<UILabel>().text = enhanceOptionA[random2].descriptionTH + " + " + enhanceOptionA[random2].enhanceAmount[currentRank] + "%";
 			}
-			GameObject obj2 = Instantiate(enhanceEffectOBJ, enhanceIcon[1].transform.position, Quaternion.identity) as GameObject;
+			Instantiate(enhanceEffectOBJ, enhanceIcon[1].transform.position, Quaternion.identity);
 			
 			enhanceIcon[2].sprite2D = enhanceOptionA[random3].enhanceIcon;
 			if(random3 == 0 || random3 == 1 || random3 == 2){
@@ -667,7 +667,7 @@ public class ForgeMenu : MonoBehaviour {
 			else{
 				enhanceIcon[2].GetComponentInChildren<UILabel>().text = enhanceOptionA[random3].descriptionTH + " + " + enhanceOptionA[random3].enhanceAmount[currentRank] + "%";
 			}
-			GameObject obj3 = Instantiate(enhanceEffectOBJ, enhanceIcon[2].transform.position, Quaternion.identity) as GameObject;
+			Instantiate(enhanceEffectOBJ, enhanceIcon[2].transform.position, Quaternion.identity);
 		}else
 		{
 			enhanceIcon[0].sprite2D = enhanceOptionA[random1].enhanceIcon;
@@ -677,7 +677,7 @@ public class ForgeMenu : MonoBehaviour {
 			}else{
 				enhanceIcon[0].GetComponentInChildren<UILabel>().text = enhanceOptionA[random1].description + " + " + enhanceOptionA[random1].enhanceAmount[currentRank] + "%";
 			}
-			GameObject obj1 = Instantiate(enhanceEffectOBJ, enhanceIcon[0].transform.position, Quaternion.identity) as GameObject;
+			Instantiate(enhanceEffectOBJ, enhanceIcon[0].transform.position, Quaternion.identity);
 			
 			enhanceIcon[1].sprite2D = enhanceOptionA[random2].enhanceIcon;
 			if(random2 == 0 || random2 == 1 || random2 == 2){
@@ -685,7 +685,7 @@ public class ForgeMenu : MonoBehaviour {
 			}else{
 				enhanceIcon[1].GetComponentInChildren<UILabel>().text = enhanceOptionA[random2].description + " + " + enhanceOptionA[random2].enhanceAmount[currentRank] + "%";
 			}
-			GameObject obj2 = Instantiate(enhanceEffectOBJ, enhanceIcon[1].transform.position, Quaternion.identity) as GameObject;
+			Instantiate(enhanceEffectOBJ, enhanceIcon[1].transform.position, Quaternion.identity);
 			
 			enhanceIcon[2].sprite2D = enhanceOptionA[random3].enhanceIcon;
 			if(random3 == 0 || random3 == 1 || random3 == 2){
@@ -694,7 +694,7 @@ public class ForgeMenu : MonoBehaviour {
 			else{
 				enhanceIcon[2].GetComponentInChildren<UILabel>().text = enhanceOptionA[random3].description + " + " + enhanceOptionA[random3].enhanceAmount[currentRank] + "%";
 			}
-			GameObject obj3 = Instantiate(enhanceEffectOBJ, enhanceIcon[2].transform.position, Quaternion.identity) as GameObject;
+			Instantiate(enhanceEffectOBJ, enhanceIcon[2].transform.position, Quaternion.identity);
 		}
 		
 		
@@ -1767,7 +1767,7 @@ public class ForgeMenu : MonoBehaviour {
 		
 		SoundManagerA.Instance.PlayingSound("Enhance");
 		
-		GameObject obj = Instantiate(forgeEffectOBJ, iconEquipTrans.transform.position, Quaternion.identity) as GameObject;
+		Instantiate(forgeEffectOBJ, iconEquipTrans.transform.position, Quaternion.identity);
 		// The 0.55 s wait lets the burst effect play before the stat change and the message
 		// appear.
 		yield return new WaitForSeconds(0.55f);

@@ -581,7 +581,7 @@ public class MagicShop : MonoBehaviour
 		magicAlpha.PlayReverse();
 		selectParticle.SetActive(false);
 		checkMagicRay.enabled = false;
-		GameObject npc = GameObject.FindGameObjectWithTag("NPC-Viola") as GameObject;
+		GameObject npc = GameObject.FindGameObjectWithTag("NPC-Viola");
 		npc.GetComponent<NpcMessage>().SetMessage();
 	}
 

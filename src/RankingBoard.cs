@@ -887,23 +887,19 @@ public class RankingBoard : MonoBehaviour
         int returnRank = currentRank + 1;
         if (pAvatar.playerRank == PlayerRank.Rank5)
         {
-            returnRank = returnRank + 40;
-            return returnRank;
+            return returnRank + 40;
         }
         else if (pAvatar.playerRank == PlayerRank.Rank4)
         {
-            returnRank = returnRank + 30;
-            return returnRank;
+            return returnRank + 30;
         }
         else if (pAvatar.playerRank == PlayerRank.Rank3)
         {
-            returnRank = returnRank + 20;
-            return returnRank;
+            return returnRank + 20;
         }
         else if (pAvatar.playerRank == PlayerRank.Rank2)
         {
-            returnRank = returnRank + 10;
-            return returnRank;
+            return returnRank + 10;
         }
         else if (pAvatar.playerRank == PlayerRank.Rank1)
         {
