@@ -17,7 +17,6 @@ public class ControlSplash : MonoBehaviour {
         yield return new WaitForSeconds(2f);
         splashAlpha.PlayReverse();
         yield return new WaitForSeconds(2f);
-        AsyncOperation async = SceneManager.LoadSceneAsync("TitleScene");
-        yield return async;
+        yield return SceneManager.LoadSceneAsync("TitleScene");
     }
 }

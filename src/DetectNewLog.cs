@@ -18,7 +18,7 @@ public class DetectNewLog : MonoBehaviour {
 			{
 				c.GetComponent<CharacterBehavior>().SetHorizontalMove(0);
 				c.GetComponent<CharacterBehavior>().SetVerticalMove(0);
-				_npcMessage.GetComponent<NpcMessage>().SetMessage();
+				_npcMessage.SetMessage();
 				ControlMessageBox.Instance.StartMessage();
 				ControlMessageBox.Instance.clearMessage = true;
 				VariableStatic.greyPart = false;
@@ -27,7 +27,7 @@ public class DetectNewLog : MonoBehaviour {
 			{
 				c.GetComponent<CharacterBehavior>().SetHorizontalMove(0);
 				c.GetComponent<CharacterBehavior>().SetVerticalMove(0);
-				_npcMessage.GetComponent<NpcMessage>().SetMessage();
+				_npcMessage.SetMessage();
 				ControlMessageBox.Instance.StartMessage();
 				ControlMessageBox.Instance.clearMessage = true;
 				VariableStatic.violaPart1 = false;
@@ -38,7 +38,7 @@ public class DetectNewLog : MonoBehaviour {
 			{
 				c.GetComponent<CharacterBehavior>().SetHorizontalMove(0);
 				c.GetComponent<CharacterBehavior>().SetVerticalMove(0);
-				_npcMessage.GetComponent<NpcMessage>().SetMessage();
+				_npcMessage.SetMessage();
 				ControlMessageBox.Instance.StartMessage();
 				ControlMessageBox.Instance.clearMessage = true;
 				VariableStatic.violaPart2 = false;

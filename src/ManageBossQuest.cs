@@ -56,8 +56,8 @@ public class ManageBossQuest : MonoBehaviour
     public void PlayBossDeadEffect()
     {
         // Non-boss enemies are removed so only the boss remains for the death effect.
-        GameObject[] go = GameObject.FindGameObjectsWithTag("Enemy");
-        foreach (GameObject _enemy in go)
+        GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
+        foreach (GameObject _enemy in enemies)
         {
             if(_enemy != null && _enemy.GetComponent<EnemyStatus>() != null && !_enemy.GetComponent<EnemyStatus>().isBoss)
             {

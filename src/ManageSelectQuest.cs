@@ -18,7 +18,7 @@ public class ManageSelectQuest : MonoBehaviour
 
 	public UILabel starCountText;
 
-	public List<ManageSelectQuest.StructSelectQuest> structQuest;
+	public List<StructSelectQuest> structQuest;
 
 	public int countStar;
 
@@ -33,61 +33,61 @@ public class ManageSelectQuest : MonoBehaviour
 		// with offset 40. Any other value changes nothing and leaves the previous tier on screen.
 		if (_SelectRank == 5)
 		{
-			this.rankNumText = "1";
-			this.plusRank = 0;
+			rankNumText = "1";
+			plusRank = 0;
 			// Reset before the loop because SettingStructWindow adds each unlocked stage's stars
 			// to this total.
-			this.countStar = 0;
+			countStar = 0;
 			for (int i = 0; i < 10; i++)
 			{
-				this.SettingStructWindow(DataQuest.Instance.CheckUnlockQuest(i), i);
+				SettingStructWindow(DataQuest.Instance.CheckUnlockQuest(i), i);
 			}
-			this.starCountText.text = this.countStar + " / 30";
+			starCountText.text = countStar + " / 30";
 		}
 		else if (_SelectRank == 4)
 		{
-			this.rankNumText = "2";
-			this.plusRank = 10;
-			this.countStar = 0;
-			for (int j = 0; j < 10; j++)
+			rankNumText = "2";
+			plusRank = 10;
+			countStar = 0;
+			for (int i = 0; i < 10; i++)
 			{
-				this.SettingStructWindow(DataQuest.Instance.CheckUnlockQuest(j + 10), j);
+				SettingStructWindow(DataQuest.Instance.CheckUnlockQuest(i + 10), i);
 			}
-			this.starCountText.text = this.countStar + " / 30";
+			starCountText.text = countStar + " / 30";
 		}
 		else if (_SelectRank == 3)
 		{
-			this.rankNumText = "3";
-			this.plusRank = 20;
-			this.countStar = 0;
-			for (int k = 0; k < 10; k++)
+			rankNumText = "3";
+			plusRank = 20;
+			countStar = 0;
+			for (int i = 0; i < 10; i++)
 			{
-				this.SettingStructWindow(DataQuest.Instance.CheckUnlockQuest(k + 20), k);
+				SettingStructWindow(DataQuest.Instance.CheckUnlockQuest(i + 20), i);
 			}
-			this.starCountText.text = this.countStar + " / 30";
+			starCountText.text = countStar + " / 30";
 		}
 		else if (_SelectRank == 2)
 		{
-			this.rankNumText = "4";
-			this.plusRank = 30;
-			this.countStar = 0;
-			for (int l = 0; l < 10; l++)
+			rankNumText = "4";
+			plusRank = 30;
+			countStar = 0;
+			for (int i = 0; i < 10; i++)
 			{
-				this.SettingStructWindow(DataQuest.Instance.CheckUnlockQuest(l + 30), l);
+				SettingStructWindow(DataQuest.Instance.CheckUnlockQuest(i + 30), i);
 			}
-			this.starCountText.text = this.countStar + " / 30";
+			starCountText.text = countStar + " / 30";
 		}
 		else if (_SelectRank == 1)
 		{
-			this.rankNumText = "5";
-			this.plusRank = 40;
-			this.countStar = 0;
-			for (int m = 0; m < 10; m++)
+			rankNumText = "5";
+			plusRank = 40;
+			countStar = 0;
+			for (int i = 0; i < 10; i++)
 			{
-				this.SettingStructWindow(DataQuest.Instance.CheckUnlockQuest(m + 40), m);
+				SettingStructWindow(DataQuest.Instance.CheckUnlockQuest(i + 40), i);
 			}
 			// This tier's maximum is 27, not 30, unlike the other four.
-			this.starCountText.text = this.countStar + " / 27";
+			starCountText.text = countStar + " / 27";
 		}
 	}
 
@@ -99,45 +99,39 @@ public class ManageSelectQuest : MonoBehaviour
 	{
 		if (_canSelect)
 		{
-			this.structQuest[_index].windowSprite.spriteName = "frame_stage";
-			this.structQuest[_index].numberQuest.text = string.Concat(new string[]
-			{
-				this.rankNumText,
-				"-",
-				(_index + 1).ToString()
-			});
-			this.structQuest[_index].star.enabled = true;
+			structQuest[_index].windowSprite.spriteName = "frame_stage";
+			structQuest[_index].numberQuest.text = rankNumText + "-" + (_index + 1);
+			structQuest[_index].star.enabled = true;
 			QuestSelection.Instance.canSelect[_index] = true;
 			// A star value outside 0-3 keeps the previous sprite and adds nothing to countStar.
-			if (DataQuest.Instance.GetStar(this.plusRank + _index) == 0)
+			if (DataQuest.Instance.GetStar(plusRank + _index) == 0)
 			{
-				this.structQuest[_index].star.spriteName = "star_01";
-				this.countStar = this.countStar;
+				structQuest[_index].star.spriteName = "star_01";
 			}
-			else if (DataQuest.Instance.GetStar(this.plusRank + _index) == 1)
+			else if (DataQuest.Instance.GetStar(plusRank + _index) == 1)
 			{
-				this.structQuest[_index].star.spriteName = "star_02";
-				this.countStar++;
+				structQuest[_index].star.spriteName = "star_02";
+				countStar++;
 			}
-			else if (DataQuest.Instance.GetStar(this.plusRank + _index) == 2)
+			else if (DataQuest.Instance.GetStar(plusRank + _index) == 2)
 			{
-				this.structQuest[_index].star.spriteName = "star_03";
-				this.countStar += 2;
+				structQuest[_index].star.spriteName = "star_03";
+				countStar += 2;
 			}
-			else if (DataQuest.Instance.GetStar(this.plusRank + _index) == 3)
+			else if (DataQuest.Instance.GetStar(plusRank + _index) == 3)
 			{
-				this.structQuest[_index].star.spriteName = "star_04";
-				this.countStar += 3;
+				structQuest[_index].star.spriteName = "star_04";
+				countStar += 3;
 			}
-			this.structQuest[_index].selectIndex = _index + this.plusRank;
+			structQuest[_index].selectIndex = _index + plusRank;
 		}
 		else
 		{
-			this.structQuest[_index].windowSprite.spriteName = "frame_stage_lock";
-			this.structQuest[_index].numberQuest.text = string.Empty;
-			this.structQuest[_index].star.enabled = false;
+			structQuest[_index].windowSprite.spriteName = "frame_stage_lock";
+			structQuest[_index].numberQuest.text = string.Empty;
+			structQuest[_index].star.enabled = false;
 			// Locked slots get 0, which is also the unlocked value of the first stage in tier "1".
-			this.structQuest[_index].selectIndex = 0;
+			structQuest[_index].selectIndex = 0;
 			QuestSelection.Instance.canSelect[_index] = false;
 		}
 	}

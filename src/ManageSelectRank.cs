@@ -11,13 +11,13 @@ public class ManageSelectRank : MonoBehaviour
 	/// </summary>
 	public void CanSelect()
 	{
-		this.windowSprite.spriteName = "frame_item";
-		this.rankSymbol.SetActive(true);
+		windowSprite.spriteName = "frame_item";
+		rankSymbol.SetActive(true);
 	}
 
 	public void DisableSelect()
 	{
-		this.windowSprite.spriteName = "frame_item_lock";
-		this.rankSymbol.SetActive(false);
+		windowSprite.spriteName = "frame_item_lock";
+		rankSymbol.SetActive(false);
 	}
 }

@@ -62,8 +62,8 @@ public class QuestManage : MonoBehaviour {
 		if (!isAbandon) {
 			// Integer division runs before the float conversion, so an odd reward amount loses its
 			// half: an amount of 7 gives 3, not 3.5.
-			float TempValue = questData.reward[0].amount/2;
-			DataMaterial.Instance.material[1].ItemAmount -= Mathf.FloorToInt(TempValue);
+			float penalty = questData.reward[0].amount/2;
+			DataMaterial.Instance.material[1].ItemAmount -= Mathf.FloorToInt(penalty);
 			// The penalty can push the count below zero, so it is clamped back to zero.
 			if (DataMaterial.Instance.material[1].ItemAmount <= 0) {
 				DataMaterial.Instance.material[1].ItemAmount = 0;
@@ -106,23 +106,23 @@ public class QuestManage : MonoBehaviour {
 	}
 
 	public bool CheckUpRank(){
-		PlayerRank _player = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerAvatar>().playerRank;
+		PlayerRank playerRank = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerAvatar>().playerRank;
 		// Rank-up only applies when the required rank equals the player's current rank, from 2 to
 		// 5.
 		if (questData.upReqRank == 5
-			&&_player == PlayerRank.Rank5) {
+			&&playerRank == PlayerRank.Rank5) {
 			return true;
 		}
 		if(questData.upReqRank == 4
-			&&_player == PlayerRank.Rank4){
+			&&playerRank == PlayerRank.Rank4){
 			return true;
 		}
 		if(questData.upReqRank == 3
-			&&_player == PlayerRank.Rank3){
+			&&playerRank == PlayerRank.Rank3){
 			return true;
 		}
 		if(questData.upReqRank == 2
-			&&_player == PlayerRank.Rank2){
+			&&playerRank == PlayerRank.Rank2){
 			return true;
 		}
 		return false;

@@ -88,7 +88,6 @@ public class SaveExitMenu : MonoBehaviour
         // sfx fade out
         AudioSource bgm = GameObject.Find("SoundManager").GetComponent<AudioSource>();
         float volume = bgm.volume;
-        float defVolume = bgm.volume;
         // Lowers the volume by 0.1 every 0.2 s, clamped at zero. From 1.0 it takes 10 steps, about
         // 2 s. The SoundManager object must exist.
         while (volume > 0)
@@ -117,7 +116,6 @@ public class SaveExitMenu : MonoBehaviour
         // sfx fade out
         AudioSource bgm = GameObject.Find("SoundManager").GetComponent<AudioSource>();
         float volume = bgm.volume;
-        float defVolume = bgm.volume;
         while (volume > 0)
         {
             volume -= 0.1f;

@@ -114,10 +114,10 @@ public class SaveMenu : MonoBehaviour {
 
 			// The same black screen tween is reused backwards: from/to are swapped and reset so
 			// PlayForward fades it out.
-			blackScreen.GetComponent<TweenAlpha>().from = 1f;
-			blackScreen.GetComponent<TweenAlpha>().to = 0f;
-			blackScreen.GetComponent<TweenAlpha>().duration = 1.5f;
-			blackScreen.GetComponent<TweenAlpha>().ResetToBeginning();
+			blackScreen.from = 1f;
+			blackScreen.to = 0f;
+			blackScreen.duration = 1.5f;
+			blackScreen.ResetToBeginning();
 			blackScreen.PlayForward ();
 
 			// Town mode is set before the warp so input matches the School map on arrival.
@@ -131,10 +131,10 @@ public class SaveMenu : MonoBehaviour {
 			disablePress = false;
 			returnToSchool = false;
 		} else {
-			blackScreen.GetComponent<TweenAlpha>().from = 1f;
-			blackScreen.GetComponent<TweenAlpha>().to = 0f;
-			blackScreen.GetComponent<TweenAlpha>().duration = 1.5f;
-			blackScreen.GetComponent<TweenAlpha>().ResetToBeginning();
+			blackScreen.from = 1f;
+			blackScreen.to = 0f;
+			blackScreen.duration = 1.5f;
+			blackScreen.ResetToBeginning();
 			blackScreen.PlayForward ();
 
 			// Mirror of the fade-out: raise by 0.1 every 0.2 s and clamp to the saved level so it
