@@ -25,6 +25,6 @@ public class BackgroundMusic : PersistentHumbleSingleton<BackgroundMusic>
 		_source.loop = true;
 		_source.clip = SoundClip;
 		// Playback is handed to SoundManager rather than started here.
-		PersistentSingleton<SoundManager>.Instance.PlayBackgroundMusic(_source);
+		SoundManager.Instance.PlayBackgroundMusic(_source);
 	}
 }

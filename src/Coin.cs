@@ -21,7 +21,7 @@ public class Coin : MonoBehaviour, IPlayerRespawnListener
 
 		// Only objects with CharacterBehavior collect. Deactivating the coin stops further
 		// triggers, so points are added once until respawn re-enables it.
-		PersistentSingleton<GameManager>.Instance.AddPoints(PointsToAdd);
+		GameManager.Instance.AddPoints(PointsToAdd);
 		Instantiate (Effect, transform.position, transform.rotation);					
 		this.gameObject.SetActive (false);
 

@@ -34,7 +34,7 @@ public class ControlGUI : MonoBehaviour
             controller.SetActive(true);
             pauseButton.SetActive(true);
             PauseMenu.Instance.disablePause = false;
-            PersistentSingleton<GameManager>.Instance.CanMove = true;
+            GameManager.Instance.CanMove = true;
 
             // Item icons come back only for slots holding a code, so empty slots stay hidden.
             if (DataItem.Instance.slotCode[0] != string.Empty)
@@ -51,7 +51,7 @@ public class ControlGUI : MonoBehaviour
             controller.SetActive(false);
             pauseButton.SetActive(false);
             PauseMenu.Instance.disablePause = true;
-            PersistentSingleton<GameManager>.Instance.CanMove = false;
+            GameManager.Instance.CanMove = false;
             // Zeroing the input stops the character from keeping its last held direction while
             // controls are hidden.
             charBehavior.SetHorizontalMove(0);

@@ -39,7 +39,7 @@ public class ControlTutorial : MonoBehaviour
 		_charBehavior = GameObject.FindGameObjectWithTag ("Player").GetComponent<CharacterBehavior> ();
 
 		// Movement and the on-screen buttons stay off until EnableControl runs after a later step.
-		PersistentSingleton<GameManager>.Instance.CanMove = false;
+		GameManager.Instance.CanMove = false;
 		ButtonController.Instance.gameObject.SetActive (false);
 		StartCoroutine (Tutorial01());
 	}
@@ -71,7 +71,7 @@ public class ControlTutorial : MonoBehaviour
 		// The guide is moved first while still hidden, so the blink effect that follows plays at
 		// the new spot.
 		npcBlack.transform.position = blackPos01.transform.position;
-		PersistentSingleton<GameManager>.Instance.CanMove = false;
+		GameManager.Instance.CanMove = false;
 		// Both the input value and the controller force are zeroed; zeroing only one leaves the
 		// player sliding after control is taken away.
 		_charBehavior.SetHorizontalMove (0);
@@ -95,7 +95,7 @@ public class ControlTutorial : MonoBehaviour
 	public IEnumerator Tutorial03()
 	{
 		npcBlack.transform.position = blackPos02.transform.position;
-		PersistentSingleton<GameManager>.Instance.CanMove = false;
+		GameManager.Instance.CanMove = false;
 		_charBehavior.SetHorizontalMove (0);
 		_charBehavior._controller.SetHorizontalForce (0);
 		ButtonController.Instance.gameObject.SetActive (false);
@@ -129,7 +129,7 @@ public class ControlTutorial : MonoBehaviour
 		// briefly once the enemy dies.
 		yield return new WaitForSeconds (0.5f);
 
-		PersistentSingleton<GameManager>.Instance.CanMove = false;
+		GameManager.Instance.CanMove = false;
 		_charBehavior.SetHorizontalMove (0);
 		_charBehavior._controller.SetHorizontalForce (0);
 		ButtonController.Instance.gameObject.SetActive (false);
@@ -152,7 +152,7 @@ public class ControlTutorial : MonoBehaviour
 	{
 		yield return new WaitForSeconds (0.5f);
 
-		PersistentSingleton<GameManager>.Instance.CanMove = false;
+		GameManager.Instance.CanMove = false;
 		_charBehavior.SetHorizontalMove (0);
 		_charBehavior._controller.SetHorizontalForce (0);
 		ButtonController.Instance.gameObject.SetActive (false);
@@ -214,7 +214,7 @@ public class ControlTutorial : MonoBehaviour
 	public IEnumerator PanCamera()
 	{
 		ButtonController.Instance.controlMode = ButtonController.ControllerMode.BattleMode;
-		PersistentSingleton<GameManager>.Instance.CanMove = false;
+		GameManager.Instance.CanMove = false;
 		ButtonController.Instance.gameObject.SetActive (false);
 
 		// Seeds disCam with the real distance; a leftover value of 0.5 or less would skip the pan.
@@ -258,7 +258,7 @@ public class ControlTutorial : MonoBehaviour
 	/// </summary>
 	public void EnableControl()
 	{
-		PersistentSingleton<GameManager>.Instance.CanMove = true;
+		GameManager.Instance.CanMove = true;
 		ButtonController.Instance.gameObject.SetActive (true);
 		ButtonController.Instance.SetButtonMode ();
 	}

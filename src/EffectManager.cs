@@ -24,8 +24,6 @@ public class EffectManager : MonoBehaviour {
     /// </summary>
     public GameObject PlayingEffectRe(string _effectName, Vector3 pos) {
 
-        GameObject e = (GameObject)(Instantiate(Resources.Load("Effect/" + _effectName), pos, Quaternion.identity));
-
-        return e;
+        return (GameObject)Instantiate(Resources.Load("Effect/" + _effectName), pos, Quaternion.identity);
     }
 }

@@ -31,7 +31,7 @@ public class LastBattleDecision : MonoBehaviour {
 		ControlMessageBox.Instance.specialCode = string.Empty;
 
 		isOpen=true;
-		PersistentSingleton<GameManager>.Instance.CanMove=false;
+		GameManager.Instance.CanMove=false;
 		//------ Setting UI to start
 		SettingDescriptionText();	//description text
 
@@ -49,14 +49,14 @@ public class LastBattleDecision : MonoBehaviour {
 		isOpen=false;
 		SoundManagerA.Instance.PlayingSound("Cancel");
 		windowTween.PlayReverse();
-		PersistentSingleton<GameManager>.Instance.CanMove=true;
+		GameManager.Instance.CanMove=true;
 
 		ControlMessageBox.Instance.lastBattleDecision=true;
 	}
 	public void ConfirmFight(){
 		SoundManagerA.Instance.PlayingSound("Touch");
 		windowTween.PlayReverse();
-		PersistentSingleton<GameManager>.Instance.CanMove=true;
+		GameManager.Instance.CanMove=true;
 		QuestSelection.Instance.OpenWindow();
 		// Must run after QuestSelection.OpenWindow so the forced quest selection applies to the
 		// window just opened.

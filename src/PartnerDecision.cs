@@ -21,7 +21,7 @@ public class PartnerDecision : MonoBehaviour
 	public void OpenWindow()
 	{
 		// Freezes player movement while the dialog is open. Both close paths restore it.
-		PersistentSingleton<GameManager>.Instance.CanMove = false;
+		GameManager.Instance.CanMove = false;
 		SettingDescriptionText();
 		windowTween.PlayForward();
 	}
@@ -30,7 +30,7 @@ public class PartnerDecision : MonoBehaviour
 	{
 		SoundManagerA.Instance.PlayingSound("Cancel");
 		windowTween.PlayReverse();
-		PersistentSingleton<GameManager>.Instance.CanMove = true;
+		GameManager.Instance.CanMove = true;
 		ControlMessageBox.Instance.RecheckMessage();
 	}
 	
@@ -40,7 +40,7 @@ public class PartnerDecision : MonoBehaviour
 		// Clear before AddNpc, so the replacement goes in after the old data is gone.
 		DataNPC.Instance.ClearData();
 		windowTween.PlayReverse();
-		PersistentSingleton<GameManager>.Instance.CanMove = true;
+		GameManager.Instance.CanMove = true;
 		
 		if (isReplace)
 		{

@@ -172,7 +172,7 @@ public class PauseMenu : MonoBehaviour {
 		yield return new WaitForSeconds(0.3f);
 		
 		disablePress = false;
-		PersistentSingleton<GameManager>.Instance.Pause();
+		GameManager.Instance.Pause();
 	}
 	
 	private IEnumerator PlayAnimationButtonReverse()
@@ -181,7 +181,7 @@ public class PauseMenu : MonoBehaviour {
 
 		// The close path calls Pause again before animating. GameManager.Pause is assumed to
 		// toggle the paused state back off here.
-		PersistentSingleton<GameManager>.Instance.Pause();
+		GameManager.Instance.Pause();
 		
 		if (VariableStatic.tutorialPart == 1)
 		{

@@ -14,18 +14,18 @@ public class PersistentHumbleSingleton<T> : MonoBehaviour where T:Component
 	{
 		get
 		{
-			if (PersistentHumbleSingleton<T>._instance == null)
+			if (_instance == null)
 			{
-				PersistentHumbleSingleton<T>._instance = FindObjectOfType<T> ();
-				if (PersistentHumbleSingleton<T>._instance == null) 
+				_instance = FindObjectOfType<T> ();
+				if (_instance == null) 
 				{
 					// The fallback object is hidden and never saved with the scene.
 					GameObject obj = new GameObject ();
 					obj.hideFlags = HideFlags.HideAndDontSave;
-					PersistentHumbleSingleton<T>._instance = obj.AddComponent<T>();
+					_instance = obj.AddComponent<T>();
 				}
 		}
-			return PersistentHumbleSingleton<T>._instance;
+			return _instance;
 	}
 	}
     public virtual void Awake()
@@ -48,9 +48,9 @@ public class PersistentHumbleSingleton<T> : MonoBehaviour where T:Component
 			}
 		}
         // we reaffect the instance when none is held or the held one is older and so destroyed
-		if(PersistentHumbleSingleton<T>._instance==null||PersistentHumbleSingleton<T>._instance.GetComponent<PersistentHumbleSingleton<T>>().InitializationTime<InitializationTime)
+		if(_instance==null||_instance.GetComponent<PersistentHumbleSingleton<T>>().InitializationTime<InitializationTime)
 		{
-			PersistentHumbleSingleton<T>._instance=this as T;
+			_instance=this as T;
 		}
 	}
 }

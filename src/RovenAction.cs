@@ -952,7 +952,7 @@ public class RovenAction : MonoBehaviour
     }
     GameObject.FindGameObjectWithTag("Player").GetComponent<CharacterBehavior>().SetHorizontalMove(0f);
     GameObject.FindGameObjectWithTag("Player").GetComponent<CharacterBehavior>().SetVerticalMove(0f);
-    PersistentSingleton<GameManager>.Instance.CanMove = false;    
+    GameManager.Instance.CanMove = false;    
     ControlGUI.Instance.ManageController(false);
     ControlMessageBox.Instance.disableShowControl = true;    
     if(saveCast != null)

@@ -31,7 +31,7 @@ public class SaveExitMenu : MonoBehaviour
     public void OpenWindow()
     {
         windowTween.PlayForward();
-        PersistentSingleton<GameManager>.Instance.CanMove = false;
+        GameManager.Instance.CanMove = false;
         SettingDescriptionText();
     }
 
@@ -48,7 +48,7 @@ public class SaveExitMenu : MonoBehaviour
                 pattern = 0;
                 SoundManagerA.Instance.PlayingSound("Cancel");
                 windowTween.PlayReverse();
-                PersistentSingleton<GameManager>.Instance.CanMove = true;
+                GameManager.Instance.CanMove = true;
                 break;
             case 1:
                 StartCoroutine("ExitFlow");

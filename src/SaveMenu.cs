@@ -25,7 +25,7 @@ public class SaveMenu : MonoBehaviour {
 
 	public void OpenWindow(){
 		windowTween.PlayForward ();
-		PersistentSingleton<GameManager>.Instance.CanMove = false;
+		GameManager.Instance.CanMove = false;
 		SettingDescriptionText ();
 	}
 
@@ -34,7 +34,7 @@ public class SaveMenu : MonoBehaviour {
 						return;
 		SoundManagerA.Instance.PlayingSound ("Cancel");
 		windowTween.PlayReverse ();
-		PersistentSingleton<GameManager>.Instance.CanMove = true;
+		GameManager.Instance.CanMove = true;
 
 		// Closing without saving still honours a pending return to school, so the warp never
 		// depends on the player choosing to save.

@@ -20,7 +20,7 @@ public class SkipDecision : MonoBehaviour {
 
 	public void OpenWindow(){
 		SoundManagerA.Instance.PlayingSound ("Touch");
-		PersistentSingleton<GameManager>.Instance.CanMove = false;
+		GameManager.Instance.CanMove = false;
 		SettingDescriptionText ();
 		windowTween.PlayForward ();
 	}

@@ -17,7 +17,7 @@ public class SkipTutorial : MonoBehaviour {
 
 	public void OpenWindow(){
 		// Player movement stays locked while the dialog is open; only ConfirmSkip unlocks it here.
-		PersistentSingleton<GameManager>.Instance.CanMove = false;
+		GameManager.Instance.CanMove = false;
 		SettingDescriptionText();
 		windowTween.PlayForward();
 	}
@@ -34,7 +34,7 @@ public class SkipTutorial : MonoBehaviour {
 		// Zero marks the tutorial as finished; SummaryScreen only records stars when this is 0.
 		VariableStatic.tutorialPart = 0;
 
-		PersistentSingleton<GameManager>.Instance.CanMove = true;
+		GameManager.Instance.CanMove = true;
 		ControlGUI.Instance.ManageController(true);
 		SettingSkipTutorial();
 	}

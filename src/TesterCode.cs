@@ -8,7 +8,7 @@ public class TesterCode : MonoBehaviour {
 	public TweenAlpha codeAlpha;
 
 	void Awake(){
-		TesterCode.Instance = this;
+		Instance = this;
 	}
 
 	public void OpenCode(){

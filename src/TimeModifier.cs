@@ -36,12 +36,12 @@ public class TimeModifier : MonoBehaviour, IPlayerRespawnListener
 	/// <returns>The time.</returns>
 	private IEnumerator ChangeTime()
 	{
-		PersistentSingleton<GameManager>.Instance.SetTimeScale(TimeSpeed);
+		GameManager.Instance.SetTimeScale(TimeSpeed);
 		GUIManager.Instance.SetTimeSplash (true);
 		// WaitForSeconds counts scaled time. If the scale is TimeSpeed, Duration 1 × 0.5 = 0.5
 		// scaled seconds lasts about 1 real second.
 		yield return new WaitForSeconds(Duration*TimeSpeed);
-		PersistentSingleton<GameManager>.Instance.ResetTimeScale();
+		GameManager.Instance.ResetTimeScale();
 		GUIManager.Instance.SetTimeSplash (false);
 		this.gameObject.GetComponent<SpriteRenderer>().enabled=true;
 		this.gameObject.GetComponent<CircleCollider2D>().enabled=true;

@@ -103,7 +103,7 @@ public class TutorSchool : MonoBehaviour
 
 	public void SkipTutor()
 	{
-		PersistentSingleton<GameManager>.Instance.CanMove = false;
+		GameManager.Instance.CanMove = false;
 		ControlGUI.Instance.ManageController (false);
 		SkipTutorial.Instance.OpenWindow ();
 	}
@@ -140,7 +140,7 @@ public class TutorSchool : MonoBehaviour
 
 	IEnumerator TutorialPart01()
 	{
-		PersistentSingleton<GameManager>.Instance.CanMove = false;
+		GameManager.Instance.CanMove = false;
 		ControlGUI.Instance.ManageController (false);
 
 		blackTutor.SetActive (true);
@@ -154,7 +154,7 @@ public class TutorSchool : MonoBehaviour
 
 	IEnumerator TutorialPart02()
 	{
-		PersistentSingleton<GameManager>.Instance.CanMove = false;
+		GameManager.Instance.CanMove = false;
 		ControlGUI.Instance.ManageController (false);
 
 		blackTutor.SetActive (true);
@@ -246,7 +246,7 @@ public class TutorSchool : MonoBehaviour
 		ControlMessageBox.Instance.Warp ();
 		yield return new WaitForSeconds (0.1f);	
 
-		PersistentSingleton<GameManager>.Instance.CanMove = false;
+		GameManager.Instance.CanMove = false;
 		ControlGUI.Instance.ManageController (false);
 		Camera.main.GetComponent<CameraController> ().enabled = true;
 		_charBehavior.transform.position = posP.transform.position;
@@ -284,7 +284,7 @@ public class TutorSchool : MonoBehaviour
 		ControlMessageBox.Instance.Warp ();
 		yield return new WaitForSeconds (0.1f);	
 
-		PersistentSingleton<GameManager>.Instance.CanMove = false;
+		GameManager.Instance.CanMove = false;
 		ControlGUI.Instance.ManageController (false);
 		magicMark.SetActive (true);
 
@@ -305,7 +305,7 @@ public class TutorSchool : MonoBehaviour
 	{
 		yield return new WaitForSeconds (1);
 
-		PersistentSingleton<GameManager>.Instance.CanMove = false;
+		GameManager.Instance.CanMove = false;
 		ControlGUI.Instance.ManageController (false);
 
 		magicMark.SetActive (false);
@@ -327,7 +327,7 @@ public class TutorSchool : MonoBehaviour
 
 	public IEnumerator LearnEarthMagic()
 	{
-		PersistentSingleton<GameManager>.Instance.CanMove = false;
+		GameManager.Instance.CanMove = false;
 		ControlGUI.Instance.ManageController (false);
 		yield return new WaitForSeconds (1);
 
@@ -414,7 +414,7 @@ public class TutorSchool : MonoBehaviour
 		ControlMessageBox.Instance.Warp ();
 		yield return new WaitForSeconds (0.1f);	
 
-		PersistentSingleton<GameManager>.Instance.CanMove = false;
+		GameManager.Instance.CanMove = false;
 		ControlGUI.Instance.ManageController (false);
 		_charBehavior.transform.position = schoolPos.transform.position;
 		blackTutor.transform.position = defaultBlackPos;
@@ -474,7 +474,7 @@ public class TutorSchool : MonoBehaviour
 		blackQuest.SetActive (true);
 		// Part 0 marks the tutorial done, so CheckTutorial shows the quest NPC on later loads.
 		VariableStatic.tutorialPart = 0;
-		PersistentSingleton<GameManager>.Instance.CanMove = true;
+		GameManager.Instance.CanMove = true;
 		ControlGUI.Instance.ManageController (true);
 
 		EncryptedPlayerPrefs.keys = new string[5];

@@ -11,6 +11,6 @@ public class VisibleParticle : MonoBehaviour
 	/// </summary>
 	void Start()
 	{
-		GetComponent<ParticleSystem>().GetComponent<Renderer>().sortingLayerName = "VisibleParticles";
+		GetComponent<Renderer>().sortingLayerName = "VisibleParticles";
 	}
 }

@@ -117,7 +117,7 @@ namespace UnityEngine
 				foreach (Component c in go.components.ToArray())
 				{
 					if (go.activeInHierarchy) EngineHost.Sleep(c, true);
-					if (c is MonoBehaviour && ((MonoBehaviour)c).awoken) EngineHost.Send(c, "OnDestroy", null);
+					if (c is MonoBehaviour && c.awoken) EngineHost.Send(c, "OnDestroy", null);
 					c.destroyed = true;
 				}
 				go.destroyed = true;

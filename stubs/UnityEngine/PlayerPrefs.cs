@@ -39,7 +39,7 @@ namespace UnityEngine
 		static JsonElement? Get(string key)
 		{
 			JsonElement e;
-			return Values.TryGetValue(key, out e) ? e : (JsonElement?)null;
+			return Values.TryGetValue(key, out e) ? e : null;
 		}
 
 		public static void SetInt(string key, int value) { Set(key, value); }
